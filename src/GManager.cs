@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour yet; both callbacks are empty.
+/// </summary>
+public class GManager : MonoBehaviour {
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+
+    }
+}
