@@ -41,6 +41,7 @@ public class ButtonScriptQuad : MonoBehaviour{
 	public bool Inactive = false;
 	
 	public int buttonType = 0;
+	public static class ButtonType { public const int NONE = 0, TOUCH_API_FINGER_UP_1 = 1 << 10, BUTTON_ANDROID_1 = 1 << 11, BUTTON_IOS_1 = 1 << 12; } // input flags: high bits, so no mix is an executeButton case
 	
 	public bool dadInfo = false;
 	public bool dadInfoPosScale = false;

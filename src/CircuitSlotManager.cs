@@ -19,6 +19,9 @@ public class CircuitSlotManager : MonoBehaviour {
     public CircuitSlot[] circuits;
     public int slotSelected = 0;
     public bool b;
+    public bool startCircuitSelectMode { get { return b; } set { b = value; } }
+    public bool bIsOngoingInProgress;
+    public bool tutorial;
     private bool onlineGhostRecord = false;
 
     public void setSlot(int pos, CircuitSlot slot)

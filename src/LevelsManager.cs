@@ -12,6 +12,11 @@ using System.Xml;
 public class LevelsManager : MonoBehaviour
 {
     public bool b = false;
+    public bool startLevelMode { get { return b; } set { b = value; } }
+    public bool inDailyChallenge { get { return b && levelSelected is LevelDailyChallenge; } }
+    public bool isATournamentMatch() { return b && levelSelected is TournamentMatchLevel; }
+    public bool isOnSession() { return b; }
+    public bool tutorial = false;
     private static LevelsManager _instance = null;
     private String FileLocationXMLS;
 

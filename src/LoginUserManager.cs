@@ -561,6 +561,8 @@ public class LoginUserManager : MonoBehaviour
                             UserInfoManager.Instance.numCosmoramaWinsBox = System.Convert.ToInt32(value);
                     }else if(code=="tournamentpassn"){
                         tournamentPassN = System.Convert.ToInt32(value);
+                    }else if(code=="tournamentpassactivation"){
+                        tournamentPassActivation = System.Convert.ToInt32(value);
                     }
                 }
             }else{

@@ -250,7 +250,7 @@ public class OnlineLeagueScene : MonoBehaviour {
 			Transform hist_trans = transWindow.FindChild(histname);
 			if(i < OSM.lastMatchesToPlay.Count){
 				hist_trans.gameObject.SetActive(true);
-				Match20AI.MatchLeague match = OSM.lastMatchesToPlay[i];
+				MatchLeague match = OSM.lastMatchesToPlay[i];
 				hist_trans.GetComponent<HistoryMatchButton>().UpdateInfo(match);
 			}else{
 				hist_trans.gameObject.SetActive(false);

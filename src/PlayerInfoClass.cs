@@ -19,6 +19,8 @@ public class PlayerInfoClass
     /// Daily award count and flag work together with dateLastDailyAward to decide the next reward.
     /// </summary>
     public bool superDailyAward;
+    public bool lastDailyChallengeCompleted;
+    public string dateLastDailyChallengeUpdate;
 
     /// <summary>
     /// Energy refills are worked out from this stored date string.

@@ -872,6 +872,7 @@ public partial class UserInfoManager : MonoBehaviour {
 
 			writer.Write(dataAsJson);
 			writer.Close();
+			xmlData = xmlString;
 			
 			updateUnlockedItemsCofre();
 

@@ -1,0 +1,96 @@
+// Stand-in for Unity's Application, RuntimePlatform, PlayerPrefs (kept in a file in the data folder)
+// and Debug (log to the console and to the host's Debug.Logged event; drawing calls do nothing).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, tvOS = 31 }
+
+	public static class Application
+	{
+		static string data, persistent, streaming;
+		/// <summary>The data folder; the host sets it. Default: "Data" beside the program.</summary>
+		public static string dataPath { get { return data ?? (data = Path.Combine(AppContext.BaseDirectory, "Data")); } set { data = value; } }
+		public static string persistentDataPath { get { return persistent ?? dataPath; } set { persistent = value; } }
+		public static string streamingAssetsPath { get { return streaming ?? Path.Combine(dataPath, "StreamingAssets"); } set { streaming = value; } }
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+		public static SystemLanguage systemLanguage = SystemLanguage.English;
+		public static string bundleIdentifier = "com.studio.game";
+		public static string version = "1.0";
+		/// <summary>The last URL the game opened (nothing is opened here).</summary>
+		public static string lastURL;
+		public static bool quitRequested;
+
+		public static void OpenURL(string url) { lastURL = url; }
+		public static void Quit() { quitRequested = true; EngineLoop.SendToAll("OnApplicationQuit"); }
+	}
+
+	/// <summary>Kept in &lt;persistentDataPath&gt;/PlayerPrefs.xml, written on every change.</summary>
+	public static class PlayerPrefs
+	{
+		internal static Dictionary<string, object> cache;
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.xml"); } }
+
+		static Dictionary<string, object> Prefs
+		{
+			get
+			{
+				if (cache != null) return cache;
+				cache = new Dictionary<string, object>();
+				if (File.Exists(FilePath))
+					foreach (XElement e in XDocument.Load(FilePath).Root.Elements())
+					{
+						string key = (string)e.Attribute("key"), v = e.Value;
+						cache[key] = e.Name == "int" ? int.Parse(v) : e.Name == "float" ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : (object)v;
+					}
+				return cache;
+			}
+		}
+
+		public static void Save()
+		{
+			var root = new XElement("prefs");
+			foreach (var p in Prefs)
+				root.Add(new XElement(p.Value is int ? "int" : p.Value is float ? "float" : "string", new XAttribute("key", p.Key),
+					p.Value is float f ? f.ToString("R", System.Globalization.CultureInfo.InvariantCulture) : p.Value.ToString()));
+			Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+			new XDocument(root).Save(FilePath);
+		}
+
+		static void Set(string key, object value) { Prefs[key] = value; Save(); }
+		static T Get<T>(string key, T defaultValue) { return Prefs.TryGetValue(key, out object v) && v is T t ? t : defaultValue; }
+
+		public static void SetInt(string key, int value) { Set(key, value); }
+		public static void SetFloat(string key, float value) { Set(key, value); }
+		public static void SetString(string key, string value) { Set(key, value ?? ""); }
+		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
+		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
+		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
+		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
+		public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
+		public static void DeleteAll() { Prefs.Clear(); Save(); }
+	}
+
+	public static class Debug
+	{
+		/// <summary>Every logged line ("Error: " / "Warning: " / "Exception: " before those kinds).</summary>
+		public static event Action<string> Logged;
+
+		static void Write(string line) { Console.WriteLine(line); Logged?.Invoke(line); }
+		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
+		public static void Log(object message) { Write(Text(message)); }
+		public static void Log(object message, Object context) { Write(Text(message)); }
+		public static void LogWarning(object message) { Write("Warning: " + Text(message)); }
+		public static void LogError(object message) { Write("Error: " + Text(message)); }
+		public static void LogError(object message, Object context) { Write("Error: " + Text(message)); }
+		public static void LogException(Exception exception) { Write("Exception: " + exception); }
+		public static void DrawRay(Vector3 start, Vector3 dir) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+		public static void DrawLine(Vector3 start, Vector3 end) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void Break() { }
+	}
+}

@@ -1,0 +1,58 @@
+// Stand-in for Unity's immediate-mode GUI and the old GUI components: GUI, GUIStyle, GUIContent,
+// GUIUtility, Event, GUIElement, GUIText, GUITexture. Nothing is drawn; the controls answer as a GUI
+// that nobody touches (a text field keeps its text, a button is not pressed).
+namespace UnityEngine
+{
+	public static class GUI
+	{
+		public static Color color = new Color(1, 1, 1, 1);
+		public static int depth;
+		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return text; }
+		public static void DrawTexture(Rect position, Texture image) { }
+		public static void Label(Rect position, string text, GUIStyle style) { }
+		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
+	}
+
+	public class GUIStyle
+	{
+		public int fontSize;
+		public bool wordWrap;
+		public TextClipping clipping = TextClipping.Overflow;
+	}
+
+	public class GUIContent
+	{
+		public string text = "";
+	}
+
+	public static class GUIUtility
+	{
+		public static void RotateAroundPivot(float angle, Vector2 pivotPoint) { }
+	}
+
+	/// <summary>The GUI event being handled; the host may set `current` before calling OnGUI (a repaint by default).</summary>
+	public class Event
+	{
+		public static Event current = new Event();
+		public EventType type = EventType.Repaint;
+		public Vector2 mousePosition;
+	}
+
+	public class GUIElement : Behaviour { }
+
+	public class GUIText : GUIElement
+	{
+		public string text = "";
+		public Vector2 pixelOffset;
+		Material mat;
+		public Material material { get { return mat ?? (mat = new Material(Shader.Find("GUI/Text Shader"))); } set { mat = value; } }
+	}
+
+	public class GUITexture : GUIElement
+	{
+		public Texture texture;
+	}
+
+	public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8 }
+	public enum TextClipping { Overflow, Clip }
+}
