@@ -25,41 +25,52 @@ public static class Boot
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
 
-		// The first scene. Awake runs as each component is added, so the managers that others
-		// call from their Awake come first; Start runs in the same order, so AudioManager,
-		// OptionsVolume and NewUnlockManager start before UserInfoManager.
-		GameObject camera = new GameObject("GUI Camera");
-		camera.AddComponent<Camera>();
+		// The first scene. Its objects are made inactive and their inspector fields set before they
+		// wake, as Unity loads a scene; they wake in this order, and Start runs in the same order,
+		// so AudioManager, OptionsVolume and NewUnlockManager start before UserInfoManager.
+		GameObject camera = Make("GUI Camera", typeof(Camera));
 		camera.tag = "MainCamera";
-		GameObject audio = new GameObject("AudioManager");
-		AudioManager audioManager = audio.AddComponent<AudioManager>();
+		GameObject audio = Make("AudioManager", typeof(AudioManager), typeof(OptionsVolume));
+		AudioManager audioManager = audio.GetComponent<AudioManager>();
 		foreach (string source in new[] { "FXInstant", "FXRespawn", "Music", "MusicEvent", "FXLoop" })
 			typeof(AudioManager).GetField(source).SetValue(audioManager, audio.AddComponent<AudioSource>());
-		audioManager.MenuMusic = new[] { new AudioClip() };
-		audio.AddComponent<OptionsVolume>().Master = new UnityEngine.Audio.AudioMixer();
-		new GameObject("LanguageManager").AddComponent<LanguageManager>();
-		new GameObject("NewUnlockManager").AddComponent<NewUnlockManager>();
-		GameObject scene = new GameObject("SceneManager");
-		scene.AddComponent<SceneManager>();
-		scene.AddComponent<GraphicProfilesManager>();
-		scene.AddComponent<GameProgressTool>();
-		new GameObject("OnlineSlotManager").AddComponent<OnlineSlotManager>();
-		new GameObject("EnvironmentsManager").AddComponent<EnvironmentsManager>();
-		new GameObject("ProgressionManager").AddComponent<ProgressionManager>();
-		GameObject user = new GameObject("UserInfoManager");
-		user.AddComponent<UserInfoManager>();
-		user.AddComponent<LoginUserManager>();
-		user.AddComponent<Cofres>();
-		user.AddComponent<WeekendTournamentManager>();
-		user.AddComponent<UnityAnalyticsEvents>();
-		user.AddComponent<PromotionalCodes>();
-		user.AddComponent<Purchaser>();
-		new GameObject("LevelsManager").AddComponent<LevelsManager>();
-		new GameObject("NaveSelectionManager").AddComponent<NaveSelectionManager>();
-		new GameObject("PubliVideosManager").AddComponent<PubliVideosManager>();
-		GameObject start = new GameObject("StartPermissions");
-		start.AddComponent<DownloadObbExample>().enabled = false;
-		start.AddComponent<StartPermissions>().cam = camera.GetComponent<Camera>();
+		audioManager.MenuMusic = new[] { Resources.Load<AudioClip>("Music/Menu") };
+		audio.GetComponent<OptionsVolume>().Master = Resources.Load<UnityEngine.Audio.AudioMixer>("Audio/Master");
+		GameObject scene = Make("SceneManager", typeof(SceneManager), typeof(GraphicProfilesManager), typeof(GameProgressTool));
+		GraphicProfilesManager graphics = scene.GetComponent<GraphicProfilesManager>();
+		graphics.LOW.quality = GraphicQuality.Fastest;
+		graphics.MEDIUM.quality = GraphicQuality.Good;
+		graphics.HIGHT.quality = GraphicQuality.Beautiful;
+		graphics.HIGHT.withShadows = true;
+		graphics.ULTRA.quality = GraphicQuality.Fantastic;
+		graphics.ULTRA.withShadows = true;
+		GameObject[] first = {
+			camera, audio,
+			Make("LanguageManager", typeof(LanguageManager)),
+			Make("NewUnlockManager", typeof(NewUnlockManager)),
+			scene,
+			Make("OnlineSlotManager", typeof(OnlineSlotManager)),
+			Make("EnvironmentsManager", typeof(EnvironmentsManager)),
+			Make("ProgressionManager", typeof(ProgressionManager)),
+			Make("UserInfoManager", typeof(UserInfoManager), typeof(LoginUserManager), typeof(Cofres), typeof(WeekendTournamentManager),
+				typeof(UnityAnalyticsEvents), typeof(PromotionalCodes), typeof(Purchaser)),
+			Make("LevelsManager", typeof(LevelsManager)),
+			Make("NaveSelectionManager", typeof(NaveSelectionManager)),
+			Make("PubliVideosManager", typeof(PubliVideosManager)),
+			Make("StartPermissions", typeof(DownloadObbExample), typeof(StartPermissions)) };
+		first[first.Length - 1].GetComponent<DownloadObbExample>().enabled = false;
+		first[first.Length - 1].GetComponent<StartPermissions>().cam = camera.GetComponent<Camera>();
+		foreach (GameObject go in first)
+			go.SetActive(true);
+	}
+
+	static GameObject Make(string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		foreach (Type type in components)
+			go.AddComponent(type);
+		return go;
 	}
 
 	/// <summary>What Unity's scene would hold: the component that starts the scene.</summary>

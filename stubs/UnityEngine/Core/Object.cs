@@ -118,10 +118,33 @@ namespace UnityEngine
 				foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
 					if (need != null && GetComponent(need) == null) AddComponent(need);
 			var c = (Component)Activator.CreateInstance(type, true);
+			SerializedDefaults(c, 0);
 			c.go = this;
 			components.Add(c);
 			if (!isAsset && activeInHierarchy) EngineLoop.Activate(this);
 			return c;
+		}
+
+		/// <summary>As Unity's serializer does for a game script: a serialized field left null gets an
+		/// empty array or list, or a new instance of its [Serializable] class.</summary>
+		static void SerializedDefaults(object target, int depth)
+		{
+			Type type = target.GetType();
+			if (depth > 6 || (type.Namespace != null && type.Namespace.StartsWith("UnityEngine"))) return;
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				Type ft = f.FieldType;
+				if (f.IsInitOnly || f.GetValue(target) != null || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized) continue;
+				if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+				else if (ft.IsClass && ft.IsSerializable && (ft.Namespace == null || !ft.Namespace.StartsWith("System")) && !ft.IsAbstract && !ft.IsGenericType && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft)
+					&& !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+				{
+					object value = Activator.CreateInstance(ft);
+					SerializedDefaults(value, depth + 1);
+					f.SetValue(target, value);
+				}
+			}
 		}
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
