@@ -9,7 +9,7 @@ public partial class UserInfoManager : MonoBehaviour {
 	 */
 
 	/// <summary>
-	/// Sets slot id (the XML writes SlotsInfoClass.id back as the same number).
+	/// Sets a slot's availability, adding the slot the first time.
 	/// </summary>
 	public void UpdateSlot(string slot, bool b)
 	{
