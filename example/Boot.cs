@@ -9,6 +9,7 @@ using UnityEngine;
 public static class Boot
 {
 	public static GameServer.Server Server;
+	static bool profileAtStart;
 
 	public static void Start(string dataFolder, GameServer.Server server = null)
 	{
@@ -16,6 +17,7 @@ public static class Boot
 		Application.dataPath = dataFolder;
 		Application.persistentDataPath = dataFolder;
 		Directory.CreateDirectory(Path.Combine(dataFolder, "XML"));
+		profileAtStart = File.Exists(ProfileFile());
 
 		Server = server ?? new GameServer.Server();
 		WWW.ClearHosts();
@@ -106,7 +108,7 @@ public static class Boot
 	{
 		PlayerInfoClass player = UserInfoManager.Instance.GetPlayerInfo();
 		return "scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name
-			+ "\nprofile: " + ProfileFile() + (File.Exists(ProfileFile()) ? "" : " (not written)")
+			+ "\nprofile: " + ProfileFile() + (profileAtStart ? " (read back)" : File.Exists(ProfileFile()) ? " (written)" : " (not written)")
 			+ "\nplayer: " + player.name + ", kohins " + player.kohins + ", tokens " + player.tokens + ", energy " + player.energy
 			+ "\nuser id: " + PlayerPrefs.GetString("UserID", "");
 	}

@@ -36,6 +36,18 @@ public class StartTests
 	}
 
 	[Fact]
+	public void J01_AnAppOlderThanTheVersionTheServerRequiresStopsAtNotUpdated()
+	{
+		GameServer.Server server = new GameServer.Server();
+		server.versionObligatoria = 2.5f;
+		Boot.Start(NewDataFolder(), server);
+
+		EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "NOTUPDATED", 3000);
+		Assert.Equal("NOTUPDATED", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal(2.5f, PlayerPrefs.GetFloat("VERSIONOBLIGATORIA", -1));
+	}
+
+	[Fact]
 	public void J02_ACurrencyChangeSavedThroughTheGameIsThereAfterASecondStart()
 	{
 		string data = NewDataFolder();
