@@ -1,9 +1,10 @@
 // The host's boot: Unity's part of the program's start, shared by the start command and the tests.
 // It sets the data folder, attaches the server stand-in to the hosts that the game's code names,
 // creates the objects of the first scene with the components that sit on them and their inspector
-// fields, and adds the component that starts each scene the code loads. Nothing more.
+// fields, and loads the view of each scene the code loads. Then it plays the player's input (Command).
 using System;
 using System.IO;
+using System.Text;
 using UnityEngine;
 
 public static class Boot
@@ -24,19 +25,26 @@ public static class Boot
 		foreach (string url in new[] { LoginUserManager._LOGINURL, WeekendTournamentManager._TOURNAMENTINFO, GamedoniaFunctionsManager._CHECKMATCHES, "http://updates.example/" })
 			Server.Attach(new Uri(url).Host);
 
-		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
-		UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
+		EngineLoop.SceneSetup = LoadView;
 
 		// The first scene. Its objects are made inactive and their inspector fields set before they
 		// wake, as Unity loads a scene; they wake in this order, and Start runs in the same order,
 		// so AudioManager, OptionsVolume and NewUnlockManager start before UserInfoManager.
-		GameObject camera = Make("GUI Camera", typeof(Camera));
+		GameObject camera = Make("GUI Camera", typeof(Camera), typeof(DontDestroy));
 		camera.tag = "MainCamera";
-		GameObject audio = Make("AudioManager", typeof(AudioManager), typeof(OptionsVolume));
+		GameObject audio = Make("AudioManager", typeof(AudioManager), typeof(OptionsVolume), typeof(DontDestroy));
 		AudioManager audioManager = audio.GetComponent<AudioManager>();
 		foreach (string source in new[] { "FXInstant", "FXRespawn", "Music", "MusicEvent", "FXLoop" })
 			typeof(AudioManager).GetField(source).SetValue(audioManager, audio.AddComponent<AudioSource>());
-		audioManager.MenuMusic = new[] { Resources.Load<AudioClip>("Music/Menu") };
+		// Every clip list of the inspector: blank clips (EventFX is read by its 21 fixed slots).
+		foreach (System.Reflection.FieldInfo clips in typeof(AudioManager).GetFields())
+			if (clips.FieldType == typeof(AudioClip[]))
+			{
+				AudioClip[] list = new AudioClip[21];
+				for (int i = 0; i < list.Length; i++)
+					list[i] = Resources.Load<AudioClip>("Sounds/" + clips.Name + i);
+				clips.SetValue(audioManager, list);
+			}
 		audio.GetComponent<OptionsVolume>().Master = Resources.Load<UnityEngine.Audio.AudioMixer>("Audio/Master");
 		GameObject scene = Make("SceneManager", typeof(SceneManager), typeof(GraphicProfilesManager), typeof(GameProgressTool));
 		GraphicProfilesManager graphics = scene.GetComponent<GraphicProfilesManager>();
@@ -46,12 +54,27 @@ public static class Boot
 		graphics.HIGHT.withShadows = true;
 		graphics.ULTRA.quality = GraphicQuality.Fantastic;
 		graphics.ULTRA.withShadows = true;
+		// Each profile's resolution caps by screen ratio, by height: 480, 720, 1080 and 1440 lines.
+		GraphicProfile[] profiles = { graphics.LOW, graphics.MEDIUM, graphics.HIGHT, graphics.ULTRA };
+		int[] lines = { 480, 720, 1080, 1440 };
+		for (int i = 0; i < profiles.Length; i++)
+		{
+			profiles[i].maxResolution_16_9 = new Vector2(lines[i] * 16 / 9, lines[i]);
+			profiles[i].maxResolution_16_10 = new Vector2(lines[i] * 16 / 10, lines[i]);
+			profiles[i].maxResolution_3_2 = new Vector2(lines[i] * 3 / 2, lines[i]);
+			profiles[i].maxResolution_4_3 = new Vector2(lines[i] * 4 / 3, lines[i]);
+		}
+		// The league's loading and error messages: a child of the persistent OnlineSlotManager.
+		GameObject online = Make("OnlineSlotManager", typeof(OnlineSlotManager));
+		GameObject messages = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Promotionals/OnlineLoadingAndError"));
+		messages.transform.parent = online.transform;
+		online.GetComponent<OnlineSlotManager>().OnlineMessages = messages.GetComponent<OnlineLoadingAndError>();
 		GameObject[] first = {
 			camera, audio,
 			Make("LanguageManager", typeof(LanguageManager)),
 			Make("NewUnlockManager", typeof(NewUnlockManager)),
 			scene,
-			Make("OnlineSlotManager", typeof(OnlineSlotManager)),
+			online,
 			Make("EnvironmentsManager", typeof(EnvironmentsManager)),
 			Make("ProgressionManager", typeof(ProgressionManager)),
 			Make("UserInfoManager", typeof(UserInfoManager), typeof(LoginUserManager), typeof(Cofres), typeof(WeekendTournamentManager),
@@ -75,28 +98,110 @@ public static class Boot
 		return go;
 	}
 
-	/// <summary>What Unity's scene would hold: the component that starts the scene.</summary>
-	static void OnSceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
+	/// <summary>What Unity's scene would hold: the scene's view file, Views/&lt;scene&gt;.prefab, when there is one.</summary>
+	static void LoadView(string scene)
 	{
-		switch (scene.name)
-		{
-		case "ExternalToInternal":
-			new GameObject("ExternalToInternal").AddComponent<ExternalToInternal>();
-			break;
-		case "Dalremex":
-			AutoLoadMenu load = new GameObject("AutoLoadMenu").AddComponent<AutoLoadMenu>();
-			load.checkVersionApp = true;
-			load.changeScene = "Menu";
-			break;
-		case "Menu":
-			new GameObject("GlobalServerVariablesCheck").AddComponent<GlobalServerVariablesCheck>();
-			break;
-		}
+		string file = Path.Combine(Path.GetDirectoryName(Resources.RootPath), "Views", scene + ".prefab");
+		if (File.Exists(file))
+			EngineLoop.LoadView(file);
+	}
+
+	/// <summary>The start command before the player's input: the first scene, then frames until "Menu" waits for the player.</summary>
+	public static bool StartToMenu(string dataFolder, GameServer.Server server = null)
+	{
+		Start(dataFolder, server);
+		bool menu = RunUntilMenu(3000);
+		Settle();
+		return menu;
 	}
 
 	public static bool RunUntilMenu(int maxFrames)
 	{
 		return EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu", maxFrames);
+	}
+
+	/// <summary>
+	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
+	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;" or "screen".
+	/// Then frames run until the game waits for the player again. Returns what the player reads.
+	/// </summary>
+	public static string Command(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, 2);
+		string arg = words.Length > 1 ? words[1].Trim() : "";
+		switch (words[0])
+		{
+		case "tap":
+			GameObject tapped = GameObject.Find(arg);
+			if (tapped == null)
+				return "nothing to tap: " + arg;
+			foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
+				tapped.SendMessage(message);
+			break;
+		case "type":
+			int split = arg.Length;
+			while (split > 0 && GameObject.Find(arg.Substring(0, split)) == null)
+				split = arg.LastIndexOf(' ', split - 1);
+			if (split <= 0)
+				return "no text field: " + arg;
+			UnityEngine.GUI.Type(GameObject.Find(arg.Substring(0, split)), arg.Substring(split).Trim());
+			break;
+		case "slide":
+			int at = arg.LastIndexOf(' ');
+			GameObject slider = at > 0 ? GameObject.Find(arg.Substring(0, at)) : null;
+			if (slider == null || slider.GetComponent<Collider2D>() == null)
+				return "nothing to slide: " + arg;
+			float x = float.Parse(arg.Substring(at + 1), System.Globalization.CultureInfo.InvariantCulture);
+			Input.touches = new[] { new Touch { position = new Vector2(x * UnityEngine.Screen.width, UnityEngine.Screen.height / 2f), phase = TouchPhase.Moved } };
+			Physics2D.underTouch = slider.GetComponent<Collider2D>();
+			EngineLoop.Frame();
+			Input.touches = new Touch[0];
+			Physics2D.underTouch = null;
+			break;
+		case "wait":
+			EngineLoop.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+			break;
+		case "screen":
+			return Screen();
+		case "":
+			return "";
+		default:
+			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen)";
+		}
+		Settle();
+		return State();
+	}
+
+	/// <summary>Frames until no request or scene change is pending for a second of game time (at most a minute).</summary>
+	public static void Settle()
+	{
+		int idle = 0;
+		for (int i = 0; i < 3600 && idle < 60; i++)
+		{
+			EngineLoop.Frame();
+			idle = EngineLoop.Busy ? 0 : idle + 1;
+		}
+	}
+
+	/// <summary>Each active TextMesh of the scene, with its object's path and text.</summary>
+	public static string Screen()
+	{
+		StringBuilder text = new StringBuilder();
+		foreach (TextMesh mesh in UnityEngine.Object.FindObjectsOfType<TextMesh>())
+		{
+			string path = mesh.name;
+			for (Transform t = mesh.transform.parent; t != null; t = t.parent)
+				path = t.name + "/" + path;
+			text.AppendLine(path + ": " + mesh.text);
+		}
+		return text.ToString() + State();
+	}
+
+	public static string State()
+	{
+		PlayerInfoClass player = UserInfoManager.Instance.GetPlayerInfo();
+		return "[" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "] " + player.name
+			+ ": kohins " + player.kohins + ", tokens " + player.tokens + ", energy " + player.energy;
 	}
 
 	public static string ProfileFile()

@@ -25,7 +25,7 @@ namespace GameServer
 		public List<string> bought = new List<string>();
 	}
 
-	public class Server
+	public partial class Server
 	{
 		public Dictionary<string, User> users = new Dictionary<string, User>();
 		/// <summary>Global values by code, as get_global answers them.</summary>

@@ -28,7 +28,7 @@ namespace UnityEngine
 		public static void Quit() { quitRequested = true; EngineLoop.SendToAll("OnApplicationQuit"); }
 	}
 
-	/// <summary>Kept in &lt;persistentDataPath&gt;/PlayerPrefs.xml, written on every change.</summary>
+	/// <summary>Kept in &lt;persistentDataPath&gt;/PlayerPrefs.xml, written when a value changes.</summary>
 	public static class PlayerPrefs
 	{
 		internal static Dictionary<string, object> cache;
@@ -60,7 +60,7 @@ namespace UnityEngine
 			new XDocument(root).Save(FilePath);
 		}
 
-		static void Set(string key, object value) { Prefs[key] = value; Save(); }
+		static void Set(string key, object value) { if (Prefs.TryGetValue(key, out object old) && old.Equals(value)) return; Prefs[key] = value; Save(); }
 		static T Get<T>(string key, T defaultValue) { return Prefs.TryGetValue(key, out object v) && v is T t ? t : defaultValue; }
 
 		public static void SetInt(string key, int value) { Set(key, value); }

@@ -46,6 +46,9 @@ namespace UnityEngine
 			Broadcast("Update");
 			RunCoroutines(Phase.Update);
 			Broadcast("LateUpdate");
+			foreach (Behaviour b in LiveBehaviours().ToList())
+				if (b.started && b.IsLive && Messages.Has(b, "OnGUI")) { GUI.caller = b.gameObject; Messages.Call(b, "OnGUI"); }
+			GUI.caller = null;
 			currentPhase = Phase.EndOfFrame;
 			RunCoroutines(Phase.EndOfFrame);
 			foreach (var d in destroys.ToArray())
@@ -59,6 +62,12 @@ namespace UnityEngine
 			for (int i = 0; i < maxFrames; i++) { if (done()) return true; Frame(); }
 			return done();
 		}
+
+		/// <summary>True while a web request or a scene change is pending: the game is not yet waiting for the player.</summary>
+		public static bool Busy { get { return requests.Count > 0 || pendingScene != null; } }
+
+		/// <summary>Loads a scene file (the prefab format with a &lt;Scene&gt; root, see Resources.cs): its objects wake as a scene's.</summary>
+		public static void LoadView(string file) { PrefabLoader.LoadScene(file); }
 
 		/// <summary>Switches scene at once (the host's first scene; Unity's LoadScene waits for the end of the frame).</summary>
 		public static void LoadSceneNow(string name)

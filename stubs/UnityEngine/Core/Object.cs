@@ -169,9 +169,10 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value = null) { foreach (Component c in components.ToArray()) if (c is MonoBehaviour m && !c.destroyed) m.Receive(methodName, value); }
 
-		/// <summary>An active object by name, or by path "A/B" from a root object.</summary>
+		/// <summary>An active object by name, or by path "A/B" (from a root object when it starts with "/").</summary>
 		public static GameObject Find(string name)
 		{
+			bool rooted = name.StartsWith("/");
 			string first = name.TrimStart('/'), rest = null;
 			int slash = first.IndexOf('/');
 			if (slash >= 0) { rest = first.Substring(slash + 1); first = first.Substring(0, slash); }
@@ -179,7 +180,7 @@ namespace UnityEngine
 			{
 				if (go.destroyed || !go.activeInHierarchy || go.name != first) continue;
 				if (rest == null) return go;
-				if (slash >= 0 && go.trans.parent != null) continue;
+				if (rooted && go.trans.parent != null) continue;
 				Transform t = go.trans.Find(rest);
 				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 			}

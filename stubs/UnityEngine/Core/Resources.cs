@@ -5,6 +5,7 @@
 //   <path>.prefab                        -> a GameObject (or, asked for a component type, that component of it)
 //   <path>.xml|.txt|.json|.bytes         -> a TextAsset
 //   <path>.png|.jpg                      -> a Texture2D
+//   <path>.ttf                           -> a Font (an empty file: a blank placeholder that an untyped Load finds)
 // Anything else asked for by a type other than Object/GameObject/TextAsset/Component (a Font, Material,
 // AudioClip, Mesh...) is a blank placeholder of that type named after the file. A missing data file or
 // prefab is null, as in Unity. An asset is loaded once and the same object is returned after.
@@ -26,6 +27,9 @@
 //   </GameObject>
 // Fields and properties are set by name, public or not. The position/rotation/scale attributes are the local
 // position, Euler angles and scale. Components are added without Awake: a prefab is an asset; Instantiate wakes the copy.
+// A component's [RequireComponent] types are added when the file does not list them.
+// A scene file (the host's views) has the root element <Scene>: its GameObjects are the scene's root objects,
+// and references inside it are paths from the scene ("GUI MENU/Options").
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -72,6 +76,8 @@ namespace UnityEngine
 				return Cached(file, path, () => new TextAsset(File.ReadAllBytes(file)));
 			if (type.IsAssignableFrom(typeof(Texture2D)) && (file = Existing(path, ".png", ".jpg")) != null)
 				return Cached(file, path, () => { var t = new Texture2D(2, 2); t.LoadImage(File.ReadAllBytes(file)); return t; });
+			if (type.IsAssignableFrom(typeof(Font)) && (file = Existing(path, ".ttf")) != null)
+				return Cached(path + "|" + typeof(Font).FullName, path, () => new Font());
 			if (type == typeof(Object) || type == typeof(GameObject) || type == typeof(TextAsset) || component) return null;
 			return Cached(path + "|" + type.FullName, path, () => (Object)Activator.CreateInstance(type, true));
 		}
@@ -189,6 +195,16 @@ namespace UnityEngine
 			return prefab;
 		}
 
+		/// <summary>A scene file: its root objects, built with every field set, then woken as a loaded scene.</summary>
+		public static void LoadScene(string file)
+		{
+			GameObject scene = Load(file);
+			List<Transform> roots = new List<Transform>(scene.transform.children);
+			foreach (Transform t in roots) t.parent_ = null;
+			foreach (Transform t in roots) EngineLoop.Register(t.gameObject);
+			foreach (Transform t in roots) if (t.gameObject.activeSelf) EngineLoop.Activate(t.gameObject);
+		}
+
 		static GameObject Build(XElement el, Transform parent, List<(Object, XElement)> fields)
 		{
 			var go = new GameObject((string)el.Attribute("name") ?? "GameObject", true);
@@ -212,6 +228,15 @@ namespace UnityEngine
 				}
 				foreach (XElement f in child.Elements("field")) fields.Add((c, f));
 			}
+			foreach (Component c in go.components.ToArray())
+				foreach (RequireComponent r in c.GetType().GetCustomAttributes(typeof(RequireComponent), true))
+					foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+						if (need != null && go.GetComponent(need) == null)
+						{
+							var added = (Component)Activator.CreateInstance(need, true);
+							added.go = go;
+							go.components.Add(added);
+						}
 			return go;
 		}
 

@@ -1,13 +1,24 @@
 // Stand-in for Unity's immediate-mode GUI and the old GUI components: GUI, GUIStyle, GUIContent,
 // GUIUtility, Event, GUIElement, GUIText, GUITexture. Nothing is drawn; the controls answer as a GUI
-// that nobody touches (a text field keeps its text, a button is not pressed).
+// that nobody touches (a text field keeps its text, a button is not pressed), except for the text that the
+// host has the player type into the text field of one object (Type), which that object's next OnGUI gets.
 namespace UnityEngine
 {
 	public static class GUI
 	{
 		public static Color color = new Color(1, 1, 1, 1);
 		public static int depth;
-		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return text; }
+		internal static GameObject caller;
+		static GameObject typedInto;
+		static string typed;
+		/// <summary>For the host: the player types this text into the text field that the object draws in its OnGUI.</summary>
+		public static void Type(GameObject target, string text) { typedInto = target; typed = text; }
+		public static string TextField(Rect position, string text, int maxLength, GUIStyle style)
+		{
+			if (caller == null || caller != typedInto) return text;
+			typedInto = null;
+			return maxLength > 0 && typed.Length > maxLength ? typed.Substring(0, maxLength) : typed;
+		}
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
 		public static bool Button(Rect position, string text, GUIStyle style) { return false; }

@@ -111,7 +111,9 @@ namespace UnityEngine
 	/// <summary>No physics world: nothing is ever hit.</summary>
 	public static class Physics2D
 	{
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return default(RaycastHit2D); }
+		/// <summary>For the host: the 2D collider under the player's finger while a touch lasts (no physics world finds it).</summary>
+		public static Collider2D underTouch;
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return new RaycastHit2D { collider = underTouch }; }
 		public static RaycastHit2D GetRayIntersection(Ray ray, float distance) { return default(RaycastHit2D); }
 	}
 
