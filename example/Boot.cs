@@ -122,7 +122,8 @@ public static class Boot
 
 	/// <summary>
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
-	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;" or "screen".
+	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "swipe &lt;x1&gt; &lt;x2&gt;" (a finger
+	/// dragged over the screen from viewport x1 to x2), "wait &lt;seconds&gt;" or "screen".
 	/// Then frames run until the game waits for the player again. Returns what the player reads.
 	/// </summary>
 	public static string Command(string line)
@@ -158,6 +159,18 @@ public static class Boot
 			Input.touches = new Touch[0];
 			Physics2D.underTouch = null;
 			break;
+		case "swipe":
+			string[] xs = arg.Split(' ');
+			float from = float.Parse(xs[0], System.Globalization.CultureInfo.InvariantCulture) * UnityEngine.Screen.width;
+			float step = (float.Parse(xs[xs.Length - 1], System.Globalization.CultureInfo.InvariantCulture) * UnityEngine.Screen.width - from) / 10f;
+			for (int i = 0; i <= 11; i++)
+			{
+				TouchPhase phase = i == 0 ? TouchPhase.Began : i == 11 ? TouchPhase.Ended : TouchPhase.Moved;
+				Input.touches = new[] { new Touch { position = new Vector2(from + step * Math.Min(i, 10), UnityEngine.Screen.height / 2f), deltaPosition = new Vector2(phase == TouchPhase.Moved ? step : 0f, 0f), phase = phase } };
+				EngineLoop.Frame();
+			}
+			Input.touches = new Touch[0];
+			break;
 		case "wait":
 			EngineLoop.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
 			break;
@@ -166,7 +179,7 @@ public static class Boot
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen)";
+			return "unknown command: " + words[0] + " (tap, type, slide, swipe, wait, screen)";
 		}
 		Settle();
 		return State();

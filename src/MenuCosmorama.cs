@@ -34,9 +34,6 @@ public class MenuCosmorama : MonoBehaviour {
 	private bool blocked;
 	private CameraCosmorama cam;
 
-	//Only the first visit of the session shows the title
-	private static bool introShown;
-
 	private static MenuCosmorama _instance = null;
 	public static MenuCosmorama Instance
 	{
@@ -52,7 +49,7 @@ public class MenuCosmorama : MonoBehaviour {
 
 	/// <summary>
 	/// Back from a campaign race the map opens on the level played; otherwise on the level the
-	/// player reached.
+	/// player reached, behind the title until a level has been chosen.
 	/// </summary>
 	void Start()
 	{
@@ -67,9 +64,8 @@ public class MenuCosmorama : MonoBehaviour {
 		else {
 			actualWorld = UserInfoManager.Instance.GetPlayerInfo().environmentSelected;
 			actualLevel = UserInfoManager.Instance.GetPlayerInfo().levelSelected - 1;
-			state = introShown ? CosmoramaState.WORLD : CosmoramaState.INTRO;
+			state = played != null && played.getUniqueName() != null ? CosmoramaState.WORLD : CosmoramaState.INTRO;
 		}
-		introShown = true;
 		actualWorld = Mathf.Clamp(actualWorld, 0, worlds.Count - 1);
 		actualLevel = Mathf.Clamp(actualLevel, 0, worlds[actualWorld].levels.Count - 1);
 
