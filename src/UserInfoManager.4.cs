@@ -183,6 +183,11 @@ public partial class UserInfoManager : MonoBehaviour {
 						playerInfo.muteSFX = muteSFXAttribute;
 						playerInfo.numCosmoramaWins = numCosmoramaWinsAttribute;
 						playerInfo.numDailyMedals = dailyMedalsAttribute;
+						if(childNode.Attributes.GetNamedItem("dateDailyChallenge") != null)
+						{
+							playerInfo.dateLastDailyChallengeUpdate = childNode.Attributes.GetNamedItem("dateDailyChallenge").Value;
+							playerInfo.lastDailyChallengeCompleted = Convert.ToBoolean(childNode.Attributes.GetNamedItem("dailyChallengeCompleted").Value);
+						}
 						// The whole profile object is replaced, so any field not read above takes
 						// its PlayerInfoClass default.
 						this.playerInfo = playerInfo;

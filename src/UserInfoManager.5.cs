@@ -26,6 +26,7 @@ public partial class UserInfoManager : MonoBehaviour
 			"\" levelSelected=\"" + playerInfo.levelSelected + "\" environmentSelected=\"" + playerInfo.environmentSelected +
             "\" numGoldCosmoramaWins=\"" + playerInfo.numCosmoramaWins +
             "\" dailyMedals=\"" + GetPlayerInfo().numDailyMedals +
+            "\" dateDailyChallenge=\"" + playerInfo.dateLastDailyChallengeUpdate + "\" dailyChallengeCompleted=\"" + playerInfo.lastDailyChallengeCompleted +
 			"\"/>\r\n";
 
         return playerString;

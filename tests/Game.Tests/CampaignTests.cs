@@ -53,11 +53,38 @@ public class CampaignTests
 		SceneManager.Instance.changeScene("DailyChallengeScene");
 		Boot.Settle();
 		int kohins = UserInfoManager.Instance.GetPlayerInfo().kohins;
+		UserInfoManager.Instance.GetPlayerInfo().numDailyMedals = 27;
 		Boot.Command("tap Rewards/Claim/Quad");
 		Assert.Equal(kohins + 1000, UserInfoManager.Instance.GetPlayerInfo().kohins);
 
+		Assert.False(UserInfoManager.Instance.GetEnvironmentAvaliable("3"));
 		Boot.StartToMenu(data);
-		Assert.Equal(3, UserInfoManager.Instance.GetPlayerInfo().numDailyMedals);
+		Assert.Equal(30, UserInfoManager.Instance.GetPlayerInfo().numDailyMedals);
+		Assert.True(UserInfoManager.Instance.GetEnvironmentAvaliable("3"));
 		Assert.True(UserInfoManager.Instance.GetDailyChallengeInfo().isCompleted('H'));
+	}
+
+	[Fact]
+	public void J52_AWinPaysOncePerDifficultyAndDayAndTheDailyDatesAreKeptAcrossAStart()
+	{
+		string data = StartTests.NewDataFolder();
+		Boot.StartToMenu(data);
+		DailyChallengeInfo info = UserInfoManager.Instance.GetDailyChallengeInfo();
+		info.dailyLevel = new LevelDailyChallenge(0, 1, 1, 'E');
+		info.setWinLastMatch(true);
+		Assert.True(info.winLastMatch);
+		info.setWinLastMatch(true);
+		Assert.False(info.winLastMatch);
+
+		info.date = DateTime.Now.AddDays(-1).ToString("yyyyMMdd");
+		Assert.False(info.isCompleted('E'));
+		info.setWinLastMatch(true);
+		Assert.True(info.winLastMatch);
+
+		string date = DateTime.Now.AddMinutes(-30).ToString();
+		UserInfoManager.Instance.UpdateDateDailyChallenge("", date);
+		Boot.Settle();
+		Boot.StartToMenu(data);
+		Assert.Equal(date, UserInfoManager.Instance.GetPlayerInfo().dateLastDailyChallengeUpdate);
 	}
 }
