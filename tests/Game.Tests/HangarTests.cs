@@ -53,4 +53,33 @@ public class HangarTests
 		Assert.True(UserInfoManager.Instance.GetNaveInfo("01").avaliable && UserInfoManager.Instance.GetNaveInfo("3").avaliable);
 		Assert.False(UserInfoManager.Instance.GetNaveInfo("02").avaliable);
 	}
+
+	[Fact]
+	public void J10_ShortOfMoneyOrWithoutTheShipNothingIsBought()
+	{
+		ToHangar(100, 1000);
+		Tap("NavesWindow/1/Quad");
+		Tap("GetItButton/Quad");
+		Assert.True(Active("Hangar/BuyKohinspopup"));
+		Assert.False(Active("Hangar/PopUpBuyWarning"));
+		Tap("BuyKohinspopup/Close/Quad");
+
+		Tap("SkinsTab/Quad");
+		Tap("Skins/1/Quad");
+		Tap("GetItButton/Quad");
+		Assert.Contains("PopUpWarningQuad/ShipsMessage: en 224", Screen());
+		Assert.False(UserInfoManager.Instance.GetNaveInfo("01").skins[1].avaliable);
+
+		Tap("ShipsTab/Quad");
+		Tap("NavesWindow/0/Quad");
+		Tap("SkinsTab/Quad");
+		Tap("Skins/1/Quad");
+		Tap("GetItButton/Quad");
+		Tap("PopUpBuyWarning/YesButton/Quad");
+		Assert.True(UserInfoManager.Instance.GetNaveInfo("00").skins[1].avaliable);
+		Tap("RGBs/2/Quad");
+		Tap("GetItButton/Quad");
+		Assert.True(Active("Hangar/BuyKohinspopup"));
+		Assert.EndsWith("kohins 100, tokens 250, energy 0", Screen().Trim());
+	}
 }
