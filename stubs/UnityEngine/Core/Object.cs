@@ -127,7 +127,7 @@ namespace UnityEngine
 
 		/// <summary>As Unity's serializer does for a game script: a serialized field left null gets an
 		/// empty array or list, or a new instance of its [Serializable] class.</summary>
-		static void SerializedDefaults(object target, int depth)
+		internal static void SerializedDefaults(object target, int depth)
 		{
 			Type type = target.GetType();
 			if (depth > 6 || (type.Namespace != null && type.Namespace.StartsWith("UnityEngine"))) return;

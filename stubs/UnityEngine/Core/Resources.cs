@@ -225,7 +225,7 @@ namespace UnityEngine
 					c = (Component)Activator.CreateInstance(type, true);
 					c.go = go;
 					go.components.Add(c);
-					Serialized(c);
+					GameObject.SerializedDefaults(c, 0);
 				}
 				foreach (XElement f in child.Elements("field")) fields.Add((c, f));
 			}
@@ -239,15 +239,6 @@ namespace UnityEngine
 							go.components.Add(added);
 						}
 			return go;
-		}
-
-		/// <summary>Unity's serializer never leaves a public (or [SerializeField]) list or array of a saved component null: empty.</summary>
-		static void Serialized(Component c)
-		{
-			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
-						f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 		}
 
 		internal static Type FindType(string name)
