@@ -14,11 +14,11 @@ public class CampaignTests
 		CameraCosmorama cam = Camera.main.GetComponent<CameraCosmorama>();
 		Assert.Equal(-1, MenuCosmorama.Instance.GetState());
 
-		Boot.Command("tap MapStart/Quad");
+		Boot.Command("tap TapToStart/Quad");
 		Boot.Command("swipe 0.9 0.1");
 		Assert.Equal(1, MenuCosmorama.Instance.actualWorld);
 		Boot.Command("tap MapPrev/Quad");
-		Boot.Command("tap MapOpen/Quad");
+		Boot.Command("tap Worlds/Quad");
 		Assert.Equal(1, MenuCosmorama.Instance.GetState());
 		Assert.Equal(GameObject.Find("Cosmorama/0").transform.position, cam.target);
 
@@ -28,7 +28,7 @@ public class CampaignTests
 		Assert.Equal(2, MenuCosmorama.Instance.GetState());
 		Assert.Equal(GameObject.Find("0/Levels/1").transform.position, cam.target);
 
-		Assert.StartsWith("[Menu Naves]", Boot.Command("tap PlayWindow/Quad"));
+		Assert.StartsWith("[Menu Naves]", Boot.Command("tap PlayWindow/Play/Quad"));
 		Assert.Equal("0_1", LevelsManager.Instance.getLevelSelected().getUniqueName());
 	}
 
