@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// currencies also come as amount and kind), their tier in desbloqueablesTier, the ship of a skin
 /// in desbloqueables2 and the pieces of a "TrackN" in tracksN. One prize is shown at a time: the
 /// first when the chest opens, the next at each OK (bOK, ButtonScriptQuad); the OK after the last
-/// one sets bFinish.
+/// one sets bFinish. prizeText reads the prize on show.
 /// </summary>
 public class CameraRenderCofre : MonoBehaviour
 {
@@ -18,6 +18,7 @@ public class CameraRenderCofre : MonoBehaviour
 	public int tracksN = 0;
 	public bool bOK = false;
 	public bool bFinish = false;
+	public TextMesh prizeText;
 
 	// The prize on show.
 	public string itemKey = string.Empty;
@@ -56,5 +57,6 @@ public class CameraRenderCofre : MonoBehaviour
 			desbloqueablesTier.Remove(itemKey);
 			desbloqueables2.Remove(itemKey);
 		}
+		prizeText.text = bFinish ? string.Empty : (itemKey + " " + itemType + " " + itemTier + " " + itemNave).Trim();
 	}
 }

@@ -131,7 +131,7 @@ public class Cofres : MonoBehaviour
             }
             else if (cof < cofreRecompensa.ProbKohins + cofreRecompensa.ProbTokens + cofreRecompensa.ProbPista)
             {
-                int uTNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.unlockedTracksBasic.Count - 1);
+                int uTNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.unlockedTracksBasic.Count);
                 // The number of pieces depends on the picked track's own tier, through
                 // tracksPiecesAssignRecompensa.
                 int nValor = tracksPiecesAssignRecompensa(UserInfoManager.Instance.GetTierInfo(UserInfoManager.Instance.unlockedTracksBasic[uTNum]).tier);
@@ -156,7 +156,7 @@ public class Cofres : MonoBehaviour
                 {
                     // The RGB is picked at random from the list of RGBs the player does not own
                     // yet. That list is refreshed by updateUnlockedItemsCofre above.
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedRGBs.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedRGBs.Count);
                     string newRGBname = UserInfoManager.Instance.noUnlockedRGBs[uNum];
                     // The RGB name is read by position: characters 0-1 are the type, character 2
                     // the number and character 3 the price. The number and price must each be one
@@ -223,7 +223,7 @@ public class Cofres : MonoBehaviour
             }
             else
             {
-                int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedRGBs.Count - 1);
+                int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedRGBs.Count);
                 string newRGBname = UserInfoManager.Instance.noUnlockedRGBs[uNum];
                 string typeRGB = newRGBname.Substring(0, 2);
                 string numRGB = newRGBname.Substring(2, 1);
@@ -270,7 +270,7 @@ public class Cofres : MonoBehaviour
             // achievement calls below still run.
             if (UserInfoManager.Instance.areAllAvaliableRGBsUnlocked() == false)
             {
-                int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedRGBs.Count - 1);
+                int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedRGBs.Count);
                 string newRGBname = UserInfoManager.Instance.noUnlockedRGBs[uNum];
                 string typeRGB = newRGBname.Substring(0, 2);
                 string numRGB = newRGBname.Substring(2, 1);
@@ -332,7 +332,7 @@ public class Cofres : MonoBehaviour
             {
                 // The track comes from the basic tracks the player already owns. This list needs
                 // at least one entry.
-                int uTNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.unlockedTracksBasic.Count - 1);
+                int uTNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.unlockedTracksBasic.Count);
                 int nValor = tracksPiecesAssignRecompensa(UserInfoManager.Instance.GetTierInfo(UserInfoManager.Instance.unlockedTracksBasic[uTNum]).tier);
                 addTrackPieces(UserInfoManager.Instance.unlockedTracksBasic[uTNum], nValor);
                 crc.desbloqueables.Add(UserInfoManager.Instance.unlockedTracksBasic[uTNum] + nCofreItem, "TrackN");
@@ -720,9 +720,9 @@ public class Cofres : MonoBehaviour
 
 
 		float s = UnityEngine.Random.Range (0, 100);
-		// This branch is chosen by r, the ship roll above. It tries slots first, then
-		// environments, then assets, and gives 1500 coins when no asset is left.
-		if (r < cofreCosmico.ProbSlot)
+		// It tries slots first, then environments, then assets, and gives 1500 coins when no
+		// asset is left.
+		if (s < cofreCosmico.ProbSlot)
 		{
 			// UnlockFirst…Avaliable both unlocks the item and returns whether it succeeded, so
 			// each call in these conditions can grant one.
@@ -886,7 +886,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsBasicKohins.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsBasicKohins.Count);
                     UserInfoManager.Instance.UnlockNave(UserInfoManager.Instance.noUnlockedShipsBasicKohins[uNum]);
                     crc.desbloqueables.Add(UserInfoManager.Instance.noUnlockedShipsBasicKohins[uNum] + nCofreItem, "Nave");
                     crc.desbloqueablesTier.Add(UserInfoManager.Instance.noUnlockedShipsBasicKohins[uNum] + nCofreItem, "BASIC");
@@ -909,7 +909,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsBasic.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsBasic.Count);
                     UserInfoManager.Instance.UnlockNave(UserInfoManager.Instance.noUnlockedShipsBasic[uNum]);
                     crc.desbloqueables.Add(UserInfoManager.Instance.noUnlockedShipsBasic[uNum] + nCofreItem, "Nave");
                     crc.desbloqueablesTier.Add(UserInfoManager.Instance.noUnlockedShipsBasic[uNum] + nCofreItem, "BASIC");
@@ -936,7 +936,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsRareKohins.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsRareKohins.Count);
                     UserInfoManager.Instance.UnlockNave(UserInfoManager.Instance.noUnlockedShipsRareKohins[uNum]);
                     crc.desbloqueables.Add(UserInfoManager.Instance.noUnlockedShipsRareKohins[uNum] + nCofreItem, "Nave");
                     crc.desbloqueablesTier.Add(UserInfoManager.Instance.noUnlockedShipsRareKohins[uNum] + nCofreItem, "RARE");
@@ -959,7 +959,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsRare.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsRare.Count);
                     UserInfoManager.Instance.UnlockNave(UserInfoManager.Instance.noUnlockedShipsRare[uNum]);
                     crc.desbloqueables.Add(UserInfoManager.Instance.noUnlockedShipsRare[uNum] + nCofreItem, "Nave");
                     crc.desbloqueablesTier.Add(UserInfoManager.Instance.noUnlockedShipsRare[uNum] + nCofreItem, "RARE");
@@ -986,7 +986,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsSpecialKohins.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsSpecialKohins.Count);
                     UserInfoManager.Instance.UnlockNave(UserInfoManager.Instance.noUnlockedShipsSpecialKohins[uNum]);
                     crc.desbloqueables.Add(UserInfoManager.Instance.noUnlockedShipsSpecialKohins[uNum] + nCofreItem, "Nave");
                     crc.desbloqueablesTier.Add(UserInfoManager.Instance.noUnlockedShipsSpecialKohins[uNum] + nCofreItem, "SPECIAL");
@@ -1009,7 +1009,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsSpecial.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsSpecial.Count);
                     UserInfoManager.Instance.UnlockNave(UserInfoManager.Instance.noUnlockedShipsSpecial[uNum]);
                     crc.desbloqueables.Add(UserInfoManager.Instance.noUnlockedShipsSpecial[uNum] + nCofreItem, "Nave");
                     crc.desbloqueablesTier.Add(UserInfoManager.Instance.noUnlockedShipsSpecial[uNum] + nCofreItem, "SPECIAL");
@@ -1040,7 +1040,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsMysticKohins.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsMysticKohins.Count);
                     UserInfoManager.Instance.UnlockNave(UserInfoManager.Instance.noUnlockedShipsMysticKohins[uNum]);
                     crc.desbloqueables.Add(UserInfoManager.Instance.noUnlockedShipsMysticKohins[uNum] + nCofreItem, "Nave");
                     crc.desbloqueablesTier.Add(UserInfoManager.Instance.noUnlockedShipsMysticKohins[uNum] + nCofreItem, "MYSTIC");
@@ -1063,7 +1063,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsMystic.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedShipsMystic.Count);
                     UserInfoManager.Instance.UnlockNave(UserInfoManager.Instance.noUnlockedShipsMystic[uNum]);
                     crc.desbloqueables.Add(UserInfoManager.Instance.noUnlockedShipsMystic[uNum] + nCofreItem, "Nave");
                     crc.desbloqueablesTier.Add(UserInfoManager.Instance.noUnlockedShipsMystic[uNum] + nCofreItem, "MYSTIC");
@@ -1095,7 +1095,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsBasicKohins.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsBasicKohins.Count);
                     // The skin code is read by position: characters 0-1 are the type and character
                     // 2 the colour digit. The reveal key uses the colour plus nCofreItem, and
                     // desbloqueables2 stores the type under the same key.
@@ -1123,7 +1123,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsBasic.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsBasic.Count);
                     string typeNewSkin = UserInfoManager.Instance.noUnlockedSkinsBasic[uNum].Substring(0, 2);
                     string colorNewSkin = UserInfoManager.Instance.noUnlockedSkinsBasic[uNum].Substring(2, 1);
                     UserInfoManager.Instance.UnlockSkin(typeNewSkin, Convert.ToInt32(colorNewSkin));
@@ -1150,7 +1150,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsRareKohins.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsRareKohins.Count);
                     string typeNewSkin = UserInfoManager.Instance.noUnlockedSkinsRareKohins[uNum].Substring(0, 2);
                     string colorNewSkin = UserInfoManager.Instance.noUnlockedSkinsRareKohins[uNum].Substring(2, 1);
                     UserInfoManager.Instance.UnlockSkin(typeNewSkin, Convert.ToInt32(colorNewSkin));
@@ -1174,7 +1174,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsRare.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsRare.Count);
                     string typeNewSkin = UserInfoManager.Instance.noUnlockedSkinsRare[uNum].Substring(0, 2);
                     string colorNewSkin = UserInfoManager.Instance.noUnlockedSkinsRare[uNum].Substring(2, 1);
                     UserInfoManager.Instance.UnlockSkin(typeNewSkin, Convert.ToInt32(colorNewSkin));
@@ -1201,7 +1201,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsSpecialKohins.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsSpecialKohins.Count);
                     string typeNewSkin = UserInfoManager.Instance.noUnlockedSkinsSpecialKohins[uNum].Substring(0, 2);
                     string colorNewSkin = UserInfoManager.Instance.noUnlockedSkinsSpecialKohins[uNum].Substring(2, 1);
                     UserInfoManager.Instance.UnlockSkin(typeNewSkin, Convert.ToInt32(colorNewSkin));
@@ -1224,7 +1224,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsSpecial.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsSpecial.Count);
                     string typeNewSkin = UserInfoManager.Instance.noUnlockedSkinsSpecial[uNum].Substring(0, 2);
                     string colorNewSkin = UserInfoManager.Instance.noUnlockedSkinsSpecial[uNum].Substring(2, 1);
                     UserInfoManager.Instance.UnlockSkin(typeNewSkin, Convert.ToInt32(colorNewSkin));
@@ -1254,7 +1254,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsMysticKohins.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsMysticKohins.Count);
                     string typeNewSkin = UserInfoManager.Instance.noUnlockedSkinsMysticKohins[uNum].Substring(0, 2);
                     string colorNewSkin = UserInfoManager.Instance.noUnlockedSkinsMysticKohins[uNum].Substring(2, 1);
                     UserInfoManager.Instance.UnlockSkin(typeNewSkin, Convert.ToInt32(colorNewSkin));
@@ -1277,7 +1277,7 @@ public class Cofres : MonoBehaviour
                 }
                 else
                 {
-                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsMystic.Count - 1);
+                    int uNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.noUnlockedSkinsMystic.Count);
                     string typeNewSkin = UserInfoManager.Instance.noUnlockedSkinsMystic[uNum].Substring(0, 2);
                     string colorNewSkin = UserInfoManager.Instance.noUnlockedSkinsMystic[uNum].Substring(2, 1);
                     UserInfoManager.Instance.UnlockSkin(typeNewSkin, Convert.ToInt32(colorNewSkin));
@@ -1316,7 +1316,7 @@ public class Cofres : MonoBehaviour
 						tier = "rare";
 					}else
 					{
-						int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.unlockedTracksBasic.Count - 1);
+						int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.unlockedTracksBasic.Count);
 						int nValor = tracksPiecesAssign(UserInfoManager.Instance.GetTierInfo(UserInfoManager.Instance.unlockedTracksBasic[uTNum]).tier);
 						addTrackPieces (UserInfoManager.Instance.unlockedTracksBasic [uTNum], nValor);
 						crc.desbloqueables.Add (UserInfoManager.Instance.unlockedTracksBasic [uTNum] + nCofreItem, "TrackN");
@@ -1327,7 +1327,7 @@ public class Cofres : MonoBehaviour
 				}
 				else
 				{
-					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksBasicKohins.Count - 1);
+					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksBasicKohins.Count);
 					unlockTrack (UserInfoManager.Instance.noUnlockedTracksBasicKohins [uTNum]);
 					addTrackPieces( UserInfoManager.Instance.noUnlockedTracksBasicKohins [uTNum], 2);
 					crc.desbloqueables.Add (UserInfoManager.Instance.noUnlockedTracksBasicKohins [uTNum] + nCofreItem, "Track");
@@ -1345,7 +1345,7 @@ public class Cofres : MonoBehaviour
 						tier = "rare";
 					}else
 					{
-						int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.unlockedTracksBasic.Count - 1);
+						int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.unlockedTracksBasic.Count);
 						int nValor = tracksPiecesAssign(UserInfoManager.Instance.GetTierInfo(UserInfoManager.Instance.unlockedTracksBasic[uTNum]).tier);
 						addTrackPieces (UserInfoManager.Instance.unlockedTracksBasic [uTNum], nValor);
 						crc.desbloqueables.Add (UserInfoManager.Instance.unlockedTracksBasic [uTNum] + nCofreItem, "TrackN");
@@ -1356,7 +1356,7 @@ public class Cofres : MonoBehaviour
 				}
 				else
 				{
-					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksBasic.Count - 1);
+					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksBasic.Count);
 					unlockTrack (UserInfoManager.Instance.noUnlockedTracksBasic [uTNum]);
 					addTrackPieces( UserInfoManager.Instance.noUnlockedTracksBasic [uTNum], 2);
 					crc.desbloqueables.Add (UserInfoManager.Instance.noUnlockedTracksBasic [uTNum] + nCofreItem, "Track");
@@ -1378,7 +1378,7 @@ public class Cofres : MonoBehaviour
 						tier = "special";
 					}else
 					{
-						int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.unlockedTracksRare.Count - 1);
+						int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.unlockedTracksRare.Count);
 						int nValor = tracksPiecesAssign(UserInfoManager.Instance.GetTierInfo(UserInfoManager.Instance.unlockedTracksRare[uTNum]).tier);
 						addTrackPieces (UserInfoManager.Instance.unlockedTracksRare [uTNum], nValor);
 						crc.desbloqueables.Add (UserInfoManager.Instance.unlockedTracksRare [uTNum] + nCofreItem, "TrackN");
@@ -1392,7 +1392,7 @@ public class Cofres : MonoBehaviour
 				}
 				else
 				{
-					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksRareKohins.Count - 1);
+					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksRareKohins.Count);
 					unlockTrack (UserInfoManager.Instance.noUnlockedTracksRareKohins [uTNum]);
 					addTrackPieces( UserInfoManager.Instance.noUnlockedTracksRareKohins [uTNum], 2);
 					crc.desbloqueables.Add (UserInfoManager.Instance.noUnlockedTracksRareKohins [uTNum] + nCofreItem, "Track");
@@ -1410,7 +1410,7 @@ public class Cofres : MonoBehaviour
 						tier = "special";
 					}else
 					{
-						int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.unlockedTracksRare.Count - 1);
+						int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.unlockedTracksRare.Count);
 						int nValor = tracksPiecesAssign(UserInfoManager.Instance.GetTierInfo(UserInfoManager.Instance.unlockedTracksRare[uTNum]).tier);
 						addTrackPieces (UserInfoManager.Instance.unlockedTracksRare [uTNum], nValor);
 						crc.desbloqueables.Add (UserInfoManager.Instance.unlockedTracksRare [uTNum] + nCofreItem, "TrackN");
@@ -1421,7 +1421,7 @@ public class Cofres : MonoBehaviour
 				}
 				else
 				{
-					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksRare.Count - 1);
+					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksRare.Count);
 					unlockTrack (UserInfoManager.Instance.noUnlockedTracksRare [uTNum]);
 					addTrackPieces( UserInfoManager.Instance.noUnlockedTracksRare [uTNum], 2);
 					crc.desbloqueables.Add (UserInfoManager.Instance.noUnlockedTracksRare [uTNum] + nCofreItem, "Track");
@@ -1444,7 +1444,7 @@ public class Cofres : MonoBehaviour
 					}
                     else
                     {
-                        int uTNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.unlockedTracksSpecial.Count - 1);
+                        int uTNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.unlockedTracksSpecial.Count);
                         int nValor = tracksPiecesAssign(UserInfoManager.Instance.GetTierInfo(UserInfoManager.Instance.unlockedTracksSpecial[uTNum]).tier);
                         addTrackPieces(UserInfoManager.Instance.unlockedTracksSpecial[uTNum], nValor);
                         crc.desbloqueables.Add(UserInfoManager.Instance.unlockedTracksSpecial[uTNum] + nCofreItem, "TrackN");
@@ -1455,7 +1455,7 @@ public class Cofres : MonoBehaviour
 				}
 				else
 				{
-					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksSpecialKohins.Count - 1);
+					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksSpecialKohins.Count);
 					unlockTrack (UserInfoManager.Instance.noUnlockedTracksSpecialKohins [uTNum]);
 					addTrackPieces( UserInfoManager.Instance.noUnlockedTracksSpecialKohins [uTNum], 2);
 					crc.desbloqueables.Add (UserInfoManager.Instance.noUnlockedTracksSpecialKohins [uTNum] + nCofreItem, "Track");
@@ -1474,7 +1474,7 @@ public class Cofres : MonoBehaviour
 					}
                     else
                     {
-                        int uTNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.unlockedTracksSpecial.Count - 1);
+                        int uTNum = UnityEngine.Random.Range(0, UserInfoManager.Instance.unlockedTracksSpecial.Count);
                         int nValor = tracksPiecesAssign(UserInfoManager.Instance.GetTierInfo(UserInfoManager.Instance.unlockedTracksSpecial[uTNum]).tier);
                         addTrackPieces(UserInfoManager.Instance.unlockedTracksSpecial[uTNum], nValor);
                         crc.desbloqueables.Add(UserInfoManager.Instance.unlockedTracksSpecial[uTNum] + nCofreItem, "TrackN");
@@ -1485,7 +1485,7 @@ public class Cofres : MonoBehaviour
 				}
 				else
 				{
-					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksSpecial.Count - 1);
+					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksSpecial.Count);
 					unlockTrack (UserInfoManager.Instance.noUnlockedTracksSpecial [uTNum]);
 					addTrackPieces( UserInfoManager.Instance.noUnlockedTracksSpecial [uTNum], 2);
 					crc.desbloqueables.Add (UserInfoManager.Instance.noUnlockedTracksSpecial [uTNum] + nCofreItem, "Track");
@@ -1504,7 +1504,7 @@ public class Cofres : MonoBehaviour
 				{
 					// Mystic never upgrades. It needs at least one owned mystic track when no new
 					// one is left.
-					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.unlockedTracksMystic.Count - 1);
+					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.unlockedTracksMystic.Count);
 					int nValor = tracksPiecesAssign(UserInfoManager.Instance.GetTierInfo(UserInfoManager.Instance.unlockedTracksMystic[uTNum]).tier);
 					addTrackPieces (UserInfoManager.Instance.unlockedTracksMystic [uTNum], nValor);
 					crc.desbloqueables.Add (UserInfoManager.Instance.unlockedTracksMystic [uTNum] + nCofreItem, "TrackN");
@@ -1514,7 +1514,7 @@ public class Cofres : MonoBehaviour
                 }
 				else
 				{
-					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksMysticKohins.Count - 1);
+					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksMysticKohins.Count);
 					unlockTrack (UserInfoManager.Instance.noUnlockedTracksMysticKohins [uTNum]);
 					addTrackPieces( UserInfoManager.Instance.noUnlockedTracksMysticKohins [uTNum], 2);
 					crc.desbloqueables.Add (UserInfoManager.Instance.noUnlockedTracksMysticKohins [uTNum] + nCofreItem, "Track");
@@ -1527,7 +1527,7 @@ public class Cofres : MonoBehaviour
 			{
 				if (UserInfoManager.Instance.noUnlockedTracksMystic.Count == 0)
 				{
-					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.unlockedTracksMystic.Count - 1);
+					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.unlockedTracksMystic.Count);
 					int nValor = tracksPiecesAssign(UserInfoManager.Instance.GetTierInfo(UserInfoManager.Instance.unlockedTracksMystic[uTNum]).tier);
 					addTrackPieces (UserInfoManager.Instance.unlockedTracksMystic [uTNum], nValor);
 					crc.desbloqueables.Add (UserInfoManager.Instance.unlockedTracksMystic [uTNum] + nCofreItem, "TrackN");
@@ -1537,7 +1537,7 @@ public class Cofres : MonoBehaviour
 				}
 				else
 				{
-					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksMystic.Count - 1);
+					int uTNum = UnityEngine.Random.Range (0, UserInfoManager.Instance.noUnlockedTracksMystic.Count);
 					unlockTrack (UserInfoManager.Instance.noUnlockedTracksMystic [uTNum]);
 					addTrackPieces( UserInfoManager.Instance.noUnlockedTracksMystic [uTNum], 2);
 					crc.desbloqueables.Add (UserInfoManager.Instance.noUnlockedTracksMystic [uTNum] + nCofreItem, "Track");
