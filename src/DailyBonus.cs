@@ -19,9 +19,9 @@ public class DailyBonus : MonoBehaviour {
 
 	private bool neverDaily = true;
 
-	// Use this for initialization
+	// The panel is part of the menu: it decides when the menu opens whether to show.
 	void Start () {
-
+		checkDailyRewards ();
 	}
 
 	/// <summary>
