@@ -485,6 +485,7 @@ public partial class UserInfoManager : MonoBehaviour{
 	}
 
 	void Update(){
+		updateEnergyTime();
 		// The upload waits until the user is logged in; the flag stays set, and Update checks
 		// again every frame until then. It is cleared right after the coroutine starts, not after
 		// the upload succeeds.

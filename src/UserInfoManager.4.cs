@@ -130,9 +130,9 @@ public partial class UserInfoManager : MonoBehaviour {
 						string dateDailyAwardAttribute=Convert.ToString(childNode.Attributes.GetNamedItem("dateDailyAward").Value);
 						bool superDailyAwardAttribute=Convert.ToBoolean(childNode.Attributes.GetNamedItem("superDailyAward").Value);
 						string dateEnergyAttribute=Convert.ToString(childNode.Attributes.GetNamedItem("dateEnergy").Value);
-						// Stored energy is forced into 0..2 whatever the file says, so 5 loads as
-						// 2 and -1 loads as 0.
-						int energyAttribute=Mathf.Clamp(Convert.ToInt32(childNode.Attributes.GetNamedItem("energy").Value), 0, 2);
+						// Stored energy is kept within the five points the GUI counts, so 7 loads
+						// as 5 and -1 loads as 0.
+						int energyAttribute=Mathf.Clamp(Convert.ToInt32(childNode.Attributes.GetNamedItem("energy").Value), 0, 5);
 						bool bTutorial1Attribute=Convert.ToBoolean(childNode.Attributes.GetNamedItem("bTutorial1").Value);
 						bool bTutorial2Attribute=Convert.ToBoolean(childNode.Attributes.GetNamedItem("bTutorial2").Value);
 						bool bTutorialEditorAttribute=Convert.ToBoolean(childNode.Attributes.GetNamedItem("bTutorialEditor").Value);
@@ -167,6 +167,7 @@ public partial class UserInfoManager : MonoBehaviour {
 						playerInfo.dateLastDailyAward = dateDailyAwardAttribute;
 						playerInfo.superDailyAward = superDailyAwardAttribute;
 						playerInfo.dateLastEnergy = dateEnergyAttribute;
+						elapsedEnergyTime = DateTime.Now - Convert.ToDateTime(dateEnergyAttribute);
 						playerInfo.energy = energyAttribute;
 						playerInfo.bTutorial1 = bTutorial1Attribute;
 						playerInfo.bTutorial2 = bTutorial2Attribute;

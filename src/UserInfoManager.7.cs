@@ -447,6 +447,34 @@ public partial class UserInfoManager : MonoBehaviour {
 	}
 
 	/*
+	 *	Energia: un punto cada 30 minutos, hasta los cinco que cuenta EnergyGUI
+	 */
+
+	public const int MAX_ENERGY = 5;
+	public const int ENERGY_POINT_SECONDS = 30*60;
+
+	/// <summary>
+	/// Each frame: below five points the time since the last point (elapsedEnergyTime, which EnergyTime
+	/// counts down; at load the time since dateLastEnergy) grows with the game's clock, and every 30
+	/// minutes of it gives a point. At five points it waits, and the next point counts from when energy
+	/// drops below five.
+	/// </summary>
+	private void updateEnergyTime()
+	{
+		if (playerInfo.energy >= MAX_ENERGY){
+			elapsedEnergyTime = TimeSpan.Zero;
+			playerInfo.dateLastEnergy = DateTime.Now.ToString();
+			return;
+		}
+		elapsedEnergyTime += TimeSpan.FromSeconds(Time.unscaledDeltaTime);
+		if (elapsedEnergyTime.TotalSeconds >= ENERGY_POINT_SECONDS){
+			elapsedEnergyTime -= TimeSpan.FromSeconds(ENERGY_POINT_SECONDS);
+			playerInfo.dateLastEnergy = (DateTime.Now - elapsedEnergyTime).ToString();
+			UpdatePlayerEnergy(playerInfo.name, true, 1);
+		}
+	}
+
+	/*
 	 *	Premio diario y reto diario
 	 */
 
