@@ -168,7 +168,6 @@ public class PubliVideosManager : MonoBehaviour
                     // through CallMethod when the ad ends.
                     callback = myMethodName;
                     vp.ShowVideo();
-                    UserInfoManager.Instance.AddEnergyVideo();
                     UserInfoManager.Instance.GetComponent<UnityAnalyticsEvents>().videoWatched(methodString);
                     return;
                 }
@@ -180,7 +179,6 @@ public class PubliVideosManager : MonoBehaviour
         if (bAutoPass) // Toolbar controls 
         {
             callback = myMethodName;
-            UserInfoManager.Instance.AddEnergyVideo();
             CallMethod();
         }
         else // Juego circuito controls 
