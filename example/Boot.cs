@@ -81,6 +81,7 @@ public static class Boot
 			Make("LevelsManager", typeof(LevelsManager)),
 			Make("NaveSelectionManager", typeof(NaveSelectionManager)),
 			Make("PubliVideosManager", typeof(PubliVideosManager)),
+			Make("NotificationsManager", typeof(NotificationsManager)),
 			Make("StartPermissions", typeof(DownloadObbExample), typeof(StartPermissions)) };
 		first[first.Length - 1].GetComponent<DownloadObbExample>().enabled = false;
 		first[first.Length - 1].GetComponent<StartPermissions>().cam = camera.GetComponent<Camera>();
