@@ -33,6 +33,24 @@ public class CampaignTests
 	}
 
 	[Fact]
+	public void J50_TheFourthLevelFirstOffersTheShipsPopUpWhoseButtonPlaysIt()
+	{
+		Boot.StartToMenu(StartTests.NewDataFolder());
+		foreach (string level in new[] { "0_1", "0_2", "0_3" })
+			UserInfoManager.Instance.UpdateLevel(level, 0, 40f);
+		SceneManager.Instance.changeScene("Menu");
+		Boot.Settle();
+		Boot.Command("tap TapToStart/Quad");
+		Boot.Command("tap Worlds/Quad");
+		Boot.Command("tap 0/Levels/4/LevelButton(Clone)/Quad");
+		Assert.StartsWith("[Menu]", Boot.Command("tap 0/Levels/4/LevelButton(Clone)/Quad"));
+		Assert.True(UserInfoManager.Instance.GetPlayerInfo().bTutorial2);
+
+		Assert.StartsWith("[Menu Naves]", Boot.Command("tap PopUpNaves/SkipLevel/Quad"));
+		Assert.Equal("0_4", LevelsManager.Instance.getLevelSelected().getUniqueName());
+	}
+
+	[Fact]
 	public void J52_TheDailyChallengePlaysItsLevelAndItsPrizeAndMedalsAreKept()
 	{
 		string data = StartTests.NewDataFolder();
