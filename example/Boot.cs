@@ -122,7 +122,8 @@ public static class Boot
 
 	/// <summary>
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
-	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;" or "screen".
+	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "enter &lt;trigger&gt;" (the player's
+	/// ship crosses a track trigger), "wait &lt;seconds&gt;" or "screen".
 	/// Then frames run until the game waits for the player again. Returns what the player reads.
 	/// </summary>
 	public static string Command(string line)
@@ -158,6 +159,23 @@ public static class Boot
 			Input.touches = new Touch[0];
 			Physics2D.underTouch = null;
 			break;
+		case "enter":
+			// No physics world: the host delivers what it would when the player's ship crosses a
+			// track trigger: the ship there, OnTriggerEnter on both, a frame, OnTriggerExit on both.
+			GameObject trigger = GameObject.Find(arg);
+			Racer player = RacerManager.Instance.getRacer(0);
+			if (trigger == null || trigger.GetComponent<Collider>() == null || player == null)
+				return "no trigger to enter: " + arg;
+			GameObject ship = player.getVehicle();
+			ship.transform.position = trigger.transform.position;
+			ship.transform.rotation = trigger.transform.rotation;
+			foreach (string message in new[] { "OnTriggerEnter", "OnTriggerExit" })
+			{
+				ship.SendMessage(message, trigger.GetComponent<Collider>());
+				trigger.SendMessage(message, ship.GetComponent<Collider>());
+				EngineLoop.Frame();
+			}
+			break;
 		case "wait":
 			EngineLoop.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
 			break;
@@ -166,7 +184,7 @@ public static class Boot
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen)";
+			return "unknown command: " + words[0] + " (tap, type, slide, enter, wait, screen)";
 		}
 		Settle();
 		return State();

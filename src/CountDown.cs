@@ -11,11 +11,13 @@ public class CountDown : MonoBehaviour {
 	
 		time-=Time.deltaTime;
 
-		// While the animation plays and the game has not started, a new coroutine is started every
-		// frame.
+		// Once the animation plays and the game has not started, the start is scheduled once: the
+		// script disables itself and its coroutine runs on.
 		if (GetComponent<Animation> ().isPlaying == true) {
-			if(GameRulesManager.Instance.rules.isGameStart()==false)
+			if(GameRulesManager.Instance.rules.isGameStart()==false) {
 				StartCoroutine (WaitForTimeAndDestroy (3,4));
+				enabled = false;
+			}
 		}
 	}
 	
