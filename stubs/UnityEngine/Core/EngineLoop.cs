@@ -128,10 +128,12 @@ namespace UnityEngine
 			}
 		}
 
+		// A script destroyed (at the end of this frame) before its Start never starts, as in Unity.
 		static void RunStarts()
 		{
 			foreach (Behaviour b in LiveBehaviours().ToList())
-				if (b.awoken && !b.started && b.IsLive) { b.started = true; Messages.Call(b, "Start"); }
+				if (b.awoken && !b.started && b.IsLive && !destroys.Any(d => d.at <= Time.time && (d.obj == b || d.obj == b.gameObject)))
+				{ b.started = true; Messages.Call(b, "Start"); }
 		}
 
 		static void Broadcast(string message)
