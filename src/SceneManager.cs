@@ -385,6 +385,9 @@ public class SceneManager : MonoBehaviour {
 		{
 			completedLevel = false;
 		}
+		// A circuit is built by the scene that shows it (editor, race) with that scene's triggers;
+		// it is taken down with them, so the next scene builds its own.
+		TracksManager.Instance.clearCircuitTracks();
 		LoadScene(scene);
 	}
 }
