@@ -122,7 +122,8 @@ public static class Boot
 
 	/// <summary>
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
-	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;" or "screen".
+	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "tapat &lt;object&gt; &lt;x&gt; &lt;z&gt;"
+	/// (a click on its 3D collider at world x, z), "wait &lt;seconds&gt;" or "screen".
 	/// Then frames run until the game waits for the player again. Returns what the player reads.
 	/// </summary>
 	public static string Command(string line)
@@ -137,6 +138,23 @@ public static class Boot
 				return "nothing to tap: " + arg;
 			foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
 				tapped.SendMessage(message);
+			UnityEngine.GUI.Press(tapped);
+			break;
+		case "tapat":
+			string[] at3 = arg.Split(' ');
+			GameObject board = at3.Length > 2 ? GameObject.Find(string.Join(" ", at3, 0, at3.Length - 2)) : null;
+			if (board == null || board.GetComponent<Collider>() == null)
+				return "nothing to tap at: " + arg;
+			// The mouse moves over the collider at that point for a frame, then clicks there.
+			Collider.underMouse = board.GetComponent<Collider>();
+			Collider.mousePoint = new Vector3(float.Parse(at3[at3.Length - 2], System.Globalization.CultureInfo.InvariantCulture),
+				board.transform.position.y, float.Parse(at3[at3.Length - 1], System.Globalization.CultureInfo.InvariantCulture));
+			EngineLoop.Frame();
+			Input.SetKey(KeyCode.Mouse0, true);
+			EngineLoop.Frame();
+			Input.SetKey(KeyCode.Mouse0, false);
+			EngineLoop.Frame();
+			Collider.underMouse = null;
 			break;
 		case "type":
 			int split = arg.Length;
@@ -166,9 +184,10 @@ public static class Boot
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen)";
+			return "unknown command: " + words[0] + " (tap, type, slide, tapat, wait, screen)";
 		}
 		Settle();
+		UnityEngine.GUI.Press(null);
 		return State();
 	}
 

@@ -53,7 +53,7 @@ public class EnvironmentAssetSelection : MonoBehaviour
         {
 			// Extras cycle through the list, e.g. 3 extras over 5 spots gives 0,1,2,0,1; an empty
 			// extra list throws here.
-			int a = (j) % extra_obj.Count;
+			int a = (j++) % extra_obj.Count;
 			GameObject inst_obj = Instantiate(extra_obj[a], t.position, t.rotation) as GameObject;
 			inst_obj.transform.localScale *= 10f;
             inst_obj.transform.parent = t;

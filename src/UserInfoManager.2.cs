@@ -147,9 +147,9 @@ public partial class UserInfoManager : MonoBehaviour{
 	{
 		if (environmentsInfo.ContainsKey(idEnv)){
 			
-			// Returns the asset at idAsset+1 when Count >= idAsset. For example, with 3 assets and
-			// idAsset 3 this reads index 4.
-			if (environmentsInfo[idEnv].assets.Count>=idAsset)
+			// Asset idAsset is entry idAsset+1 (entry 0 is the environment's own); an asset the
+			// profile has no entry for is not available.
+			if (environmentsInfo[idEnv].assets.Count>idAsset+1)
 			{
 				return environmentsInfo[idEnv].assets[idAsset+1].avaliable;
 			} else {

@@ -1,7 +1,8 @@
 // Stand-in for Unity's immediate-mode GUI and the old GUI components: GUI, GUIStyle, GUIContent,
 // GUIUtility, Event, GUIElement, GUIText, GUITexture. Nothing is drawn; the controls answer as a GUI
 // that nobody touches (a text field keeps its text, a button is not pressed), except for the text that the
-// host has the player type into the text field of one object (Type), which that object's next OnGUI gets.
+// host has the player type into the text field of one object (Type), which that object's next OnGUI gets,
+// and the button that the player presses in one object's OnGUI (Press).
 namespace UnityEngine
 {
 	public static class GUI
@@ -11,6 +12,7 @@ namespace UnityEngine
 		internal static GameObject caller;
 		static GameObject typedInto;
 		static string typed;
+		static GameObject pressed;
 		/// <summary>For the host: the player types this text into the text field that the object draws in its OnGUI.</summary>
 		public static void Type(GameObject target, string text) { typedInto = target; typed = text; }
 		public static string TextField(Rect position, string text, int maxLength, GUIStyle style)
@@ -21,9 +23,17 @@ namespace UnityEngine
 		}
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
-		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
+		/// <summary>For the host: the player presses the button that the object draws in its OnGUI (null: none).</summary>
+		public static void Press(GameObject target) { pressed = target; }
+		public static bool Button(Rect position, string text, GUIStyle style)
+		{
+			if (caller == null || caller != pressed) return false;
+			pressed = null;
+			return true;
+		}
 	}
 
+	[System.Serializable]
 	public class GUIStyle
 	{
 		public int fontSize;

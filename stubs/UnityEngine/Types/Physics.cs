@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics: Rigidbody, the colliders, Collision, raycast results, Physics and Physics2D.
-// There is no physics world: bodies and colliders keep their fields, raycasts hit nothing, and the host
+// There is no physics world: bodies and colliders keep their fields, raycasts hit nothing (but the collider
+// that the host puts under the mouse), and the host
 // delivers OnTriggerEnter/OnCollisionEnter (with a Collision it builds) itself when a job needs them.
 using System;
 
@@ -27,7 +28,18 @@ namespace UnityEngine
 		public bool enabled = true;
 		/// <summary>World-space box around the collider's shape.</summary>
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
+		/// <summary>For the host: the collider under the mouse and the world point the mouse is at on it (no physics world finds them).</summary>
+		public static Collider underMouse;
+		public static Vector3 mousePoint;
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = default(RaycastHit);
+			if (underMouse != this) return false;
+			hitInfo.point = mousePoint;
+			hitInfo.collider = this;
+			hitInfo.distance = Vector3.Distance(ray.origin, mousePoint);
+			return true;
+		}
 
 		// The box around the given local points placed in the world by the transform.
 		protected Bounds WorldBounds(Vector3[] points)
