@@ -202,18 +202,24 @@ public static class Boot
 		}
 	}
 
-	/// <summary>Each active TextMesh of the scene, with its object's path and text.</summary>
+	/// <summary>Each active TextMesh of the scene and each label drawn on the screen (OnGUI), with its object's path and text.</summary>
 	public static string Screen()
 	{
 		StringBuilder text = new StringBuilder();
 		foreach (TextMesh mesh in UnityEngine.Object.FindObjectsOfType<TextMesh>())
-		{
-			string path = mesh.name;
-			for (Transform t = mesh.transform.parent; t != null; t = t.parent)
-				path = t.name + "/" + path;
-			text.AppendLine(path + ": " + mesh.text);
-		}
+			text.AppendLine(PathOf(mesh.transform) + ": " + mesh.text);
+		foreach (var label in UnityEngine.GUI.labels)
+			if (label.Key)
+				text.AppendLine(PathOf(label.Key.transform) + ": " + label.Value);
 		return text.ToString() + State();
+	}
+
+	static string PathOf(Transform transform)
+	{
+		string path = transform.name;
+		for (Transform t = transform.parent; t != null; t = t.parent)
+			path = t.name + "/" + path;
+		return path;
 	}
 
 	public static string State()

@@ -46,6 +46,7 @@ namespace UnityEngine
 			Broadcast("Update");
 			RunCoroutines(Phase.Update);
 			Broadcast("LateUpdate");
+			GUI.labels.Clear();
 			foreach (Behaviour b in LiveBehaviours().ToList())
 				if (b.started && b.IsLive && Messages.Has(b, "OnGUI")) { GUI.caller = b.gameObject; Messages.Call(b, "OnGUI"); }
 			GUI.caller = null;

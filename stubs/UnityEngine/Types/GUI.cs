@@ -2,7 +2,7 @@
 // GUIUtility, Event, GUIElement, GUIText, GUITexture. Nothing is drawn; the controls answer as a GUI
 // that nobody touches (a text field keeps its text, a button is not pressed), except for the text that the
 // host has the player type into the text field of one object (Type), which that object's next OnGUI gets,
-// and the button that the player presses in one object's OnGUI (Press).
+// and the button that the player presses in one object's OnGUI (Press). Labels drawn are kept for the host.
 namespace UnityEngine
 {
 	public static class GUI
@@ -22,7 +22,9 @@ namespace UnityEngine
 			return maxLength > 0 && typed.Length > maxLength ? typed.Substring(0, maxLength) : typed;
 		}
 		public static void DrawTexture(Rect position, Texture image) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
+		/// <summary>For the host: the labels drawn by the last frame's OnGUI calls, with the object that drew each.</summary>
+		public static readonly System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<GameObject, string>> labels = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<GameObject, string>>();
+		public static void Label(Rect position, string text, GUIStyle style) { if (caller != null) labels.Add(new System.Collections.Generic.KeyValuePair<GameObject, string>(caller, text)); }
 		/// <summary>For the host: the player presses the button that the object draws in its OnGUI (null: none).</summary>
 		public static void Press(GameObject target) { pressed = target; }
 		public static bool Button(Rect position, string text, GUIStyle style)
