@@ -385,6 +385,9 @@ public class SceneManager : MonoBehaviour {
 		{
 			completedLevel = false;
 		}
+		// A circuit built in the scene left goes with it (its start piece is that scene's); the
+		// next scene builds its own.
+		TracksManager.Instance.clearCircuitTracks();
 		LoadScene(scene);
 	}
 }
