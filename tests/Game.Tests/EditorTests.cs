@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J20-J25: the circuit editor played from the start: slots, environment, building, buying, saving, slot view.</summary>
+public class EditorTests : IDisposable
+{
+	public EditorTests() { EngineLoop.ThrowExceptions = true; }
+	public void Dispose() { EngineLoop.ThrowExceptions = false; }
+
+	internal static string Play(params string[] lines)
+	{
+		string said = "";
+		foreach (string line in lines)
+		{
+			said = Boot.Command(line);
+			Assert.False(said.StartsWith("nothing") || said.StartsWith("no text"), line + ": " + said);
+		}
+		return said;
+	}
+
+	/// <summary>From the start to the editor of slot 1, a new circuit "MyLoop", its start piece placed.</summary>
+	internal static string ToEditor(string data = null)
+	{
+		data = data ?? StartTests.NewDataFolder();
+		Boot.StartToMenu(data);
+		Play("tap EditorButton/Quad", "tap Slots/1/SlotButton/SlotEmpty/NewCircuit/Quad",
+			"type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName MyLoop", "tap Slots/SlotNameCreator/Ok/Quad",
+			"tap Environments/1/EnvironmentButton/EnvironmentButtonQuad", "tap GUI/Asset/Select/Quad", "tapat Board 1010 1010");
+		return data;
+	}
+
+	/// <summary>Taps the pieces in their gallery (opened first if it is closed).</summary>
+	internal static void Add(string gallery, params string[] pieces)
+	{
+		if (GameObject.Find("EditorManager/Galleries/" + gallery) == null)
+			Play("tap EditorManager/Banner/" + gallery + "/Quad");
+		foreach (string piece in pieces)
+			Play("tap EditorManager/Galleries/" + gallery + "/" + piece);
+	}
+
+	internal static void BuildLoop()
+	{
+		Add("Curves", "t_c_r90_m_a", "t_c_r90_m_a");
+		Add("Straights", "t_r_l2_a", "t_r_l1_a");
+		Add("Curves", "t_c_r90_m_a", "t_c_r90_m_a");
+	}
+
+	static string[] Circuit() { return TracksManager.Instance.circuit_tracks.Select(t => t.getName()).ToArray(); }
+	static int Stock(string piece) { return UserInfoManager.Instance.GetTrack(piece).num; }
+
+	[Fact]
+	public void J22_AClosedCircuitBuiltPieceByPiece()
+	{
+		ToEditor();
+		Assert.Equal(new[] { "t_r_l6_salida" }, Circuit());
+		BuildLoop();
+
+		Assert.Equal(new[] { "t_r_l6_salida", "t_c_r90_m_a", "t_c_r90_m_a", "t_r_l2_a", "t_r_l1_a", "t_c_r90_m_a", "t_c_r90_m_a" }, Circuit());
+		Assert.True(TracksManager.Instance.isClosed());
+		Assert.Equal(4, Stock("t_c_r90_m_a"));
+		Assert.Contains("EditorManager/Galleries/Curves/t_c_r90_m_a: 4", Play("screen"));
+	}
+
+	[Fact]
+	public void J22_FencesMaterialsTrapsAndHeightsGoOnTheSelectedPieceAndDeleteRefunds()
+	{
+		ToEditor();
+		Play("tap EditorManager/Banner/Heights/Quad", "tap EditorManager/Galleries/Heights/1/Quad");
+		Assert.Equal(1, TracksManager.Instance.getBoard().getTilexyz(GameObject.Find("t_r_l6_salida").transform.position).y);
+		Add("Straights", "t_r_l1_a", "t_r_l2_a");
+		Play("tap EditorManager/Tools/Prev/Quad", "tap EditorManager/Banner/Materials/Quad", "tap EditorManager/Galleries/Materials/3/Quad",
+			"tap EditorManager/Banner/Fences/Quad", "tap EditorManager/Galleries/Fences/2/Quad",
+			"tap EditorManager/Banner/Traps/Quad", "tap EditorManager/Galleries/Traps/1/Quad");
+		Track straight = TracksManager.Instance.circuit_tracks[1];
+		Assert.Equal(new[] { 2, 2, 1 }, new[] { straight.getMaterialID(), straight.getFenceID(), straight.getTrapID() });
+		Play("tap EditorManager/Galleries/Traps/1/Quad");
+		Assert.Equal(-1, straight.getTrapID());
+
+		Play("tap EditorManager/Tools/Delete/Quad");
+		Assert.Equal(new[] { "t_r_l6_salida", "t_r_l1_a" }, Circuit());
+		Assert.Equal(10, Stock("t_r_l2_a"));
+		Assert.Equal(9, Stock("t_r_l1_a"));
+		Assert.Equal(1, EditorManager.Instance.tempTracksUsed);
+	}
+
+	[Fact]
+	public void J22_TheBoardStockAndTrackLimitRefusePiecesAndAFinishEndsTheCircuit()
+	{
+		ToEditor();
+		Add("Curves", "t_c_r90_m_a", "t_c_r90_m_a", "t_c_r90_m_a", "t_c_r90_m_a");
+		// The fourth right curve would run over the start's tiles.
+		Assert.Equal(4, TracksManager.Instance.getCircuitSize());
+		Assert.Equal(5, Stock("t_c_r90_m_a"));
+
+		UserInfoManager.Instance.GetTrack("t_r_l1_a").num = 0;
+		Add("Straights", "t_r_l1_a");
+		Assert.Equal(4, TracksManager.Instance.getCircuitSize());
+		Assert.NotNull(GameObject.Find("EditorManager/BuyTrackspopup"));
+		UserInfoManager.Instance.GetTrack("t_r_l1_a").num = 5;
+
+		Play("tap EditorManager/Tools/Delete/Quad");
+		EditorManager.Instance.maxTracks = 3;
+		Add("Straights", "t_r_l2_a", "t_r_l4_meta");
+		Assert.Equal(new[] { "t_c_r90_m_a", "t_r_l4_meta" }, Circuit().Skip(2).ToArray());
+		Assert.True(TracksManager.Instance.isOpen());
+		EditorManager.Instance.maxTracks = 100;
+		Add("Straights", "t_r_l1_a");
+		Assert.Equal(4, TracksManager.Instance.getCircuitSize());
+		Assert.Equal(1, Stock("t_r_l4_meta"));
+	}
+
+	[Fact]
+	public void J22_ATunnelJoinsItsInAndOutPiecesAsItGrowsAndShrinks()
+	{
+		ToEditor();
+		UserInfoManager.Instance.UpdateTrackAvaliable("t_e_Tunnel", true);
+		UserInfoManager.Instance.GetTrack("t_e_Tunnel").num = 4;
+		Add("Specials", "t_e_Tunnel");
+		Assert.Equal("t_e_Tunnel_In", Circuit().Last());
+		Add("Specials", "t_e_Tunnel");
+		Add("Straights", "t_r_l1_a");
+		Assert.Equal(new[] { "t_e_Tunnel_In", "t_e_Tunnel_Out", "t_r_l1_a" }, Circuit().Skip(1).ToArray());
+		Play("tap EditorManager/Tools/Delete/Quad");
+		Assert.Equal(new[] { "t_e_Tunnel_In", "t_e_Tunnel" }, Circuit().Skip(1).ToArray());
+		Assert.Equal(2, Stock("t_e_Tunnel"));
+	}
+}
