@@ -127,4 +127,30 @@ public class EditorTests : IDisposable
 		Assert.Equal(new[] { "t_e_Tunnel_In", "t_e_Tunnel" }, Circuit().Skip(1).ToArray());
 		Assert.Equal(2, Stock("t_e_Tunnel"));
 	}
+
+	[Fact]
+	public void J20_SlotsAreNamedAndUnlockedAsTheRulesSay()
+	{
+		Boot.StartToMenu(StartTests.NewDataFolder());
+		string slots = Play("tap EditorButton/Quad", "screen");
+		Assert.Contains("Slots/4/SlotLocked/SlotLockedQuad/PTokens: 80", slots);
+		Play("tap Slots/1/SlotButton/SlotEmpty/NewCircuit/Quad", "type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName",
+			"tap Slots/SlotNameCreator/Ok/Quad");
+		Assert.Contains("InvalidName: Invalid name", Play("screen"));
+		Play("tap Slots/SlotNameCreator/Close/Quad", "tap Slots/1/SlotButton/SlotEmpty/NewCircuit/Quad",
+			"type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName MyLoop", "tap Slots/SlotNameCreator/Ok/Quad");
+		Assert.Equal("MyLoop", CircuitSlotManager.Instance.getCircuitSlot(1).getCircuitName());
+		Assert.Equal("EnvironmentSelection", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+		Play("tap Back/Quad");
+		// Slot 2 opens with Facebook (nobody signed in), slot 3 with a video, slot 4 with 80 tokens.
+		Play("tap Slots/2/SlotFacebook/Quad", "tap Slots/3/SlotVideo/Quad", "tap Slots/4/SlotLocked/SlotLockedQuad");
+		Assert.False(UserInfoManager.Instance.GetSlotAvaliable("1"));
+		Assert.True(UserInfoManager.Instance.GetSlotAvaliable("2"));
+		Assert.NotNull(GameObject.Find("Slots/BuyTokenspopup"));
+		UserInfoManager.Instance.UpdatePlayerTokens(UserInfoManager.Instance.GetPlayerName(), 100, true);
+		Play("tap Slots/4/SlotLocked/SlotLockedQuad");
+		Assert.True(UserInfoManager.Instance.GetSlotAvaliable("3"));
+		Assert.Equal(20, UserInfoManager.Instance.GetPlayerInfo().tokens);
+	}
 }
