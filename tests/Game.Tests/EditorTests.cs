@@ -153,4 +153,48 @@ public class EditorTests : IDisposable
 		Assert.True(UserInfoManager.Instance.GetSlotAvaliable("3"));
 		Assert.Equal(20, UserInfoManager.Instance.GetPlayerInfo().tokens);
 	}
+
+	static string[] Pieces()
+	{
+		return TracksManager.Instance.circuit_tracks.Select(t => t.getName() + " " + t.getMaterialID() + " " + t.getFenceID() + " " + t.getTrapID()
+			+ " " + TracksManager.Instance.getBoard().getTilexyz(t.getObj().transform.position)).ToArray();
+	}
+
+	[Fact]
+	public void J24_ASavedCircuitIsInItsSlotFileAndOpensAgainAsItWasBuilt()
+	{
+		string data = ToEditor();
+		BuildLoop();
+		Play("tap EditorManager/Tools/Prev/Quad", "tap EditorManager/Banner/Materials/Quad", "tap EditorManager/Galleries/Materials/2/Quad",
+			"tap EditorManager/Banner/Fences/Quad", "tap EditorManager/Galleries/Fences/3/Quad",
+			"tap EditorManager/Banner/Traps/Quad", "tap EditorManager/Galleries/Traps/2/Quad");
+		string[] built = Pieces();
+		Play("tap EditorManager/Tools/SaveExit/Quad", "tap EditorManager/SaveMenu/Yes/Quad");
+		Assert.Equal("SlotView", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		string saved = Utilities.Decrypt(File.ReadAllText(Path.Combine(data, "XML", "slot1.bin")));
+		Assert.Contains("cname =\"MyLoop\"", saved);
+		Assert.Contains("<track name =\"t_c_r90_m_a\" material =\"1\" trap =\"2\" fence =\"3\">", saved);
+
+		Boot.StartToMenu(data);
+		Assert.Contains("Slots/1/SlotButton/SlotButtonQuad/Name: MYLOOP", Play("tap EditorButton/Quad", "screen"));
+		Play("tap Slots/3/SlotVideo/Quad", "tap Slots/3/SlotButton/SlotEmpty/NewCircuit/Quad",
+			"type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName MyLoop", "tap Slots/SlotNameCreator/Ok/Quad");
+		Assert.Contains("ExistName: A circuit with that name exists", Play("screen"));
+
+		Play("tap Slots/SlotNameCreator/Close/Quad", "tap Slots/1/SlotButton/SlotButtonQuad", "tap EditButton/Quad", "tap ReeditPopUp/Yes/Quad");
+		Assert.Equal(built, Pieces());
+		Assert.True(TracksManager.Instance.isClosed());
+	}
+
+	[Fact]
+	public void J24_LeavingWithoutSavingGivesThePiecesBackAndDropsANewCircuit()
+	{
+		ToEditor();
+		Add("Straights", "t_r_l1_a", "t_r_l2_a");
+		Play("tap EditorManager/Tools/Exit/Quad", "tap EditorManager/ExitConfirmationPopUp/Yes/Quad");
+		Assert.Equal("Slots", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal(10, Stock("t_r_l1_a"));
+		Assert.Equal(10, Stock("t_r_l2_a"));
+		Assert.Null(CircuitSlotManager.Instance.getCircuitSlot(1));
+	}
 }
