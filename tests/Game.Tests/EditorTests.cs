@@ -197,4 +197,30 @@ public class EditorTests : IDisposable
 		Assert.Equal(10, Stock("t_r_l2_a"));
 		Assert.Null(CircuitSlotManager.Instance.getCircuitSlot(1));
 	}
+
+	[Fact]
+	public void J21_EnvironmentsAndSceneryAreBoughtAndChosenForTheCircuit()
+	{
+		Boot.StartToMenu(StartTests.NewDataFolder());
+		Play("tap EditorButton/Quad", "tap Slots/1/SlotButton/SlotEmpty/NewCircuit/Quad",
+			"type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName MyLoop", "tap Slots/SlotNameCreator/Ok/Quad",
+			"tap Environments/2/EnvironmentLocked/Quad");
+		Assert.NotNull(GameObject.Find("Environments/BuyKohinspopup"));
+		UserInfoManager.Instance.UpdatePlayerKohins(UserInfoManager.Instance.GetPlayerName(), 5000, true);
+		Assert.Contains("Environments/2/EnvironmentButton/EnvironmentButtonQuad/Name: en 236", Play("tap Environments/2/EnvironmentLocked/Quad", "screen"));
+		Assert.Equal(0, UserInfoManager.Instance.GetPlayerInfo().kohins);
+
+		Play("tap Environments/1/EnvironmentButton/EnvironmentButtonQuad");
+		// The extra scenery goes round its list over the spots.
+		Assert.Equal(new[] { "Env_0_Extra_1(Clone)", "Env_0_Extra_2(Clone)", "Env_0_Extra_1(Clone)" },
+			GameObject.Find("Targets/Extras").transform.Cast<Transform>().Select(spot => spot.GetChild(0).name).ToArray());
+		Assert.Contains("GUI/Asset/Buy/BuyButtonQuad/Amount: 20", Play("tap GUI/Next/Quad", "screen"));
+		UserInfoManager.Instance.UpdatePlayerTokens(UserInfoManager.Instance.GetPlayerName(), 20, true);
+		Play("tap GUI/Asset/Buy/BuyButtonQuad", "tap GUI/Asset/Select/Quad");
+		Assert.Equal("Editor", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal(0, CircuitSlotManager.Instance.getCircuitSlot(1).getEnvironmentAssetID());
+		// The chosen scenery stands on the board: no piece goes over its tiles.
+		Assert.True(TracksManager.Instance.getBoard().getUsed(new Vector3(22, 0, 18)));
+		Assert.False(UserInfoManager.Instance.GetEnvironmentAssetAvaliable("0", 9));
+	}
 }
