@@ -223,4 +223,32 @@ public class EditorTests : IDisposable
 		Assert.True(TracksManager.Instance.getBoard().getUsed(new Vector3(22, 0, 18)));
 		Assert.False(UserInfoManager.Instance.GetEnvironmentAssetAvaliable("0", 9));
 	}
+
+	[Fact]
+	public void J23_PiecesAreBoughtWithKohinsAndVideos()
+	{
+		ToEditor();
+		string name = UserInfoManager.Instance.GetPlayerName();
+		Add("Specials", "t_e_Tunnel");
+		Assert.Contains("EditorManager/Pop-UpPiezaEditor/KohinsPrice/C/Text: 200", Play("screen"));
+		Play("tap EditorManager/Pop-UpPiezaEditor/BuyButton/Quad");
+		Assert.NotNull(GameObject.Find("EditorManager/BuyKohinspopup"));
+		UserInfoManager.Instance.UpdatePlayerKohins(name, 350, true);
+		Play("tap EditorManager/Pop-UpPiezaEditor/BuyButton/Quad", "wait 2");
+		Assert.True(UserInfoManager.Instance.GetTrack("t_e_Tunnel").avaliable);
+		Assert.Equal(4, Stock("t_e_Tunnel"));
+		Assert.Equal(150, UserInfoManager.Instance.GetPlayerInfo().kohins);
+
+		UserInfoManager.Instance.GetTrack("t_r_l1_a").num = 0;
+		Add("Straights", "t_r_l1_a");
+		Assert.Contains("EditorManager/BuyTrackspopup/KohinsPrice/C/Text: 100", Play("screen"));
+		Play("tap EditorManager/BuyTrackspopup/Plus/Quad", "tap EditorManager/BuyTrackspopup/BuyButtonCenter/Quad", "wait 2");
+		Assert.Equal(3, Stock("t_r_l1_a"));
+		Assert.Equal(0, UserInfoManager.Instance.GetPlayerInfo().kohins);
+
+		UserInfoManager.Instance.GetTrack("t_r_l1_a").num = 0;
+		Add("Straights", "t_r_l1_a");
+		Play("tap EditorManager/BuyTrackspopup/Video/Quad");
+		Assert.Equal(2, Stock("t_r_l1_a"));
+	}
 }
