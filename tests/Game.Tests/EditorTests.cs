@@ -251,4 +251,29 @@ public class EditorTests : IDisposable
 		Play("tap EditorManager/BuyTrackspopup/Video/Quad");
 		Assert.Equal(2, Stock("t_r_l1_a"));
 	}
+
+	[Fact]
+	public void J25_TheSlotViewShowsTheCircuitEditsItAgainAndDeletesItsFiles()
+	{
+		string data = ToEditor();
+		Add("Straights", "t_r_l2_a");
+		Play("tap EditorManager/Tools/Save/Quad", "tap EditorManager/SaveMenu/Yes/Quad", "tap EditorManager/Tools/Exit/Quad",
+			"tap EditorManager/ExitConfirmationPopUp/Yes/Quad");
+		string screen = Play("screen");
+		Assert.Contains("SlotView/CircuitWindow/CircuitName: MyLoop", screen);
+		Assert.Contains("SlotView/CircuitWindow/CreatorName: Username", screen);
+		Assert.Contains("SlotView/CircuitWindow/BestTime: 16:40:00", screen);
+
+		// A circuit under construction opens in the editor at once.
+		Play("tap EditButton/Quad");
+		Assert.Equal(new[] { "t_r_l6_salida", "t_r_l2_a" }, Circuit());
+		Play("tap EditorManager/Tools/Exit/Quad", "tap EditorManager/ExitConfirmationPopUp/Yes/Quad");
+		string slot = Path.Combine(data, "XML", Utilities.slotFileName + "1.bin"), ghost = Path.Combine(data, "XML", Utilities.ghostFileName + "1User.bin");
+		File.WriteAllText(ghost, "");
+		Play("tap DeleteButton/Quad", "tap DeletePopUp/Yes/Quad");
+		Assert.Equal("Slots", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.False(File.Exists(slot) || File.Exists(ghost));
+		Assert.Null(CircuitSlotManager.Instance.getCircuitSlot(1));
+		Assert.Equal(10, Stock("t_r_l2_a"));
+	}
 }
