@@ -216,6 +216,11 @@ public class GhostClub : GameRules
 		racUser.resetTimer();
 		// Resetting the lap time last keeps getTimeLap() valid for the record checks above.
 		r.setTimeLap(0);
+
+		if (GRData.finishWithObj && r.getLap() > GRData.numLaps)
+		{
+			EndGame(8, true);
+		}
 	}
 
 	public override void EndGame(int timeMenu, bool finished=false)

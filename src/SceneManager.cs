@@ -387,7 +387,17 @@ public class SceneManager : MonoBehaviour {
 		}
 		// A circuit built in the scene left goes with it (its start piece is that scene's); the
 		// next scene builds its own.
-		TracksManager.Instance.clearCircuitTracks();
+		StartCoroutine(ClearCircuit(TracksManager.Instance));
 		LoadScene(scene);
+	}
+
+	/// <summary>
+	/// At the end of the frame, once the scene that built the circuit (and its ships, which still
+	/// look up its triggers) has run its last frame, before the next scene loads.
+	/// </summary>
+	IEnumerator ClearCircuit(TracksManager tracks)
+	{
+		yield return new WaitForEndOfFrame();
+		tracks.clearCircuitTracks();
 	}
 }

@@ -241,6 +241,9 @@ public class TimeAttack : GameRules
 		}
 
 		r.setTimeLap(0f);
+
+		if(GRData.finishWithObj && r.getLap() > GRData.numLaps)
+			EndGame(6, true);
 	}
 
 	public override void EndGame(int timeMenu, bool finished=false)
