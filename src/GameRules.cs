@@ -54,8 +54,7 @@ public class GameRules : MonoBehaviour {
 			Transform pauseMenu = this.HUDList [i].transform.FindChild ("PauseMenu");
 			Transform pauseMenuQuad = pauseMenu.FindChild ("PauseMenuQuad");
 			string textPauseMenu = string.Empty;
-			// In the editor scene no pause-menu text is set and messageList stays empty.
-			// ShowMessage would then fail on its lookup there.
+			// In the editor scene no pause-menu text is set.
 			if (!SceneManager.Instance.isDalremexEditor ()) {
 				// Exactly one of circuit-select, level and online mode is expected to be on. Any
 				// other mix falls through to the error log, and the pause menu text is left empty.
@@ -132,10 +131,10 @@ public class GameRules : MonoBehaviour {
 				if (environmentText) {
 					environmentText.GetComponent<TextMesh> ().text = textPauseMenu;
 				}
-				// messageList is filled in player order, so ShowMessage can index it by racer ID.
-				// This assumes racer IDs run 0..numPlayers-1.
-				messageList.Add (((this.HUDList [i].transform.FindChild ("Message").GetChild (0).GetChild (0)).GetComponent<TextMesh> ()));
 			}
+			// messageList is filled in player order, so ShowMessage can index it by racer ID.
+			// This assumes racer IDs run 0..numPlayers-1.
+			messageList.Add (((this.HUDList [i].transform.FindChild ("Message").GetChild (0).GetChild (0)).GetComponent<TextMesh> ()));
 		}
 			
 		// Runs after every HUD exists, since it looks up each player's finish menu by index.

@@ -15,13 +15,6 @@ using System.Collections.Generic;             // Needed for generic Lists
 [Serializable]
 public class GhostTournamentData : GhostInfiniteData
 {
-    /// <summary>
-    /// These fields hide the inherited ones of the same name, so the inherited ReadXML and WriteXML
-    /// use the base copies, not these.
-    /// </summary>
-    public bool ghostPerLap;
-    public int numGhosts;
-    public bool colGhost;
     public float maxTimeValidGhost;
 
     public GhostTournamentData()

@@ -83,7 +83,7 @@ public class RigidAnimationLauncher : MonoBehaviour {
         if(!OnlineSlotManager.Instance.b || OnlineSlotManager.Instance.b && OnlineSlotManager.Instance.viewMode==OnlineModeSlotView.uploadingMyCircuit)	{
 
 
-		    if(Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.IPhonePlayer){
+		    if(Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android){
 
 			    if(ghostType=="Dalremex"){
                     Level myLvl = LevelsManager.Instance.getLevelSelected();
@@ -273,7 +273,7 @@ public class RigidAnimationLauncher : MonoBehaviour {
 		}
 		
 		
-		if(Application.platform == RuntimePlatform.OSXEditor  ||  Application.platform == RuntimePlatform.IPhonePlayer){
+		if(Application.platform == RuntimePlatform.OSXEditor  ||  Application.platform == RuntimePlatform.IPhonePlayer  ||  Application.platform == RuntimePlatform.Android){
 			
 			if(ghostType=="Dalremex"){
                 Level myLvl = LevelsManager.Instance.getLevelSelected();
