@@ -47,6 +47,7 @@ namespace GameServer
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			requests.Add(name);
 			form = form ?? new Dictionary<string, string>();
+			if (TournamentRequest(path, form, out string tournament)) return tournament;
 			if (name.StartsWith("getInfo"))
 				return Json(new Dictionary<string, object> { { "versionObligatoria", versionObligatoria.ToString(System.Globalization.CultureInfo.InvariantCulture) } });
 			switch (name)
