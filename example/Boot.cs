@@ -121,7 +121,8 @@ public static class Boot
 
 	/// <summary>
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
-	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;" or "screen".
+	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;", "screen"
+	/// or "weekend" (on the server the weekend passes: its tournament ends and the next one starts).
 	/// Then frames run until the game waits for the player again. Returns what the player reads.
 	/// </summary>
 	public static string Command(string line)
@@ -162,10 +163,13 @@ public static class Boot
 			break;
 		case "screen":
 			return Screen();
+		case "weekend":
+			Server.EndTournament();
+			break;
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen)";
+			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen, weekend)";
 		}
 		Settle();
 		return State();

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Asks the server for each named global setting at startup. Each request runs in its own
+/// Asks the server for each named global setting at startup, and for the in-game products and the
+/// tournament's prize ranges (fetched again an hour after). Each request runs in its own
 /// coroutine, so they finish in no fixed order.
 /// </summary>
 public class GlobalServerVariablesCheck : MonoBehaviour {
@@ -14,6 +15,7 @@ public class GlobalServerVariablesCheck : MonoBehaviour {
         StartCoroutine(UserInfoManager.Instance.GetComponent<LoginUserManager>().GetGlobal("numcosmoramawinsbox"));
         StartCoroutine(UserInfoManager.Instance.GetComponent<LoginUserManager>().GetGlobal("tournamentpassn"));
         StartCoroutine(UserInfoManager.Instance.GetComponent<LoginUserManager>().GetGlobal("tournamentpassactivation"));
+        UserInfoManager.Instance.GetComponent<LoginUserManager>().getProductsInGame();
         
 	}
 	

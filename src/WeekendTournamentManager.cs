@@ -73,6 +73,7 @@ public class WeekendTournamentManager : MonoBehaviour
     private OnlineLoadingAndError LoadingAndErrorGUI;
 
     private bool waitingCircuit;
+    private bool circuitFailed;
 
    
 
@@ -514,10 +515,15 @@ public class WeekendTournamentManager : MonoBehaviour
             WWW www = new WWW(_TOURNAMENTPARTICIPATE, form);
             yield return www;
             waitingCircuit = true;
+            circuitFailed = false;
             ParseTournamentParticipate(www);
             while(waitingCircuit)
             {
                 yield return null;
+            }
+            if (circuitFailed)
+            {
+                yield break;
             }
             LevelsManager.Instance.setLevelTournamentSelected(Match);
             SceneManager.Instance.changeScene("RacingGame");
@@ -628,6 +634,11 @@ public class WeekendTournamentManager : MonoBehaviour
                     ConnectionError();
                     Debug.LogError("ERROR EN RESULTADO");
                 }
+            }
+            else
+            {
+                ConnectionError();
+                Debug.LogError("ERROR EN RESULTADO");
             }
         }
     }
@@ -1538,6 +1549,8 @@ public class WeekendTournamentManager : MonoBehaviour
 
     private void ConnectionError()
     {
+        waitingCircuit = false;
+        circuitFailed = true;
         LoadingAndErrorGUI.StartConnectionError();
         StartCoroutine(GetTournamentsInfo());
     }
