@@ -385,6 +385,29 @@ public class SceneManager : MonoBehaviour {
 		{
 			completedLevel = false;
 		}
+		if (scene == "RacingGame" && LevelsManager.Instance.isATournamentMatch())
+		{
+			StartCoroutine(LoadTournamentRace());
+			return;
+		}
 		LoadScene(scene);
+	}
+
+	/// <summary>
+	/// A tournament race loads behind the versus screen: the player's ship, then each rival as its
+	/// ghost arrives from the server, which the race needs when it starts.
+	/// </summary>
+	IEnumerator LoadTournamentRace()
+	{
+		GameObject screen = Instantiate(Resources.Load("LoadingScreens/LoadingScreenWeekly")) as GameObject;
+		LoadingScreenWeekly weekly = screen.GetComponent<LoadingScreenWeekly>();
+		TournamentMatchLevel match = UserInfoManager.Instance.GetComponent<WeekendTournamentManager>().GetMatch();
+		yield return StartCoroutine(weekly.StartInstantiateNaves(match.rivals.Count > 2));
+		while (weekly.bLoading)
+		{
+			yield return null;
+		}
+		weekly.Finish();
+		LoadScene("RacingGame");
 	}
 }
