@@ -122,13 +122,15 @@ public static class Boot
 
 	/// <summary>
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
-	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;" or "screen".
-	/// Then frames run until the game waits for the player again. Returns what the player reads.
+	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;", "screen",
+	/// or "server ..." (the server's operator adds data: Server.Set).
+	/// Then frames run until the game waits for the player again. Returns what the player reads, and a link the game opened.
 	/// </summary>
 	public static string Command(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2);
 		string arg = words.Length > 1 ? words[1].Trim() : "";
+		Application.lastURL = null;
 		switch (words[0])
 		{
 		case "tap":
@@ -163,13 +165,15 @@ public static class Boot
 			break;
 		case "screen":
 			return Screen();
+		case "server":
+			return Server.Set(arg);
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen)";
+			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen, server)";
 		}
 		Settle();
-		return State();
+		return (Application.lastURL != null ? "opened: " + Application.lastURL + "\n" : "") + State();
 	}
 
 	/// <summary>Frames until no request or scene change is pending for a second of game time (at most a minute).</summary>

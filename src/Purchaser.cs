@@ -3,14 +3,27 @@ using UnityEngine.Purchasing;
 using System.Collections.Generic;
 
 /// <summary>
-/// The store side of the purchases, on the "UserInfoManager" object: it asks the store for the
-/// product of a store tier (its StoreOnlineID) and hands each product the store answers as paid
+/// The store side of the purchases, on the "UserInfoManager" object: at start it sets up the store
+/// and gives each store tier the price the store shows (priceText, storeSeted); it asks the store
+/// for the product of a store tier (its StoreOnlineID) and hands each product the store answers as paid
 /// to UserInfoManager.PurchaseConfirmed, by tier id. A paid product is kept here until it has
 /// been given; the weekend pass stays pending until the tournament server has added its attempts.
 /// </summary>
 public class Purchaser : MonoBehaviour
 {
 	private List<string> paidProducts = new List<string>();
+
+	void Start()
+	{
+		StoreService.Initialize(prices => {
+			foreach (TierInfoConsultClassBase tier in UserInfoManager.Instance.tierInfoOnlineStore.Values){
+				if (prices.ContainsKey(tier.StoreOnlineID)){
+					tier.priceText = prices[tier.StoreOnlineID];
+					tier.storeSeted = true;
+				}
+			}
+		});
+	}
 
 	public void BuyProductID(TierInfoConsultClassBase tier)
 	{

@@ -48,7 +48,7 @@ namespace GameServer
 			requests.Add(name);
 			form = form ?? new Dictionary<string, string>();
 			if (name.StartsWith("getInfo"))
-				return Json(new Dictionary<string, object> { { "versionObligatoria", versionObligatoria.ToString(System.Globalization.CultureInfo.InvariantCulture) } });
+				return VersionInfo();
 			switch (name)
 			{
 			case "register2": return Register(form);
@@ -78,6 +78,7 @@ namespace GameServer
 			case "game_time":
 				user.gameTime += Convert.ToSingle(Field(form, "add"), System.Globalization.CultureInfo.InvariantCulture);
 				break;
+			case "promo_code": return Promo(user, form);
 			case "buy":
 				user.bought.Add(Field(form, "item_id"));
 				break;

@@ -24,6 +24,7 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
 	}
 
+	[System.Serializable]
 	public class GUIStyle
 	{
 		public int fontSize;
