@@ -1,0 +1,71 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+/// <summary>J15 store, J71 social, J08 cloud save, J74 Tapjoy: played on the Menu through the host.</summary>
+public class StoreTests
+{
+	static PlayerInfoClass Player() { return UserInfoManager.Instance.GetPlayerInfo(); }
+
+	[Fact]
+	public void J15_TheUnpaidStoreGrantsNothingAPaidPurchaseGrantsOnceAndIsKeptAfterARestart()
+	{
+		StoreService.Reset();
+		string data = StartTests.NewDataFolder();
+		Boot.StartToMenu(data);
+		int tokens = Player().tokens;
+		Assert.Contains("GUI MENU/Shop/PackNaves/Price: 1,99 €", Boot.Command("screen"));
+
+		Boot.Command("tap Shop/Tokens/Quad");
+		Boot.Command("tap BuyTokens/BuyButton/Quad");
+		Boot.Command("tap Shop/PackNaves/Quad");
+		Boot.Command("tap BuyPopUp/BuyButton/Quad");
+		Assert.Equal(tokens, Player().tokens);
+		Assert.False(UserInfoManager.Instance.navesFromPackUnlocked());
+
+		StoreService.TestPay("packNaves");
+		Boot.Command("tap BuyPopUp/BuyButton/Quad");
+		StoreService.TestPay("tokensPack");
+		Boot.Command("tap Shop/Tokens/Quad");
+		Boot.Command("tap BuyTokens/BuyButton/Quad");
+		Assert.Equal(tokens + 100, Player().tokens);
+		Assert.Contains("GUI MENU/Shop/PackNaves/Bought: Bought", Boot.Command("screen"));
+
+		StoreService.Reset();
+		Boot.StartToMenu(data);
+		Assert.Equal(tokens + 100, Player().tokens);
+		Assert.True(UserInfoManager.Instance.navesFromPackUnlocked());
+	}
+
+	[Fact]
+	public void J15_RestoreGivesBackOnlyWhatTheStoreSaysWasBoughtAndNoConsumables()
+	{
+		StoreService.Reset();
+		Boot.StartToMenu(StartTests.NewDataFolder());
+		int tokens = Player().tokens;
+		StoreService.TestPay("infiniteEnergy");
+		StoreService.TestPay("tokensPack");
+
+		Boot.Command("tap Shop/Restore/Quad");
+		Boot.Command("tap RestorePopUp/Yes/Quad");
+		StoreService.Reset();
+
+		Assert.True(UserInfoManager.Instance.GetStatsInfo().infiniteEnergy);
+		Assert.False(UserInfoManager.Instance.GetStatsInfo().infiniteEditor);
+		Assert.Equal(tokens, Player().tokens);
+	}
+
+	[Fact]
+	public void J71_J08_J74_SocialButtonsWithNobodySignedInAskToSignInAndNothingIsSynced()
+	{
+		Boot.StartToMenu(StartTests.NewDataFolder());
+		Boot.Command("tap Social/SignIn/Quad");
+		Boot.Command("tap Social/Achievements/Quad");
+
+		Assert.False(SceneManager.Instance.socialPlay.IsConnected());
+		Assert.Contains("GUI MENU/GameCenterConnect/Text", Boot.Command("screen"));
+		Assert.Equal(typeof(CloudPlatform), SceneManager.Instance.gameProgressTool.cloudPlatform.GetType());
+		Assert.Null(GameObject.Find("Accounts(Clone)"));
+		Assert.True(TapjoyUnity.Internal.ApiBindingAndroid.Installed);
+	}
+}
