@@ -31,6 +31,7 @@ public static class Boot
 		// wake, as Unity loads a scene; they wake in this order, and Start runs in the same order,
 		// so AudioManager, OptionsVolume and NewUnlockManager start before UserInfoManager.
 		GameObject camera = Make("GUI Camera", typeof(Camera), typeof(DontDestroy));
+		camera.tag = "MainCamera";
 		GameObject audio = Make("AudioManager", typeof(AudioManager), typeof(OptionsVolume), typeof(DontDestroy));
 		AudioManager audioManager = audio.GetComponent<AudioManager>();
 		foreach (string source in new[] { "FXInstant", "FXRespawn", "Music", "MusicEvent", "FXLoop" })
@@ -121,14 +122,15 @@ public static class Boot
 
 	/// <summary>
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
-	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;", "screen"
-	/// or "weekend" (on the server the weekend passes: its tournament ends and the next one starts).
-	/// Then frames run until the game waits for the player again. Returns what the player reads.
+	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;", "screen",
+	/// or "server ..." (the server's operator adds data: Server.Set).
+	/// Then frames run until the game waits for the player again. Returns what the player reads, and a link the game opened.
 	/// </summary>
 	public static string Command(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2);
 		string arg = words.Length > 1 ? words[1].Trim() : "";
+		Application.lastURL = null;
 		switch (words[0])
 		{
 		case "tap":
@@ -163,16 +165,15 @@ public static class Boot
 			break;
 		case "screen":
 			return Screen();
-		case "weekend":
-			Server.EndTournament();
-			break;
+		case "server":
+			return Server.Set(arg);
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen, weekend)";
+			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen, server)";
 		}
 		Settle();
-		return State();
+		return (Application.lastURL != null ? "opened: " + Application.lastURL + "\n" : "") + State();
 	}
 
 	/// <summary>Frames until no request or scene change is pending for a second of game time (at most a minute).</summary>

@@ -49,7 +49,7 @@ namespace GameServer
 			form = form ?? new Dictionary<string, string>();
 			if (TournamentRequest(path, form, out string tournament)) return tournament;
 			if (name.StartsWith("getInfo"))
-				return Json(new Dictionary<string, object> { { "versionObligatoria", versionObligatoria.ToString(System.Globalization.CultureInfo.InvariantCulture) } });
+				return VersionInfo();
 			switch (name)
 			{
 			case "register2": return Register(form);
@@ -79,6 +79,7 @@ namespace GameServer
 			case "game_time":
 				user.gameTime += Convert.ToSingle(Field(form, "add"), System.Globalization.CultureInfo.InvariantCulture);
 				break;
+			case "promo_code": return Promo(user, form);
 			case "buy":
 				user.bought.Add(Field(form, "item_id"));
 				break;
