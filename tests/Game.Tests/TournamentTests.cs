@@ -1,0 +1,106 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+/// <summary>J60: the weekend tournament against the server stand-in, played with the host's input.</summary>
+public class TournamentTests
+{
+	static GameServer.Server server;
+
+	static string Play(params string[] lines) { return OptionsTests.Play(lines); }
+	static string Scene() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+	static PlayerInfoClass Player() { return UserInfoManager.Instance.GetPlayerInfo(); }
+	static GameServer.TournamentEntry Me() { return server.currentTournament.entries[PlayerPrefs.GetString("UserID")]; }
+
+	static void Start(int freeTries = 3)
+	{
+		server = new GameServer.Server { freeTries = freeTries };
+		Boot.StartToMenu(StartTests.NewDataFolder(), server);
+	}
+
+	/// <summary>Another player's device: registers, names itself, takes a try and sends its race's ghost and time.</summary>
+	static void OtherPlayerRaces(string name, float time)
+	{
+		Dictionary<string, string> form = new Dictionary<string, string> { { "device_id", name } };
+		MiniJSON.Json.Deserialize(server.Handle(LoginUserManager._REGISTERURL, form));
+		GameServer.User user = server.users.Values.Last();
+		form = new Dictionary<string, string> { { "user_id", user.id }, { "token", user.token }, { "username", name }, { "tournament_id", server.currentTournament.id }, { "ghosts_number", "2" } };
+		server.Handle(LoginUserManager._UPDATEINFO, form);
+		server.Handle(WeekendTournamentManager._TOURNAMENTPARTICIPATE, form);
+		form["xml"] = "<gh n=\"GenericGhost\" mod=\"Nave02\" sk=\"0\" rgb=\"1\"><t t=\"0\"></t><p x=\"0\" y=\"0\" z=\"0\"></p><r x=\"0\" y=\"0\" z=\"0\" w=\"1\"></r><tot totT=\"" + time + "\"></tot></gh>";
+		form["invalid"] = "0";
+		server.Handle(WeekendTournamentManager._TOURNAMENTSENDGHOST, form);
+	}
+
+	[Fact]
+	public void J60_WithNoTriesLeftGoOffersTriesForTokensAVideoOrThePass()
+	{
+		StoreService.Reset();
+		Start(freeTries: 0);
+		Play("tap WeekendTournament/Quad", "tap GoButton/Quad");
+		Assert.Equal("WeekendTournamentScene", Scene());
+		Assert.Contains("BuyAttemptsPopUp/TokensButton/Price: 80", Play("screen"));
+
+		// Short of tokens, and the store answers unpaid: nothing is bought.
+		Assert.Contains("BuyTokenspopup/Text", Play("tap TokensButton/Quad", "screen"));
+		Play("tap GoButton/Quad", "tap WeekendPass/Quad", "tap WeekendPassPopUp/BuyButton/Quad");
+		Assert.Equal(0, Me().tries);
+
+		Assert.Contains("NAttempts: x1", Play("tap VideoButton/Quad", "screen"));
+		Assert.Equal(1, Me().tries);
+
+		Me().tries = 0;
+		UserInfoManager.Instance.UpdatePlayerTokens(Player().name, 100, true);
+		Play("tap Back/Quad", "tap WeekendTournament/Quad", "tap GoButton/Quad", "tap TokensButton/Quad");
+		Assert.Equal(6, Me().tries);
+		Assert.Equal(20, Player().tokens);
+
+		// The pass paid: its tries are added on the server once.
+		StoreService.TestPay("TPN");
+		Play("tap Back/Quad", "tap Shop/WeekendPass/Quad");
+		Assert.Equal(56, Me().tries);
+		Assert.Contains("NAttempts: x56", Play("tap WeekendTournament/Quad", "screen"));
+	}
+
+	[Fact]
+	public void J60_TheLeadersGhostIsUnlockedForTokensAndRacesWithThePlayer()
+	{
+		Start();
+		OtherPlayerRaces("Ace", 81.5f);
+		OtherPlayerRaces("Bo", 90f);
+		string lobby = Play("tap WeekendTournament/Quad", "screen");
+		Assert.Contains("FirstPlayer/FirstPlayerQuad/Pilot: Ace", lobby);
+		Assert.Contains("FirstPlayer/FirstPlayerQuad/Time: 01:21:50", lobby);
+		Assert.Contains("PlayerRankQuad/Pilot: Bo", lobby);
+
+		Assert.Contains("BuyTokenspopup/Text", Play("tap BuyGhost/Quad", "screen"));
+		Assert.Null(Me().leaderBought);
+
+		UserInfoManager.Instance.UpdatePlayerTokens(Player().name, 20, true);
+		Play("tap BuyGhost/Quad");
+		Assert.Equal(0, Player().tokens);
+		Assert.Equal("Ace", Me().leaderBought.user.username);
+
+		string versus = Play("tap GoButton/Quad", "tap Go/Quad", "wait 6", "screen");
+		Assert.Contains("NewPlayerName(Clone)/NameQuad/Name: Ace", versus);
+		Assert.Contains("NewPlayerName(Clone)/NameQuad/Name: Bo", versus);
+		Assert.Equal(2, Me().tries);
+	}
+
+	[Fact]
+	public void J60_AServerErrorOrAnUnreadableAnswerAtTheTryKeepsThePlayerOutOfTheRace()
+	{
+		Start();
+		Play("tap WeekendTournament/Quad", "tap GoButton/Quad", "server weekend", "tap Go/Quad");
+		Assert.Null(Object.FindObjectOfType<LoadingScreenWeekly>());
+		Play("wait 4");
+		Assert.Equal("Menu", Scene());
+
+		Start();
+		WWW.RegisterHost(new System.Uri(WeekendTournamentManager._TOURNAMENTINFO).Host, (url, form) => url.EndsWith("/try2") ? "<html>busy</html>" : server.Handle(url, form));
+		Play("tap WeekendTournament/Quad", "tap GoButton/Quad", "tap Go/Quad", "wait 4");
+		Assert.Equal("Menu", Scene());
+	}
+}
