@@ -122,8 +122,10 @@ public static class Boot
 
 	/// <summary>
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
-	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "enter &lt;trigger&gt;" (the player's
-	/// ship crosses a track trigger), "wait &lt;seconds&gt;", "screen", or "server ..." (the server's operator adds data: Server.Set).
+	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "swipe &lt;x1&gt; &lt;x2&gt;" (a finger
+	/// dragged over the screen from viewport x1 to x2), "tapat &lt;object&gt; &lt;x&gt; &lt;z&gt;" (a click on its 3D
+	/// collider at world x, z), "enter &lt;trigger&gt;" (the player's ship crosses a track trigger), "wait
+	/// &lt;seconds&gt;", "screen", or "server ..." (the server's operator adds data: Server.Set).
 	/// Then frames run until the game waits for the player again. Returns what the player reads, and a link the game opened.
 	/// </summary>
 	public static string Command(string line)
@@ -139,6 +141,23 @@ public static class Boot
 				return "nothing to tap: " + arg;
 			foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
 				tapped.SendMessage(message);
+			UnityEngine.GUI.Press(tapped);
+			break;
+		case "tapat":
+			string[] at3 = arg.Split(' ');
+			GameObject board = at3.Length > 2 ? GameObject.Find(string.Join(" ", at3, 0, at3.Length - 2)) : null;
+			if (board == null || board.GetComponent<Collider>() == null)
+				return "nothing to tap at: " + arg;
+			// The mouse moves over the collider at that point for a frame, then clicks there.
+			Collider.underMouse = board.GetComponent<Collider>();
+			Collider.mousePoint = new Vector3(float.Parse(at3[at3.Length - 2], System.Globalization.CultureInfo.InvariantCulture),
+				board.transform.position.y, float.Parse(at3[at3.Length - 1], System.Globalization.CultureInfo.InvariantCulture));
+			EngineLoop.Frame();
+			Input.SetKey(KeyCode.Mouse0, true);
+			EngineLoop.Frame();
+			Input.SetKey(KeyCode.Mouse0, false);
+			EngineLoop.Frame();
+			Collider.underMouse = null;
 			break;
 		case "type":
 			int split = arg.Length;
@@ -177,6 +196,18 @@ public static class Boot
 				EngineLoop.Frame();
 			}
 			break;
+		case "swipe":
+			string[] xs = arg.Split(' ');
+			float from = float.Parse(xs[0], System.Globalization.CultureInfo.InvariantCulture) * UnityEngine.Screen.width;
+			float step = (float.Parse(xs[xs.Length - 1], System.Globalization.CultureInfo.InvariantCulture) * UnityEngine.Screen.width - from) / 10f;
+			for (int i = 0; i <= 11; i++)
+			{
+				TouchPhase phase = i == 0 ? TouchPhase.Began : i == 11 ? TouchPhase.Ended : TouchPhase.Moved;
+				Input.touches = new[] { new Touch { position = new Vector2(from + step * Math.Min(i, 10), UnityEngine.Screen.height / 2f), deltaPosition = new Vector2(phase == TouchPhase.Moved ? step : 0f, 0f), phase = phase } };
+				EngineLoop.Frame();
+			}
+			Input.touches = new Touch[0];
+			break;
 		case "wait":
 			EngineLoop.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
 			break;
@@ -187,10 +218,12 @@ public static class Boot
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, enter, wait, screen, server)";
+			return "unknown command: " + words[0] + " (tap, type, slide, swipe, tapat, enter, wait, screen, server)";
 		}
 		Settle();
-		return (Application.lastURL != null ? "opened: " + Application.lastURL + "\n" : "") + State();
+		UnityEngine.GUI.Press(null);
+		return (Application.lastURL != null ? "opened: " + Application.lastURL + "
+" : "") + State();
 	}
 
 	/// <summary>Frames until no request or scene change is pending for a second of game time (at most a minute).</summary>
@@ -204,18 +237,24 @@ public static class Boot
 		}
 	}
 
-	/// <summary>Each active TextMesh of the scene, with its object's path and text.</summary>
+	/// <summary>Each active TextMesh of the scene and each label drawn on the screen (OnGUI), with its object's path and text.</summary>
 	public static string Screen()
 	{
 		StringBuilder text = new StringBuilder();
 		foreach (TextMesh mesh in UnityEngine.Object.FindObjectsOfType<TextMesh>())
-		{
-			string path = mesh.name;
-			for (Transform t = mesh.transform.parent; t != null; t = t.parent)
-				path = t.name + "/" + path;
-			text.AppendLine(path + ": " + mesh.text);
-		}
+			text.AppendLine(PathOf(mesh.transform) + ": " + mesh.text);
+		foreach (var label in UnityEngine.GUI.labels)
+			if (label.Key)
+				text.AppendLine(PathOf(label.Key.transform) + ": " + label.Value);
 		return text.ToString() + State();
+	}
+
+	static string PathOf(Transform transform)
+	{
+		string path = transform.name;
+		for (Transform t = transform.parent; t != null; t = t.parent)
+			path = t.name + "/" + path;
+		return path;
 	}
 
 	public static string State()

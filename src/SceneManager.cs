@@ -390,6 +390,9 @@ public class SceneManager : MonoBehaviour {
 			StartCoroutine(LoadTournamentRace());
 			return;
 		}
+		// A circuit built in the scene left goes with it (its start piece is that scene's); the
+		// next scene builds its own.
+		StartCoroutine(ClearCircuit(TracksManager.Instance));
 		LoadScene(scene);
 	}
 
@@ -408,6 +411,17 @@ public class SceneManager : MonoBehaviour {
 			yield return null;
 		}
 		weekly.Finish();
+		StartCoroutine(ClearCircuit(TracksManager.Instance));
 		LoadScene("RacingGame");
+	}
+
+	/// <summary>
+	/// At the end of the frame, once the scene that built the circuit (and its ships, which still
+	/// look up its triggers) has run its last frame, before the next scene loads.
+	/// </summary>
+	IEnumerator ClearCircuit(TracksManager tracks)
+	{
+		yield return new WaitForEndOfFrame();
+		tracks.clearCircuitTracks();
 	}
 }
