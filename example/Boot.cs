@@ -222,8 +222,7 @@ public static class Boot
 		}
 		Settle();
 		UnityEngine.GUI.Press(null);
-		return (Application.lastURL != null ? "opened: " + Application.lastURL + "
-" : "") + State();
+		return (Application.lastURL != null ? "opened: " + Application.lastURL + "\n" : "") + State();
 	}
 
 	/// <summary>Frames until no request or scene change is pending for a second of game time (at most a minute).</summary>
