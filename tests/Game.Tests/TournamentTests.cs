@@ -34,6 +34,65 @@ public class TournamentTests
 		server.Handle(WeekendTournamentManager._TOURNAMENTSENDGHOST, form);
 	}
 
+	/// <summary>From the hangar's Go: the versus screen, the countdown, the start line and two laps through the circuit's nine triggers, the finish.</summary>
+	static string Race()
+	{
+		List<string> lines = new List<string> { "tap Go/Quad", "wait 12", "wait 6" };
+		for (int k = 0; k < 19; k++)
+			lines.AddRange(new[] { "wait 1", "enter TriggerTrack_" + (k % 9 + 1) });
+		lines.AddRange(new[] { "wait 5", "screen" });
+		return Play(lines.ToArray());
+	}
+
+	[Fact]
+	public void J60_ARoundEnterRaceTheTimeRankedOnTheServerThePrizeClaimedOnce()
+	{
+		string data = StartTests.NewDataFolder();
+		server = new GameServer.Server();
+		Boot.StartToMenu(data, server);
+		// A player past the first race's tutorial.
+		Player().bTutorial1 = true;
+		Assert.Contains("NAttempts: x3", Play("tap WeekendTournament/Quad", "screen"));
+
+		string finish = Play("tap GoButton/Quad") + Race();
+		Assert.Equal(2, Me().tries);
+		Assert.True(Me().time > 30 && Me().time < 120);
+		Assert.Contains("TournamentFinishMenu(Clone)/WeekendTournamentFinishMenuQuad/NPos: 1", finish);
+		Assert.Contains("NRecord: " + Utilities.transformTime(Me().time, true), finish);
+
+		Assert.Contains("FirstPlayer/FirstPlayerQuad/Time: " + Utilities.transformTime(Me().time, true), Play("tap RestartButton/Quad", "screen"));
+
+		// The weekend passes: the previous tournament's prize, by the server's prize table.
+		Play("server weekend", "tap Back/Quad", "tap WeekendTournament/Quad", "tap Back/Quad");
+		Assert.Contains("WeekendTournament/PrizeCup: !", Play("screen"));
+		string prize = Play("tap WeekendTournament/Quad", "wait 12", "screen");
+		Assert.Contains("RewardScreen/WeekendGUI/Position: 1", prize);
+		Assert.Equal(5000, Player().kohins);
+		Assert.Equal(200, Player().tokens);
+		Play("tap Exit/Quad");
+		Assert.Equal("Menu", Scene());
+
+		Boot.StartToMenu(data, server);
+		Play("tap WeekendTournament/Quad");
+		Assert.Equal("WeekendTournamentScene", Scene());
+		Assert.Equal(5000, Player().kohins);
+	}
+
+	[Fact]
+	public void J60_RetryFromThePauseMenuTakesATryAndWithNoneLeftOffersTries()
+	{
+		Start(freeTries: 2);
+		Player().bTutorial1 = true;
+		Play("tap WeekendTournament/Quad", "tap GoButton/Quad", "tap Go/Quad", "wait 12", "wait 6");
+		Play("tap Pause/Quad", "tap PauseMenu/Restart/Quad", "tap ConfirmationMenuRestart/Yes/Quad", "wait 12");
+		Assert.Equal(0, Me().tries);
+		Assert.Equal("RacingGame", Scene());
+
+		string offer = Play("wait 6", "tap Pause/Quad", "tap PauseMenu/Restart/Quad", "tap ConfirmationMenuRestart/Yes/Quad", "screen");
+		Assert.Contains("ConfirmationMenuRestart/BuyAttemptsPopUp(Clone)/BuyAttemptsPopUpQuad/NPos: --", offer);
+		Assert.Equal(0, Me().tries);
+	}
+
 	[Fact]
 	public void J60_WithNoTriesLeftGoOffersTriesForTokensAVideoOrThePass()
 	{
