@@ -31,6 +31,7 @@ public static class Boot
 		// wake, as Unity loads a scene; they wake in this order, and Start runs in the same order,
 		// so AudioManager, OptionsVolume and NewUnlockManager start before UserInfoManager.
 		GameObject camera = Make("GUI Camera", typeof(Camera), typeof(DontDestroy));
+		camera.tag = "MainCamera";
 		GameObject audio = Make("AudioManager", typeof(AudioManager), typeof(OptionsVolume), typeof(DontDestroy));
 		AudioManager audioManager = audio.GetComponent<AudioManager>();
 		foreach (string source in new[] { "FXInstant", "FXRespawn", "Music", "MusicEvent", "FXLoop" })
@@ -124,13 +125,14 @@ public static class Boot
 	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "swipe &lt;x1&gt; &lt;x2&gt;" (a finger
 	/// dragged over the screen from viewport x1 to x2), "tapat &lt;object&gt; &lt;x&gt; &lt;z&gt;" (a click on its 3D
 	/// collider at world x, z), "enter &lt;trigger&gt;" (the player's ship crosses a track trigger), "wait
-	/// &lt;seconds&gt;" or "screen".
-	/// Then frames run until the game waits for the player again. Returns what the player reads.
+	/// &lt;seconds&gt;", "screen", or "server ..." (the server's operator adds data: Server.Set).
+	/// Then frames run until the game waits for the player again. Returns what the player reads, and a link the game opened.
 	/// </summary>
 	public static string Command(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2);
 		string arg = words.Length > 1 ? words[1].Trim() : "";
+		Application.lastURL = null;
 		switch (words[0])
 		{
 		case "tap":
@@ -211,14 +213,16 @@ public static class Boot
 			break;
 		case "screen":
 			return Screen();
+		case "server":
+			return Server.Set(arg);
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, swipe, tapat, enter, wait, screen)";
+			return "unknown command: " + words[0] + " (tap, type, slide, swipe, tapat, enter, wait, screen, server)";
 		}
 		Settle();
 		UnityEngine.GUI.Press(null);
-		return State();
+		return (Application.lastURL != null ? "opened: " + Application.lastURL + "\n" : "") + State();
 	}
 
 	/// <summary>Frames until no request or scene change is pending for a second of game time (at most a minute).</summary>
