@@ -31,6 +31,7 @@ public static class Boot
 		// wake, as Unity loads a scene; they wake in this order, and Start runs in the same order,
 		// so AudioManager, OptionsVolume and NewUnlockManager start before UserInfoManager.
 		GameObject camera = Make("GUI Camera", typeof(Camera), typeof(DontDestroy));
+		camera.tag = "MainCamera";
 		GameObject audio = Make("AudioManager", typeof(AudioManager), typeof(OptionsVolume), typeof(DontDestroy));
 		AudioManager audioManager = audio.GetComponent<AudioManager>();
 		foreach (string source in new[] { "FXInstant", "FXRespawn", "Music", "MusicEvent", "FXLoop" })
@@ -123,13 +124,16 @@ public static class Boot
 	/// <summary>
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
 	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "swipe &lt;x1&gt; &lt;x2&gt;" (a finger
-	/// dragged over the screen from viewport x1 to x2), "wait &lt;seconds&gt;" or "screen".
-	/// Then frames run until the game waits for the player again. Returns what the player reads.
+	/// dragged over the screen from viewport x1 to x2), "tapat &lt;object&gt; &lt;x&gt; &lt;z&gt;" (a click on its 3D
+	/// collider at world x, z), "enter &lt;trigger&gt;" (the player's ship crosses a track trigger), "wait
+	/// &lt;seconds&gt;", "screen", or "server ..." (the server's operator adds data: Server.Set).
+	/// Then frames run until the game waits for the player again. Returns what the player reads, and a link the game opened.
 	/// </summary>
 	public static string Command(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2);
 		string arg = words.Length > 1 ? words[1].Trim() : "";
+		Application.lastURL = null;
 		switch (words[0])
 		{
 		case "tap":
@@ -138,6 +142,23 @@ public static class Boot
 				return "nothing to tap: " + arg;
 			foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
 				tapped.SendMessage(message);
+			UnityEngine.GUI.Press(tapped);
+			break;
+		case "tapat":
+			string[] at3 = arg.Split(' ');
+			GameObject board = at3.Length > 2 ? GameObject.Find(string.Join(" ", at3, 0, at3.Length - 2)) : null;
+			if (board == null || board.GetComponent<Collider>() == null)
+				return "nothing to tap at: " + arg;
+			// The mouse moves over the collider at that point for a frame, then clicks there.
+			Collider.underMouse = board.GetComponent<Collider>();
+			Collider.mousePoint = new Vector3(float.Parse(at3[at3.Length - 2], System.Globalization.CultureInfo.InvariantCulture),
+				board.transform.position.y, float.Parse(at3[at3.Length - 1], System.Globalization.CultureInfo.InvariantCulture));
+			EngineLoop.Frame();
+			Input.SetKey(KeyCode.Mouse0, true);
+			EngineLoop.Frame();
+			Input.SetKey(KeyCode.Mouse0, false);
+			EngineLoop.Frame();
+			Collider.underMouse = null;
 			break;
 		case "type":
 			int split = arg.Length;
@@ -159,6 +180,23 @@ public static class Boot
 			Input.touches = new Touch[0];
 			Physics2D.underTouch = null;
 			break;
+		case "enter":
+			// No physics world: the host delivers what it would when the player's ship crosses a
+			// track trigger: the ship there, OnTriggerEnter on both, a frame, OnTriggerExit on both.
+			GameObject trigger = GameObject.Find(arg);
+			Racer player = RacerManager.Instance.getRacer(0);
+			if (trigger == null || trigger.GetComponent<Collider>() == null || player == null)
+				return "no trigger to enter: " + arg;
+			GameObject ship = player.getVehicle();
+			ship.transform.position = trigger.transform.position;
+			ship.transform.rotation = trigger.transform.rotation;
+			foreach (string message in new[] { "OnTriggerEnter", "OnTriggerExit" })
+			{
+				ship.SendMessage(message, trigger.GetComponent<Collider>());
+				trigger.SendMessage(message, ship.GetComponent<Collider>());
+				EngineLoop.Frame();
+			}
+			break;
 		case "swipe":
 			string[] xs = arg.Split(' ');
 			float from = float.Parse(xs[0], System.Globalization.CultureInfo.InvariantCulture) * UnityEngine.Screen.width;
@@ -176,13 +214,16 @@ public static class Boot
 			break;
 		case "screen":
 			return Screen();
+		case "server":
+			return Server.Set(arg);
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, swipe, wait, screen)";
+			return "unknown command: " + words[0] + " (tap, type, slide, swipe, tapat, enter, wait, screen, server)";
 		}
 		Settle();
-		return State();
+		UnityEngine.GUI.Press(null);
+		return (Application.lastURL != null ? "opened: " + Application.lastURL + "\n" : "") + State();
 	}
 
 	/// <summary>Frames until no request or scene change is pending for a second of game time (at most a minute).</summary>
@@ -196,18 +237,24 @@ public static class Boot
 		}
 	}
 
-	/// <summary>Each active TextMesh of the scene, with its object's path and text.</summary>
+	/// <summary>Each active TextMesh of the scene and each label drawn on the screen (OnGUI), with its object's path and text.</summary>
 	public static string Screen()
 	{
 		StringBuilder text = new StringBuilder();
 		foreach (TextMesh mesh in UnityEngine.Object.FindObjectsOfType<TextMesh>())
-		{
-			string path = mesh.name;
-			for (Transform t = mesh.transform.parent; t != null; t = t.parent)
-				path = t.name + "/" + path;
-			text.AppendLine(path + ": " + mesh.text);
-		}
+			text.AppendLine(PathOf(mesh.transform) + ": " + mesh.text);
+		foreach (var label in UnityEngine.GUI.labels)
+			if (label.Key)
+				text.AppendLine(PathOf(label.Key.transform) + ": " + label.Value);
 		return text.ToString() + State();
+	}
+
+	static string PathOf(Transform transform)
+	{
+		string path = transform.name;
+		for (Transform t = transform.parent; t != null; t = t.parent)
+			path = t.name + "/" + path;
+		return path;
 	}
 
 	public static string State()

@@ -385,6 +385,43 @@ public class SceneManager : MonoBehaviour {
 		{
 			completedLevel = false;
 		}
+		if (scene == "RacingGame" && LevelsManager.Instance.isATournamentMatch())
+		{
+			StartCoroutine(LoadTournamentRace());
+			return;
+		}
+		// A circuit built in the scene left goes with it (its start piece is that scene's); the
+		// next scene builds its own.
+		StartCoroutine(ClearCircuit(TracksManager.Instance));
 		LoadScene(scene);
+	}
+
+	/// <summary>
+	/// A tournament race loads behind the versus screen: the player's ship, then each rival as its
+	/// ghost arrives from the server, which the race needs when it starts.
+	/// </summary>
+	IEnumerator LoadTournamentRace()
+	{
+		GameObject screen = Instantiate(Resources.Load("LoadingScreens/LoadingScreenWeekly")) as GameObject;
+		LoadingScreenWeekly weekly = screen.GetComponent<LoadingScreenWeekly>();
+		TournamentMatchLevel match = UserInfoManager.Instance.GetComponent<WeekendTournamentManager>().GetMatch();
+		yield return StartCoroutine(weekly.StartInstantiateNaves(match.rivals.Count > 2));
+		while (weekly.bLoading)
+		{
+			yield return null;
+		}
+		weekly.Finish();
+		StartCoroutine(ClearCircuit(TracksManager.Instance));
+		LoadScene("RacingGame");
+	}
+
+	/// <summary>
+	/// At the end of the frame, once the scene that built the circuit (and its ships, which still
+	/// look up its triggers) has run its last frame, before the next scene loads.
+	/// </summary>
+	IEnumerator ClearCircuit(TracksManager tracks)
+	{
+		yield return new WaitForEndOfFrame();
+		tracks.clearCircuitTracks();
 	}
 }
