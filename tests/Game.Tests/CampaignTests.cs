@@ -50,6 +50,49 @@ public class CampaignTests
 		Assert.Equal("0_4", LevelsManager.Instance.getLevelSelected().getUniqueName());
 	}
 
+	/// <summary>From the map's title to the race of level 0_n, its countdown over, then the lines given.</summary>
+	static void Race(int level, params string[] lines)
+	{
+		foreach (string line in new[] { "tap TapToStart/Quad", "tap Worlds/Quad", "tap 0/Levels/" + level + "/LevelButton(Clone)/Quad", "tap PlayWindow/Play/Quad", "tap Go/Quad", "wait 4" })
+			Boot.Command(line);
+		Assert.Equal("RacingGame", Scene());
+		foreach (string line in lines)
+			Boot.Command(line);
+		for (int i = 0; i < 30 && Scene() == "RacingGame"; i++)
+			if (Boot.Command("tap HUD/FinishMenu/Exit/Quad").StartsWith("nothing"))
+				Boot.Command("wait 1");
+	}
+
+	static readonly string[] Won = { "enter TriggerTrack_1", "enter TriggerTrack_6", "enter TriggerTrack_7", "enter TriggerTrack_1" };
+
+	[Fact]
+	public void J51_AWonLevelShowsItsMedalOnTheMapAndOpensTheNextOneAndASlowerRaceKeepsTheBest()
+	{
+		Boot.StartToMenu(StartTests.NewDataFolder());
+		UserInfoManager.Instance.GetPlayerInfo().bTutorial1 = true;
+		Race(1, Won);
+		Assert.Equal("Menu", Scene());
+		LevelsInfoClass result = UserInfoManager.Instance.GetLevelUser("0_1");
+		Assert.Equal(0, result.pos);
+		float best = result.timeRecord;
+		Assert.True(best > 0);
+
+		Boot.Command("wait 5");
+		Assert.True(GameObject.Find("0/Levels/1").GetComponent<LevelGUI>().challengeMedal.isSelected);
+		Assert.Equal(1, MenuCosmorama.Instance.actualLevel);
+		Assert.StartsWith("[Menu Naves]", Boot.Command("tap PlayWindow/Play/Quad"));
+		Assert.Equal("0_2", LevelsManager.Instance.getLevelSelected().getUniqueName());
+
+		SceneManager.Instance.changeScene("Menu");
+		Boot.Settle();
+		Race(1, "enter TriggerTrack_1", "wait 3", "enter TriggerTrack_6", "enter TriggerTrack_7", "enter TriggerTrack_1");
+		Assert.Equal("Menu", Scene());
+		Assert.Equal(0, UserInfoManager.Instance.GetLevelUser("0_1").pos);
+		Assert.Equal(best, UserInfoManager.Instance.GetLevelUser("0_1").timeRecord);
+		Boot.Command("wait 2");
+		Assert.True(GameObject.Find("0/Levels/1").GetComponent<LevelGUI>().challengeMedal.isSelected);
+	}
+
 	[Fact]
 	public void J52_TheDailyChallengePlaysItsLevelAndItsPrizeAndMedalsAreKept()
 	{
