@@ -99,8 +99,10 @@ public class CampaignTests
 		string data = StartTests.NewDataFolder();
 		Boot.StartToMenu(data);
 		Assert.StartsWith("[Menu]", Boot.Command("tap DailyChallenge/Quad"));
-		UserInfoManager.Instance.GetPlayerInfo().bUnlockDaily = true;
-		Boot.Command("wait 0.1");
+		foreach (string level in new[] { "0_1", "0_2", "0_3", "0_4" })
+			UserInfoManager.Instance.UpdateLevel(level, 0, 40f);
+		UserInfoManager.Instance.CreateXML();
+		Boot.StartToMenu(data);
 
 		Assert.StartsWith("[DailyChallengeScene]", Boot.Command("tap DailyChallenge/Quad"));
 		Boot.Command("tap H/Window/Play/Quad");
@@ -108,11 +110,12 @@ public class CampaignTests
 		LevelDailyChallenge daily = (LevelDailyChallenge)LevelsManager.Instance.getLevelSelected();
 		Assert.True(LevelsManager.Instance.inDailyChallenge);
 		Assert.Equal('H', daily.GetDifficulty());
-		Assert.Equal(9, daily.getTracksData().Count);
+		Assert.Equal(8, daily.getTracksData().Count);
 
-		UserInfoManager.Instance.GetDailyChallengeInfo().setWinLastMatch(true);
-		SceneManager.Instance.changeScene("DailyChallengeScene");
-		Boot.Settle();
+		foreach (string line in new[] { "tap Go/Quad", "wait 4", "enter TriggerTrack_1", "enter TriggerTrack_6", "enter TriggerTrack_7", "enter TriggerTrack_1", "enter TriggerTrack_6", "wait 12" })
+			Boot.Command(line);
+		Assert.Contains("MessageWin: CHALLENGE COMPLETED", Boot.Command("screen"));
+		Assert.StartsWith("[DailyChallengeScene]", Boot.Command("tap FinishEventPopUp/Continue/Quad"));
 		int kohins = UserInfoManager.Instance.GetPlayerInfo().kohins;
 		UserInfoManager.Instance.GetPlayerInfo().numDailyMedals = 27;
 		Boot.Command("tap Rewards/Claim/Quad");
