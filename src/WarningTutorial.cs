@@ -36,6 +36,13 @@ public class WarningTutorial : MonoBehaviour {
         // Phase for the pulsing scale in AnimateButton; one full pulse every two seconds.
         timerSin += Time.deltaTime*Mathf.PI;
 
+        // The menu's first frame starts the first-run tutorial, as the editor's tutorial starts.
+        if (!bStarted)
+        {
+            StartDelayTutorial1();
+            bStarted = true;
+        }
+
         // Back key moves the tutorial on without pressing the highlighted button; both branches do
         // the same.
         if (Input.GetKeyDown(KeyCode.Escape))

@@ -275,12 +275,14 @@ public class RaceTests : IDisposable
 	}
 
 	[Fact]
-	public void J46_TheFirstRaceStopsForItsTutorialUntilThePlayerGoesOn()
+	public void J46_ANewPlayersTutorialLeadsFromTheMenuToTheFirstRaceWhichStopsForItsOwn()
 	{
 		string data = StartTests.NewDataFolder();
 		Boot.StartToMenu(data);
-		ToRace(1);
-		Play("wait 6");
+		Assert.Contains("WarningTutorial/TutorialPopUp/Message: en 111", Screen());
+		Assert.Contains("WarningTutorial/TutorialPopUp/Message: en 112", Play("tap WarningTutorial/TutorialPopUp/Next/Quad", "screen"));
+		Play("tap WarningTutorial/TutorialPopUp/Next/Quad", "wait 10");
+		Assert.Equal("0_1", LevelsManager.Instance.getLevelSelected().getUniqueName());
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(GameObject.Find("HUD/GameTutorial").activeSelf);
 		Play("tap HUD/GameTutorial/Ok/Quad");
@@ -290,5 +292,6 @@ public class RaceTests : IDisposable
 		Exit();
 		Boot.StartToMenu(data);
 		Assert.True(UserInfoManager.Instance.GetPlayerInfo().bTutorial1);
+		Assert.DoesNotContain("WarningTutorial/TutorialPopUp", Screen());
 	}
 }
