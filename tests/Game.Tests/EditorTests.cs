@@ -263,6 +263,7 @@ public class EditorTests : IDisposable
 		Assert.Contains("SlotView/CircuitWindow/CircuitName: MyLoop", screen);
 		Assert.Contains("SlotView/CircuitWindow/CreatorName: Username", screen);
 		Assert.Contains("SlotView/CircuitWindow/BestTime: 16:40:00", screen);
+		Assert.Equal(new[] { "t_r_l6_salida", "t_r_l2_a" }, Circuit());
 
 		// A circuit under construction opens in the editor at once.
 		Play("tap EditButton/Quad");
