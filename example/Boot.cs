@@ -18,6 +18,8 @@ public static class Boot
 		Application.dataPath = dataFolder;
 		Application.persistentDataPath = dataFolder;
 		Directory.CreateDirectory(Path.Combine(dataFolder, "XML"));
+		// The desktop game keeps its QR pictures in the DalremexQR folder of its data.
+		Directory.CreateDirectory(Path.Combine(dataFolder, "DalremexQR"));
 		profileAtStart = File.Exists(ProfileFile());
 
 		Server = server ?? new GameServer.Server();
@@ -123,7 +125,8 @@ public static class Boot
 	/// <summary>
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
 	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "tapat &lt;object&gt; &lt;x&gt; &lt;z&gt;"
-	/// (a click on its 3D collider at world x, z), "wait &lt;seconds&gt;" or "screen".
+	/// (a click on its 3D collider at world x, z), "picture &lt;file&gt;" (what the camera and gallery hand over),
+	/// "key &lt;key&gt;" (a key pressed and released), "wait &lt;seconds&gt;" or "screen".
 	/// Then frames run until the game waits for the player again. Returns what the player reads.
 	/// </summary>
 	public static string Command(string line)
@@ -156,6 +159,25 @@ public static class Boot
 			EngineLoop.Frame();
 			Collider.underMouse = null;
 			break;
+		case "picture":
+			// The camera sees the picture and the gallery hands it over; on the desktop the gallery's
+			// picture is the one set on its decoder (QRGallery's texturePrueba).
+			if (!File.Exists(arg))
+				return "no picture: " + arg;
+			WebCamTexture.ImagePath = AndroidJavaObject.GalleryImagePath = Path.GetFullPath(arg);
+			Texture2D picture = new Texture2D(2, 2);
+			picture.LoadImage(File.ReadAllBytes(arg));
+			foreach (QRGallery gallery in UnityEngine.Object.FindObjectsOfType<QRGallery>())
+				gallery.texturePrueba = picture;
+			break;
+		case "key":
+			KeyCode key;
+			if (!Enum.TryParse(arg, true, out key))
+				return "no key: " + arg;
+			Input.SetKey(key, true);
+			EngineLoop.Frame();
+			Input.SetKey(key, false);
+			break;
 		case "type":
 			int split = arg.Length;
 			while (split > 0 && GameObject.Find(arg.Substring(0, split)) == null)
@@ -184,7 +206,7 @@ public static class Boot
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, tapat, wait, screen)";
+			return "unknown command: " + words[0] + " (tap, type, slide, tapat, picture, key, wait, screen)";
 		}
 		Settle();
 		UnityEngine.GUI.Press(null);

@@ -27,9 +27,9 @@ public class QRCreator : MonoBehaviour
     {
         
 
-        // The Windows editor and iOS read from the persistent data path. Every other platform
-        // reads from dataPath/XML.
-        if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.IPhonePlayer)
+        // Read from where CircuitSlotManager writes it: the persistent data path on the mobile
+        // platforms, dataPath/XML on the others.
+        if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
             string pathXML = (SceneManager.Instance as SceneManager).PERSISTENT_DATA_PATH + "/" + Utilities.slotFileName + CircuitSlotManager.Instance.getSlotSelected() + ".bin";
             _FileLocation = new FileInfo(pathXML);

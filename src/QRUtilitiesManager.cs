@@ -176,34 +176,16 @@ public class QRUtilitiesManager
                         testText += verAux;
                         numPlayed = verAux;
                         break;
-                    // Exactly five times are read, the first four each ended by "t$" and the last
-                    // by "x$". A code with a different count gives wrong values or a parse
-                    // exception.
+                    // One time for each "t$", as the code carries them: each ends at the next "t$"
+                    // or, the last one, at "x$".
                     case "t$":   //times
                         verAux = extractInfo(str.Substring(i, lengthParser - i - 2), "t$");
+                        string lastTime = extractInfo(str.Substring(i, lengthParser - i - 2), "x$");
+                        if (verAux == null || verAux.Length > lastTime.Length) verAux = lastTime;
                         testText += verAux;
                         // float.Parse uses the current culture, so a decimal separator that does
                         // not match the device culture misreads or throws.
                         times.Add(float.Parse(verAux));
-                        int aux2 = verAux.Length + 2;
-                        verAux = extractInfo(str.Substring(i + aux2, lengthParser - (i + aux2) - 2), "t$");
-                        testText += verAux;
-                        times.Add(float.Parse(verAux));
-                        aux2 += verAux.Length + 2;
-                        verAux = extractInfo(str.Substring(i + aux2, lengthParser - (i + aux2) - 2), "t$");
-                        testText += verAux;
-                        times.Add(float.Parse(verAux));
-                        aux2 += verAux.Length + 2;
-                        verAux = extractInfo(str.Substring(i + aux2, lengthParser - (i + aux2) - 2), "t$");
-                        testText += verAux;
-                        times.Add(float.Parse(verAux));
-                        aux2 += verAux.Length + 2;
-                        verAux = extractInfo(str.Substring(i + aux2, lengthParser - (i + aux2) - 2), "x$");
-                        testText += verAux;
-                        times.Add(float.Parse(verAux));
-                        // Skips past the four inner "t$" values so they are not read again as new
-                        // "t$" tags.
-                        i += aux2;
                         break;
                     case "x$":   //positionPosX
                         verAux = extractInfo(str.Substring(i, lengthParser - i - 2), "y$");

@@ -332,14 +332,24 @@ public class SceneManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Writes the QR on screen to a picture in the CosmicChallenge folder and shares that picture.
+	/// Writes the QR view to a picture in the CosmicChallenge folder and shares that picture: the
+	/// code on its left half, the circuit's info window (no text drawn here) on its right half,
+	/// where the gallery's reader expects them.
 	/// </summary>
 	public void ShareQR()
 	{
 		QRCreator qr = FindObjectOfType<QRCreator>();
 		string folder = PERSISTENT_DATA_PATH + "/CosmicChallenge/";
 		Directory.CreateDirectory(folder);
-		File.WriteAllBytes(folder + qr.finalName + ".png", qr.newQR.EncodeToPNG());
+		Texture2D view = new Texture2D(qr.newQR.width * 2, qr.newQR.height);
+		Color[] pixels = view.GetPixels();
+		for (int i = 0; i < pixels.Length; i++)
+		{
+			int x = i % view.width;
+			pixels[i] = x < qr.newQR.width ? qr.newQR.GetPixel(x, i / view.width) : Color.white;
+		}
+		view.SetPixels(pixels);
+		File.WriteAllBytes(folder + qr.finalName + ".png", view.EncodeToPNG());
 
 		socialPlay.UpdateAchievementProgress(socialPlay._QRSHARE_1, 100);
 		StartCoroutine(ShareURL("file://" + folder + qr.finalName + ".png"));
