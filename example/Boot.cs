@@ -33,7 +33,6 @@ public static class Boot
 		// wake, as Unity loads a scene; they wake in this order, and Start runs in the same order,
 		// so AudioManager, OptionsVolume and NewUnlockManager start before UserInfoManager.
 		GameObject camera = Make("GUI Camera", typeof(Camera), typeof(DontDestroy));
-		camera.tag = "MainCamera";
 		GameObject audio = Make("AudioManager", typeof(AudioManager), typeof(OptionsVolume), typeof(DontDestroy));
 		AudioManager audioManager = audio.GetComponent<AudioManager>();
 		foreach (string source in new[] { "FXInstant", "FXRespawn", "Music", "MusicEvent", "FXLoop" })
@@ -84,6 +83,7 @@ public static class Boot
 			Make("LevelsManager", typeof(LevelsManager)),
 			Make("NaveSelectionManager", typeof(NaveSelectionManager)),
 			Make("PubliVideosManager", typeof(PubliVideosManager)),
+			Make("NotificationsManager", typeof(NotificationsManager)),
 			Make("StartPermissions", typeof(DownloadObbExample), typeof(StartPermissions)) };
 		first[first.Length - 1].GetComponent<DownloadObbExample>().enabled = false;
 		first[first.Length - 1].GetComponent<StartPermissions>().cam = camera.GetComponent<Camera>();
@@ -126,13 +126,15 @@ public static class Boot
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
 	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "tapat &lt;object&gt; &lt;x&gt; &lt;z&gt;"
 	/// (a click on its 3D collider at world x, z), "picture &lt;file&gt;" (what the camera and gallery hand over),
-	/// "key &lt;key&gt;" (a key pressed and released), "wait &lt;seconds&gt;" or "screen".
-	/// Then frames run until the game waits for the player again. Returns what the player reads.
+	/// "key &lt;key&gt;" (a key pressed and released), "wait &lt;seconds&gt;", "screen",
+	/// or "server ..." (the server's operator adds data: Server.Set).
+	/// Then frames run until the game waits for the player again. Returns what the player reads, and a link the game opened.
 	/// </summary>
 	public static string Command(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2);
 		string arg = words.Length > 1 ? words[1].Trim() : "";
+		Application.lastURL = null;
 		switch (words[0])
 		{
 		case "tap":
@@ -203,14 +205,16 @@ public static class Boot
 			break;
 		case "screen":
 			return Screen();
+		case "server":
+			return Server.Set(arg);
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, tapat, picture, key, wait, screen)";
+			return "unknown command: " + words[0] + " (tap, type, slide, tapat, picture, key, wait, screen, server)";
 		}
 		Settle();
 		UnityEngine.GUI.Press(null);
-		return State();
+		return (Application.lastURL != null ? "opened: " + Application.lastURL + "\n" : "") + State();
 	}
 
 	/// <summary>Frames until no request or scene change is pending for a second of game time (at most a minute).</summary>
