@@ -21,13 +21,18 @@ public class EditorTests : IDisposable
 		return said;
 	}
 
+	internal const string NameField = "type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName", NameOk = "tap Slots/SlotNameCreator/Ok/Quad";
+	internal static string NewIn(int slot) { return "tap Slots/" + slot + "/SlotButton/SlotEmpty/NewCircuit/Quad"; }
+	internal static string Tool(string name) { return "tap EditorManager/Tools/" + name + "/Quad"; }
+	internal static readonly string[] SaveAndExit = { Tool("SaveExit"), "tap EditorManager/SaveMenu/Yes/Quad" };
+
 	/// <summary>From the start to the editor of slot 1, a new circuit "MyLoop", its start piece placed.</summary>
 	internal static string ToEditor(string data = null)
 	{
 		data = data ?? StartTests.NewDataFolder();
 		Boot.StartToMenu(data);
-		Play("tap EditorButton/Quad", "tap Slots/1/SlotButton/SlotEmpty/NewCircuit/Quad",
-			"type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName MyLoop", "tap Slots/SlotNameCreator/Ok/Quad",
+		Play("tap EditorButton/Quad", NewIn(1),
+			NameField + " MyLoop", NameOk,
 			"tap Environments/1/EnvironmentButton/EnvironmentButtonQuad", "tap GUI/Asset/Select/Quad", "tapat Board 1010 1010");
 		return data;
 	}
@@ -39,6 +44,14 @@ public class EditorTests : IDisposable
 			Play("tap EditorManager/Banner/" + gallery + "/Quad");
 		foreach (string piece in pieces)
 			Play("tap EditorManager/Galleries/" + gallery + "/" + piece);
+	}
+
+	/// <summary>Taps a button of an editor panel (materials, fences, traps, heights), opened first if it is closed.</summary>
+	internal static void Pick(string panel, string button)
+	{
+		if (GameObject.Find("EditorManager/Galleries/" + panel) == null)
+			Play("tap EditorManager/Banner/" + panel + "/Quad");
+		Play("tap EditorManager/Galleries/" + panel + "/" + button + "/Quad");
 	}
 
 	internal static void BuildLoop()
@@ -68,18 +81,19 @@ public class EditorTests : IDisposable
 	public void J22_FencesMaterialsTrapsAndHeightsGoOnTheSelectedPieceAndDeleteRefunds()
 	{
 		ToEditor();
-		Play("tap EditorManager/Banner/Heights/Quad", "tap EditorManager/Galleries/Heights/1/Quad");
+		Pick("Heights", "1");
 		Assert.Equal(1, TracksManager.Instance.getBoard().getTilexyz(GameObject.Find("t_r_l6_salida").transform.position).y);
 		Add("Straights", "t_r_l1_a", "t_r_l2_a");
-		Play("tap EditorManager/Tools/Prev/Quad", "tap EditorManager/Banner/Materials/Quad", "tap EditorManager/Galleries/Materials/3/Quad",
-			"tap EditorManager/Banner/Fences/Quad", "tap EditorManager/Galleries/Fences/2/Quad",
-			"tap EditorManager/Banner/Traps/Quad", "tap EditorManager/Galleries/Traps/1/Quad");
+		Play(Tool("Prev"));
+		Pick("Materials", "3");
+		Pick("Fences", "2");
+		Pick("Traps", "1");
 		Track straight = TracksManager.Instance.circuit_tracks[1];
 		Assert.Equal(new[] { 2, 2, 1 }, new[] { straight.getMaterialID(), straight.getFenceID(), straight.getTrapID() });
 		Play("tap EditorManager/Galleries/Traps/1/Quad");
 		Assert.Equal(-1, straight.getTrapID());
 
-		Play("tap EditorManager/Tools/Delete/Quad");
+		Play(Tool("Delete"));
 		Assert.Equal(new[] { "t_r_l6_salida", "t_r_l1_a" }, Circuit());
 		Assert.Equal(10, Stock("t_r_l2_a"));
 		Assert.Equal(9, Stock("t_r_l1_a"));
@@ -101,7 +115,7 @@ public class EditorTests : IDisposable
 		Assert.NotNull(GameObject.Find("EditorManager/BuyTrackspopup"));
 		UserInfoManager.Instance.GetTrack("t_r_l1_a").num = 5;
 
-		Play("tap EditorManager/Tools/Delete/Quad");
+		Play(Tool("Delete"));
 		EditorManager.Instance.maxTracks = 3;
 		Add("Straights", "t_r_l2_a", "t_r_l4_meta");
 		Assert.Equal(new[] { "t_c_r90_m_a", "t_r_l4_meta" }, Circuit().Skip(2).ToArray());
@@ -123,7 +137,7 @@ public class EditorTests : IDisposable
 		Add("Specials", "t_e_Tunnel");
 		Add("Straights", "t_r_l1_a");
 		Assert.Equal(new[] { "t_e_Tunnel_In", "t_e_Tunnel_Out", "t_r_l1_a" }, Circuit().Skip(1).ToArray());
-		Play("tap EditorManager/Tools/Delete/Quad");
+		Play(Tool("Delete"));
 		Assert.Equal(new[] { "t_e_Tunnel_In", "t_e_Tunnel" }, Circuit().Skip(1).ToArray());
 		Assert.Equal(2, Stock("t_e_Tunnel"));
 	}
@@ -134,11 +148,11 @@ public class EditorTests : IDisposable
 		Boot.StartToMenu(StartTests.NewDataFolder());
 		string slots = Play("tap EditorButton/Quad", "screen");
 		Assert.Contains("Slots/4/SlotLocked/SlotLockedQuad/PTokens: 80", slots);
-		Play("tap Slots/1/SlotButton/SlotEmpty/NewCircuit/Quad", "type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName",
-			"tap Slots/SlotNameCreator/Ok/Quad");
+		Play(NewIn(1), NameField,
+			NameOk);
 		Assert.Contains("InvalidName: Invalid name", Play("screen"));
-		Play("tap Slots/SlotNameCreator/Close/Quad", "tap Slots/1/SlotButton/SlotEmpty/NewCircuit/Quad",
-			"type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName MyLoop", "tap Slots/SlotNameCreator/Ok/Quad");
+		Play("tap Slots/SlotNameCreator/Close/Quad", NewIn(1),
+			NameField + " MyLoop", NameOk);
 		Assert.Equal("MyLoop", CircuitSlotManager.Instance.getCircuitSlot(1).getCircuitName());
 		Assert.Equal("EnvironmentSelection", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
@@ -165,11 +179,12 @@ public class EditorTests : IDisposable
 	{
 		string data = ToEditor();
 		BuildLoop();
-		Play("tap EditorManager/Tools/Prev/Quad", "tap EditorManager/Banner/Materials/Quad", "tap EditorManager/Galleries/Materials/2/Quad",
-			"tap EditorManager/Banner/Fences/Quad", "tap EditorManager/Galleries/Fences/3/Quad",
-			"tap EditorManager/Banner/Traps/Quad", "tap EditorManager/Galleries/Traps/2/Quad");
+		Play(Tool("Prev"));
+		Pick("Materials", "2");
+		Pick("Fences", "3");
+		Pick("Traps", "2");
 		string[] built = Pieces();
-		Play("tap EditorManager/Tools/SaveExit/Quad", "tap EditorManager/SaveMenu/Yes/Quad");
+		Play(SaveAndExit);
 		Assert.Equal("SlotView", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		string saved = Utilities.Decrypt(File.ReadAllText(Path.Combine(data, "XML", "slot1.bin")));
 		Assert.Contains("cname =\"MyLoop\"", saved);
@@ -177,8 +192,8 @@ public class EditorTests : IDisposable
 
 		Boot.StartToMenu(data);
 		Assert.Contains("Slots/1/SlotButton/SlotButtonQuad/Name: MYLOOP", Play("tap EditorButton/Quad", "screen"));
-		Play("tap Slots/3/SlotVideo/Quad", "tap Slots/3/SlotButton/SlotEmpty/NewCircuit/Quad",
-			"type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName MyLoop", "tap Slots/SlotNameCreator/Ok/Quad");
+		Play("tap Slots/3/SlotVideo/Quad", NewIn(3),
+			NameField + " MyLoop", NameOk);
 		Assert.Contains("ExistName: A circuit with that name exists", Play("screen"));
 
 		Play("tap Slots/SlotNameCreator/Close/Quad", "tap Slots/1/SlotButton/SlotButtonQuad", "tap EditButton/Quad", "tap ReeditPopUp/Yes/Quad");
@@ -191,7 +206,7 @@ public class EditorTests : IDisposable
 	{
 		ToEditor();
 		Add("Straights", "t_r_l1_a", "t_r_l2_a");
-		Play("tap EditorManager/Tools/Exit/Quad", "tap EditorManager/ExitConfirmationPopUp/Yes/Quad");
+		Play(Tool("Exit"), "tap EditorManager/ExitConfirmationPopUp/Yes/Quad");
 		Assert.Equal("Slots", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.Equal(10, Stock("t_r_l1_a"));
 		Assert.Equal(10, Stock("t_r_l2_a"));
@@ -202,8 +217,8 @@ public class EditorTests : IDisposable
 	public void J21_EnvironmentsAndSceneryAreBoughtAndChosenForTheCircuit()
 	{
 		Boot.StartToMenu(StartTests.NewDataFolder());
-		Play("tap EditorButton/Quad", "tap Slots/1/SlotButton/SlotEmpty/NewCircuit/Quad",
-			"type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName MyLoop", "tap Slots/SlotNameCreator/Ok/Quad",
+		Play("tap EditorButton/Quad", NewIn(1),
+			NameField + " MyLoop", NameOk,
 			"tap Environments/2/EnvironmentLocked/Quad");
 		Assert.NotNull(GameObject.Find("Environments/BuyKohinspopup"));
 		UserInfoManager.Instance.UpdatePlayerKohins(UserInfoManager.Instance.GetPlayerName(), 5000, true);
@@ -257,7 +272,7 @@ public class EditorTests : IDisposable
 	{
 		string data = ToEditor();
 		Add("Straights", "t_r_l2_a");
-		Play("tap EditorManager/Tools/Save/Quad", "tap EditorManager/SaveMenu/Yes/Quad", "tap EditorManager/Tools/Exit/Quad",
+		Play(Tool("Save"), "tap EditorManager/SaveMenu/Yes/Quad", Tool("Exit"),
 			"tap EditorManager/ExitConfirmationPopUp/Yes/Quad");
 		string screen = Play("screen");
 		Assert.Contains("SlotView/CircuitWindow/CircuitName: MyLoop", screen);
@@ -268,7 +283,7 @@ public class EditorTests : IDisposable
 		// A circuit under construction opens in the editor at once.
 		Play("tap EditButton/Quad");
 		Assert.Equal(new[] { "t_r_l6_salida", "t_r_l2_a" }, Circuit());
-		Play("tap EditorManager/Tools/Exit/Quad", "tap EditorManager/ExitConfirmationPopUp/Yes/Quad");
+		Play(Tool("Exit"), "tap EditorManager/ExitConfirmationPopUp/Yes/Quad");
 		string slot = Path.Combine(data, "XML", Utilities.slotFileName + "1.bin"), ghost = Path.Combine(data, "XML", Utilities.ghostFileName + "1User.bin");
 		File.WriteAllText(ghost, "");
 		Play("tap DeleteButton/Quad", "tap DeletePopUp/Yes/Quad");

@@ -18,9 +18,10 @@ public class QRTests : IDisposable
 	{
 		EditorTests.ToEditor(data);
 		EditorTests.BuildLoop();
-		EditorTests.Play("tap EditorManager/Banner/Materials/Quad", "tap EditorManager/Galleries/Materials/2/Quad",
-			"tap EditorManager/Banner/Traps/Quad", "tap EditorManager/Galleries/Traps/2/Quad",
-			"tap EditorManager/Tools/SaveExit/Quad", "tap EditorManager/SaveMenu/Yes/Quad", "tap ShareButton/Quad");
+		EditorTests.Pick("Materials", "2");
+		EditorTests.Pick("Traps", "2");
+		EditorTests.Play(EditorTests.SaveAndExit);
+		EditorTests.Play("tap ShareButton/Quad");
 		string view = EditorTests.Play("screen");
 		Assert.Contains("InfoWindowQuad/CircuitName: MyLoop", view);
 		Assert.Contains("InfoWindowQuad/EnvName: en 235", view);
@@ -87,7 +88,8 @@ public class QRTests : IDisposable
 		EditorTests.ToEditor(data);
 		EditorTests.Add("Straights", "t_r_l4_meta");
 		Application.platform = RuntimePlatform.Android;
-		EditorTests.Play("tap EditorManager/Tools/SaveExit/Quad", "tap EditorManager/SaveMenu/Yes/Quad", "tap ShareButton/Quad");
+		EditorTests.Play(EditorTests.SaveAndExit);
+		EditorTests.Play("tap ShareButton/Quad");
 		Assert.True(File.Exists(Path.Combine(data, "slot1.bin")));
 		Assert.Contains("c$MyLoopr$Username", UnityEngine.Object.FindObjectOfType<QRCreator>().myXMLModified);
 	}
