@@ -53,6 +53,7 @@ public class TournamentTests
 		// A player past the first race's tutorial.
 		Player().bTutorial1 = true;
 		Assert.Contains("NAttempts: x3", Play("tap WeekendTournament/Quad", "screen"));
+		Assert.Contains("PrizesPopUp/Rank2/Pos: # 2 - 3", Play("tap PrizesButton/Quad", "screen"));
 
 		string finish = Play("tap GoButton/Quad") + Race();
 		Assert.Equal(2, Me().tries);
