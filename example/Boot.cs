@@ -33,6 +33,7 @@ public static class Boot
 		// wake, as Unity loads a scene; they wake in this order, and Start runs in the same order,
 		// so AudioManager, OptionsVolume and NewUnlockManager start before UserInfoManager.
 		GameObject camera = Make("GUI Camera", typeof(Camera), typeof(DontDestroy));
+		camera.tag = "MainCamera";
 		GameObject audio = Make("AudioManager", typeof(AudioManager), typeof(OptionsVolume), typeof(DontDestroy));
 		AudioManager audioManager = audio.GetComponent<AudioManager>();
 		foreach (string source in new[] { "FXInstant", "FXRespawn", "Music", "MusicEvent", "FXLoop" })
@@ -124,10 +125,11 @@ public static class Boot
 
 	/// <summary>
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
-	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "tapat &lt;object&gt; &lt;x&gt; &lt;z&gt;"
-	/// (a click on its 3D collider at world x, z), "picture &lt;file&gt;" (what the camera and gallery hand over),
-	/// "key &lt;key&gt;" (a key pressed and released), "wait &lt;seconds&gt;", "screen",
-	/// or "server ..." (the server's operator adds data: Server.Set).
+	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "swipe &lt;x1&gt; &lt;x2&gt;" (a finger
+	/// dragged over the screen from viewport x1 to x2), "tapat &lt;object&gt; &lt;x&gt; &lt;z&gt;" (a click on its 3D
+	/// collider at world x, z), "enter &lt;trigger&gt;" (the player's ship crosses a track trigger), "picture &lt;file&gt;"
+	/// (what the camera and gallery hand over), "key &lt;key&gt;" (a key pressed and released), "wait &lt;seconds&gt;",
+	/// "screen", or "server ..." (the server's operator adds data: Server.Set).
 	/// Then frames run until the game waits for the player again. Returns what the player reads, and a link the game opened.
 	/// </summary>
 	public static string Command(string line)
@@ -200,6 +202,35 @@ public static class Boot
 			Input.touches = new Touch[0];
 			Physics2D.underTouch = null;
 			break;
+		case "enter":
+			// No physics world: the host delivers what it would when the player's ship crosses a
+			// track trigger: the ship there, OnTriggerEnter on both, a frame, OnTriggerExit on both.
+			GameObject trigger = GameObject.Find(arg);
+			Racer player = RacerManager.Instance.getRacer(0);
+			if (trigger == null || trigger.GetComponent<Collider>() == null || player == null)
+				return "no trigger to enter: " + arg;
+			GameObject ship = player.getVehicle();
+			ship.transform.position = trigger.transform.position;
+			ship.transform.rotation = trigger.transform.rotation;
+			foreach (string message in new[] { "OnTriggerEnter", "OnTriggerExit" })
+			{
+				ship.SendMessage(message, trigger.GetComponent<Collider>());
+				trigger.SendMessage(message, ship.GetComponent<Collider>());
+				EngineLoop.Frame();
+			}
+			break;
+		case "swipe":
+			string[] xs = arg.Split(' ');
+			float from = float.Parse(xs[0], System.Globalization.CultureInfo.InvariantCulture) * UnityEngine.Screen.width;
+			float step = (float.Parse(xs[xs.Length - 1], System.Globalization.CultureInfo.InvariantCulture) * UnityEngine.Screen.width - from) / 10f;
+			for (int i = 0; i <= 11; i++)
+			{
+				TouchPhase phase = i == 0 ? TouchPhase.Began : i == 11 ? TouchPhase.Ended : TouchPhase.Moved;
+				Input.touches = new[] { new Touch { position = new Vector2(from + step * Math.Min(i, 10), UnityEngine.Screen.height / 2f), deltaPosition = new Vector2(phase == TouchPhase.Moved ? step : 0f, 0f), phase = phase } };
+				EngineLoop.Frame();
+			}
+			Input.touches = new Touch[0];
+			break;
 		case "wait":
 			EngineLoop.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
 			break;
@@ -210,7 +241,7 @@ public static class Boot
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, tapat, picture, key, wait, screen, server)";
+			return "unknown command: " + words[0] + " (tap, type, slide, swipe, tapat, enter, picture, key, wait, screen, server)";
 		}
 		Settle();
 		UnityEngine.GUI.Press(null);

@@ -43,7 +43,7 @@ namespace GameServer
 			return Json(info);
 		}
 
-		/// <summary>The operator's input, for the host: "promo &lt;code&gt; &lt;kohins&gt; &lt;tokens&gt;" or "info &lt;key&gt; &lt;value&gt;".</summary>
+		/// <summary>The operator's input, for the host: "promo &lt;code&gt; &lt;kohins&gt; &lt;tokens&gt;", "info &lt;key&gt; &lt;value&gt;" or "weekend" (the weekend tournament ends, the next starts).</summary>
 		public string Set(string line)
 		{
 			string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -51,8 +51,10 @@ namespace GameServer
 				promoCodes[w[1]] = new PromoCode { kohins = int.Parse(w[2]), tokens = int.Parse(w[3]) };
 			else if (w.Length == 3 && w[0] == "info")
 				versionInfo[w[1]] = w[2];
+			else if (w.Length == 1 && w[0] == "weekend")
+				EndTournament();
 			else
-				return "server: promo <code> <kohins> <tokens>, or info <key> <value>";
+				return "server: promo <code> <kohins> <tokens>, info <key> <value>, or weekend";
 			return "server: " + line;
 		}
 	}
