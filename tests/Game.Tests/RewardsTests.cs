@@ -90,8 +90,8 @@ public class RewardsTests
 	{
 		LocalNotification.Scheduled.Clear();
 		Boot.StartToMenu(StartTests.NewDataFolder());
-		LocalNotification.Notification reminder = LocalNotification.Scheduled.Single();
-		Assert.Equal(3, reminder.id);
+		Assert.Contains(LocalNotification.Scheduled, n => n.id == 1);
+		LocalNotification.Notification reminder = LocalNotification.Scheduled.Single(n => n.id == 3);
 		Assert.Equal(28800, reminder.delay);
 		Assert.Equal("en 506", reminder.message);
 	}
