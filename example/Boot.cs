@@ -18,6 +18,8 @@ public static class Boot
 		Application.dataPath = dataFolder;
 		Application.persistentDataPath = dataFolder;
 		Directory.CreateDirectory(Path.Combine(dataFolder, "XML"));
+		// The desktop game keeps its QR pictures in the DalremexQR folder of its data.
+		Directory.CreateDirectory(Path.Combine(dataFolder, "DalremexQR"));
 		profileAtStart = File.Exists(ProfileFile());
 
 		Server = server ?? new GameServer.Server();
@@ -82,6 +84,7 @@ public static class Boot
 			Make("LevelsManager", typeof(LevelsManager)),
 			Make("NaveSelectionManager", typeof(NaveSelectionManager)),
 			Make("PubliVideosManager", typeof(PubliVideosManager)),
+			Make("NotificationsManager", typeof(NotificationsManager)),
 			Make("StartPermissions", typeof(DownloadObbExample), typeof(StartPermissions)) };
 		first[first.Length - 1].GetComponent<DownloadObbExample>().enabled = false;
 		first[first.Length - 1].GetComponent<StartPermissions>().cam = camera.GetComponent<Camera>();
@@ -124,8 +127,9 @@ public static class Boot
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
 	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "swipe &lt;x1&gt; &lt;x2&gt;" (a finger
 	/// dragged over the screen from viewport x1 to x2), "tapat &lt;object&gt; &lt;x&gt; &lt;z&gt;" (a click on its 3D
-	/// collider at world x, z), "enter &lt;trigger&gt;" (the player's ship crosses a track trigger), "wait
-	/// &lt;seconds&gt;", "screen", or "server ..." (the server's operator adds data: Server.Set).
+	/// collider at world x, z), "enter &lt;trigger&gt;" (the player's ship crosses a track trigger), "picture &lt;file&gt;"
+	/// (what the camera and gallery hand over), "key &lt;key&gt;" (a key pressed and released), "wait &lt;seconds&gt;",
+	/// "screen", or "server ..." (the server's operator adds data: Server.Set).
 	/// Then frames run until the game waits for the player again. Returns what the player reads, and a link the game opened.
 	/// </summary>
 	public static string Command(string line)
@@ -158,6 +162,25 @@ public static class Boot
 			Input.SetKey(KeyCode.Mouse0, false);
 			EngineLoop.Frame();
 			Collider.underMouse = null;
+			break;
+		case "picture":
+			// The camera sees the picture and the gallery hands it over; on the desktop the gallery's
+			// picture is the one set on its decoder (QRGallery's texturePrueba).
+			if (!File.Exists(arg))
+				return "no picture: " + arg;
+			WebCamTexture.ImagePath = AndroidJavaObject.GalleryImagePath = Path.GetFullPath(arg);
+			Texture2D picture = new Texture2D(2, 2);
+			picture.LoadImage(File.ReadAllBytes(arg));
+			foreach (QRGallery gallery in UnityEngine.Object.FindObjectsOfType<QRGallery>())
+				gallery.texturePrueba = picture;
+			break;
+		case "key":
+			KeyCode key;
+			if (!Enum.TryParse(arg, true, out key))
+				return "no key: " + arg;
+			Input.SetKey(key, true);
+			EngineLoop.Frame();
+			Input.SetKey(key, false);
 			break;
 		case "type":
 			int split = arg.Length;
@@ -218,7 +241,7 @@ public static class Boot
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, swipe, tapat, enter, wait, screen, server)";
+			return "unknown command: " + words[0] + " (tap, type, slide, swipe, tapat, enter, picture, key, wait, screen, server)";
 		}
 		Settle();
 		UnityEngine.GUI.Press(null);
