@@ -81,7 +81,7 @@ public class RaceTests : IDisposable
 		Assert.True(kohins > 300);
 
 		Exit();
-		Assert.Equal("MenuUnlock", Scene());
+		Assert.Equal("Menu", Scene());
 		Boot.StartToMenu(data);
 		Assert.Equal(kohins, UserInfoManager.Instance.GetPlayerInfo().kohins);
 		Assert.Equal(0, UserInfoManager.Instance.GetLevelUser("0_1").pos);
