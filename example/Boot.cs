@@ -122,7 +122,8 @@ public static class Boot
 
 	/// <summary>
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
-	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;" or "screen".
+	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;", "screen"
+	/// or "player &lt;data folder&gt;" (another device starts the game on the same server, to "Menu").
 	/// Then frames run until the game waits for the player again. Returns what the player reads.
 	/// </summary>
 	public static string Command(string line)
@@ -163,10 +164,13 @@ public static class Boot
 			break;
 		case "screen":
 			return Screen();
+		case "player":
+			StartToMenu(Path.GetFullPath(arg), Server);
+			break;
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen)";
+			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen, player)";
 		}
 		Settle();
 		return State();

@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: one in-process server for the hosts that the game's code names
-// (accounts and progress, global values, the version check). It keeps what the client sends in
+// (accounts and progress, global values, the version check; the league in League.cs). It keeps what the client sends in
 // memory and answers from it in the JSON shape that the client parses. The host program attaches
 // it to each host with WWW.RegisterHost; no network is used.
 using System;
@@ -49,6 +49,7 @@ namespace GameServer
 			form = form ?? new Dictionary<string, string>();
 			if (name.StartsWith("getInfo"))
 				return Json(new Dictionary<string, object> { { "versionObligatoria", versionObligatoria.ToString(System.Globalization.CultureInfo.InvariantCulture) } });
+			if (path.Contains("/gm/")) return League(name, form);
 			switch (name)
 			{
 			case "register2": return Register(form);
