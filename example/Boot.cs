@@ -122,7 +122,8 @@ public static class Boot
 
 	/// <summary>
 	/// One line of the player's input: "tap &lt;object&gt;", "type &lt;object&gt; &lt;text&gt;" (into its text field),
-	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "wait &lt;seconds&gt;", "screen"
+	/// "slide &lt;object&gt; &lt;x&gt;" (a finger on its 2D collider at viewport x), "tapat &lt;object&gt; &lt;x&gt; &lt;z&gt;"
+	/// (a click on its 3D collider at world x, z), "wait &lt;seconds&gt;", "screen"
 	/// or "player &lt;data folder&gt;" (another device starts the game on the same server, to "Menu").
 	/// Then frames run until the game waits for the player again. Returns what the player reads.
 	/// </summary>
@@ -138,6 +139,23 @@ public static class Boot
 				return "nothing to tap: " + arg;
 			foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
 				tapped.SendMessage(message);
+			UnityEngine.GUI.Press(tapped);
+			break;
+		case "tapat":
+			string[] at3 = arg.Split(' ');
+			GameObject board = at3.Length > 2 ? GameObject.Find(string.Join(" ", at3, 0, at3.Length - 2)) : null;
+			if (board == null || board.GetComponent<Collider>() == null)
+				return "nothing to tap at: " + arg;
+			// The mouse moves over the collider at that point for a frame, then clicks there.
+			Collider.underMouse = board.GetComponent<Collider>();
+			Collider.mousePoint = new Vector3(float.Parse(at3[at3.Length - 2], System.Globalization.CultureInfo.InvariantCulture),
+				board.transform.position.y, float.Parse(at3[at3.Length - 1], System.Globalization.CultureInfo.InvariantCulture));
+			EngineLoop.Frame();
+			Input.SetKey(KeyCode.Mouse0, true);
+			EngineLoop.Frame();
+			Input.SetKey(KeyCode.Mouse0, false);
+			EngineLoop.Frame();
+			Collider.underMouse = null;
 			break;
 		case "type":
 			int split = arg.Length;
@@ -170,9 +188,10 @@ public static class Boot
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, wait, screen, player)";
+			return "unknown command: " + words[0] + " (tap, type, slide, tapat, wait, screen, player)";
 		}
 		Settle();
+		UnityEngine.GUI.Press(null);
 		return State();
 	}
 
@@ -187,18 +206,24 @@ public static class Boot
 		}
 	}
 
-	/// <summary>Each active TextMesh of the scene, with its object's path and text.</summary>
+	/// <summary>Each active TextMesh of the scene and each label drawn on the screen (OnGUI), with its object's path and text.</summary>
 	public static string Screen()
 	{
 		StringBuilder text = new StringBuilder();
 		foreach (TextMesh mesh in UnityEngine.Object.FindObjectsOfType<TextMesh>())
-		{
-			string path = mesh.name;
-			for (Transform t = mesh.transform.parent; t != null; t = t.parent)
-				path = t.name + "/" + path;
-			text.AppendLine(path + ": " + mesh.text);
-		}
+			text.AppendLine(PathOf(mesh.transform) + ": " + mesh.text);
+		foreach (var label in UnityEngine.GUI.labels)
+			if (label.Key)
+				text.AppendLine(PathOf(label.Key.transform) + ": " + label.Value);
 		return text.ToString() + State();
+	}
+
+	static string PathOf(Transform transform)
+	{
+		string path = transform.name;
+		for (Transform t = transform.parent; t != null; t = t.parent)
+			path = t.name + "/" + path;
+		return path;
 	}
 
 	public static string State()
