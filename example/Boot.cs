@@ -20,6 +20,7 @@ public static class Boot
 		Directory.CreateDirectory(Path.Combine(dataFolder, "XML"));
 		profileAtStart = File.Exists(ProfileFile());
 
+		GamedoniaFunctionsManager.myID = null;	// a new start of the app: no league session yet
 		Server = server ?? new GameServer.Server();
 		WWW.ClearHosts();
 		foreach (string url in new[] { LoginUserManager._LOGINURL, WeekendTournamentManager._TOURNAMENTINFO, GamedoniaFunctionsManager._CHECKMATCHES, "http://updates.example/" })

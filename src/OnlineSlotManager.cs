@@ -258,8 +258,10 @@ public class OnlineSlotManager : MonoBehaviour {
 		}, "user_id", GamedoniaFunctionsManager.myID));
 	}
 
+	// Before the player enters the league there is no league session: entering sends the nickname (LoginOk).
 	public void ChangeNicknameGamedonia() {
-		SaveMyFBAndNickname(UserInfoManager.Instance.GetPlayerName());
+		if(GamedoniaFunctionsManager.myID != null)
+			SaveMyFBAndNickname(UserInfoManager.Instance.GetPlayerName());
 	}
 
 	// Saves my nickname and Facebook identity in my league profile and circuits.
