@@ -225,6 +225,7 @@ namespace UnityEngine
 					c = (Component)Activator.CreateInstance(type, true);
 					c.go = go;
 					go.components.Add(c);
+					GameObject.SerializedDefaults(c, 0);
 				}
 				foreach (XElement f in child.Elements("field")) fields.Add((c, f));
 			}
