@@ -47,8 +47,9 @@ namespace GameServer
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			requests.Add(name);
 			form = form ?? new Dictionary<string, string>();
+			if (TournamentRequest(path, form, out string tournament)) return tournament;
 			if (name.StartsWith("getInfo"))
-				return Json(new Dictionary<string, object> { { "versionObligatoria", versionObligatoria.ToString(System.Globalization.CultureInfo.InvariantCulture) } });
+				return VersionInfo();
 			if (path.Contains("/gm/")) return League(name, form);
 			switch (name)
 			{
@@ -79,6 +80,7 @@ namespace GameServer
 			case "game_time":
 				user.gameTime += Convert.ToSingle(Field(form, "add"), System.Globalization.CultureInfo.InvariantCulture);
 				break;
+			case "promo_code": return Promo(user, form);
 			case "buy":
 				user.bought.Add(Field(form, "item_id"));
 				break;

@@ -303,9 +303,9 @@ namespace GameServer
 			return Data(new Dictionary<string, object> { { key, value } });
 		}
 
-		static string Data(Dictionary<string, object> data = null)
+		static string Data()
 		{
-			return Json(new Dictionary<string, object> { { "success", "1" }, { "error", "0" }, { "data", data ?? new Dictionary<string, object>() } });
+			return Data(new Dictionary<string, object>());
 		}
 	}
 }
