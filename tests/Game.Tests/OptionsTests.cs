@@ -22,7 +22,7 @@ public class OptionsTests
 		GameServer.Server server = new GameServer.Server();
 		Boot.StartToMenu(data, server);
 
-		Play("tap NickNameButton/Quad", "type GUI MENU/NickName/Field Bob <the> Great Builder", "tap NickName/Send/Quad");
+		Play("tap OptionsButton/Quad", "tap NickNameButton/Quad", "type GUI MENU/NickName/Field Bob <the> Great Builder", "tap NickName/Send/Quad");
 
 		Assert.Equal("BobtheGreat", Player().name);
 		Assert.Null(GameObject.Find("GUI MENU/NickName"));
@@ -35,7 +35,7 @@ public class OptionsTests
 	public void J04_ABlankNicknameBecomesTheDefaultName()
 	{
 		Boot.StartToMenu(StartTests.NewDataFolder());
-		Play("tap NickNameButton/Quad", "type GUI MENU/NickName/Field Ana", "tap NickName/Ok/Quad");
+		Play("tap OptionsButton/Quad", "tap NickNameButton/Quad", "type GUI MENU/NickName/Field Ana", "tap NickName/Ok/Quad");
 		Assert.Equal("Ana", Player().name);
 
 		Play("type GUI MENU/NickName/Field    ", "tap NickName/Ok/Quad");
@@ -48,13 +48,14 @@ public class OptionsTests
 		string data = StartTests.NewDataFolder();
 		Boot.StartToMenu(data);
 
-		Play("tap Music/Off/Quad", "slide FXSlider/Box 0.3");
+		Play("tap OptionsButton/Quad", "tap Music/Off/Quad", "slide FXSlider/Box 0.3");
 
 		Assert.Equal(-80, Player().musicVolume);
 		Assert.Equal(1, PlayerPrefs.GetInt("MusicMutedByOptions"));
 		int sfx = Player().sfxVolume;
 		Assert.InRange(sfx, -39, -1);
 		Boot.StartToMenu(data);
+		Boot.Command("tap OptionsButton/Quad");
 		OptionsVolume volume = AudioManager.Instance.GetComponent<OptionsVolume>();
 		Assert.Equal(-80, volume.getMusicVolume());
 		Assert.Equal(sfx, volume.getSFXVolume());
@@ -66,18 +67,18 @@ public class OptionsTests
 	{
 		string data = StartTests.NewDataFolder();
 		Boot.StartToMenu(data);
-		Play("tap NickNameButton/Quad", "type GUI MENU/NickName/Field Ana", "tap NickName/Send/Quad");
+		Play("tap OptionsButton/Quad", "tap Music/Off/Quad");
 		GameObject before = GameObject.Find("GUI MENU");
 
-		string screen = Play("tap Language/Spanish/Quad", "screen");
+		string screen = Play("tap Language/Spanish/Quad", "tap OptionsButton/Quad", "screen");
 
 		Assert.Contains("GUI MENU/Options/Language/Title: es 67", screen);
 		Assert.False(before);
 		Assert.Equal(1, PlayerPrefs.GetInt("idioma"));
-		Assert.Equal("Ana", Player().name);
+		Assert.Equal(-80, Player().musicVolume);
 		Boot.StartToMenu(data);
-		Assert.Contains("Title: es 67", Boot.Command("screen"));
-		Assert.Equal("Ana", Player().name);
+		Assert.Contains("Title: es 67", Play("tap OptionsButton/Quad", "screen"));
+		Assert.Equal(-80, Player().musicVolume);
 	}
 
 	[Fact]
@@ -86,9 +87,10 @@ public class OptionsTests
 		string data = StartTests.NewDataFolder();
 		Boot.StartToMenu(data);
 
-		Play("tap Graphics/Low/Quad", "tap Shadows/Off/Quad", "tap Controls/Accelerometer/Quad", "tap AutoAccel/Quad", "slide SensPadSlider/Box 0.1");
+		Play("tap OptionsButton/Quad", "tap Graphics/Low/Quad", "tap Shadows/Off/Quad", "tap Controls/Accelerometer/Quad", "tap AutoAccel/Quad", "slide SensPadSlider/Box 0.1");
 
 		Boot.StartToMenu(data);
+		Boot.Command("tap OptionsButton/Quad");
 		Assert.Equal("L", SceneManager.Instance.GetComponent<GraphicProfilesManager>().GetSelectedProfileID());
 		Assert.Equal(0, PlayerPrefs.GetInt("shadows"));
 		Assert.True(GameObject.Find("Controls/Accelerometer").GetComponent<ButtonScriptQuad>().isSelected);
