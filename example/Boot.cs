@@ -22,6 +22,7 @@ public static class Boot
 		Directory.CreateDirectory(Path.Combine(dataFolder, "DalremexQR"));
 		profileAtStart = File.Exists(ProfileFile());
 
+		GamedoniaFunctionsManager.myID = null;	// a new start of the app: no league session yet
 		Server = server ?? new GameServer.Server();
 		WWW.ClearHosts();
 		foreach (string url in new[] { LoginUserManager._LOGINURL, WeekendTournamentManager._TOURNAMENTINFO, GamedoniaFunctionsManager._CHECKMATCHES, "http://updates.example/" })
@@ -129,7 +130,8 @@ public static class Boot
 	/// dragged over the screen from viewport x1 to x2), "tapat &lt;object&gt; &lt;x&gt; &lt;z&gt;" (a click on its 3D
 	/// collider at world x, z), "enter &lt;trigger&gt;" (the player's ship crosses a track trigger), "picture &lt;file&gt;"
 	/// (what the camera and gallery hand over), "key &lt;key&gt;" (a key pressed and released), "wait &lt;seconds&gt;",
-	/// "screen", or "server ..." (the server's operator adds data: Server.Set).
+	/// "screen", "server ..." (the server's operator adds data: Server.Set) or "player &lt;data folder&gt;" (another device
+	/// starts the game on the same server, to "Menu").
 	/// Then frames run until the game waits for the player again. Returns what the player reads, and a link the game opened.
 	/// </summary>
 	public static string Command(string line)
@@ -236,12 +238,15 @@ public static class Boot
 			break;
 		case "screen":
 			return Screen();
+		case "player":
+			StartToMenu(Path.GetFullPath(arg), Server);
+			break;
 		case "server":
 			return Server.Set(arg);
 		case "":
 			return "";
 		default:
-			return "unknown command: " + words[0] + " (tap, type, slide, swipe, tapat, enter, picture, key, wait, screen, server)";
+			return "unknown command: " + words[0] + " (tap, type, slide, swipe, tapat, enter, picture, key, wait, screen, server, player)";
 		}
 		Settle();
 		UnityEngine.GUI.Press(null);

@@ -53,8 +53,10 @@ namespace GameServer
 				versionInfo[w[1]] = w[2];
 			else if (w.Length == 1 && w[0] == "weekend")
 				EndTournament();
+			else if (w.Length == 1 && w[0] == "league")
+				leagueEnd = DateTime.UtcNow;
 			else
-				return "server: promo <code> <kohins> <tokens>, info <key> <value>, or weekend";
+				return "server: promo <code> <kohins> <tokens>, info <key> <value>, weekend, or league";
 			return "server: " + line;
 		}
 	}
