@@ -246,7 +246,7 @@ public class LeagueTests : IDisposable
 		GameServer.Server server = new GameServer.Server();
 		Ana(server);
 		string bob = Player(server);
-		Play("tap NickNameButton/Quad", "type GUI MENU/NickName/Field Bob", "tap NickName/Send/Quad");
+		Play("tap OptionsButton/Quad", "tap NickNameButton/Quad", "type GUI MENU/NickName/Field Bob", "tap NickName/Send/Quad");
 		Assert.False(server.profiles.ContainsKey(Me()));
 		Assert.False(OnlineSlotManager.Instance.OnlineMessages.Error.activeSelf);
 		Play("tap LeagueButton/Quad");
