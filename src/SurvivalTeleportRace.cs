@@ -88,8 +88,8 @@ public class SurvivalTeleportRace : SingleRace {
         }
         else if (this.totalNumPlayers == 1) {
             int id = RacerManager.Instance.getFirstRacer().getID();
-            StartCoroutine(this.ShowMessage("Finish", 1f, 1f, racerEliminated, true));
-            StartCoroutine(this.ShowMessage("You Win", 2.2f, 1f, racerEliminated, true));
+            StartCoroutine(this.ShowMessage("Finish", 1f, 1f, RacerManager.Instance.getRacer(id), true));
+            StartCoroutine(this.ShowMessage("You Win", 2.2f, 1f, RacerManager.Instance.getRacer(id), true));
         }
 
 		// The race ends when every local player has been knocked out or only one racer is left.

@@ -130,6 +130,21 @@ public class RaceTests : IDisposable
 	}
 
 	[Fact]
+	public void J42_ASurvivalRaceDropsTheLastRacerEveryFifteenSecondsUntilThePlayerIsLeft()
+	{
+		Player(5);
+		Play("tap TapToStart/Quad", "tap MapNext/Quad", "tap Worlds/Quad", "tap 1/Levels/1/LevelButton(Clone)/Quad", "tap PlayWindow/Play/Quad", "tap Go/Quad", "wait 4");
+		Play(Laps(1));
+		Play("wait 16");
+		Assert.Equal(1, RacerManager.Instance.racers.Values.Count(r => r.isEliminated()));
+		Play("wait 16");
+		Assert.True(Rules().isGameEnded() && !RacerManager.Instance.getRacer(0).isEliminated());
+		Play("wait 10");
+		Assert.Contains("HUD/FinishMenu/Rewards/BonusFrame2/CoinIcon/Quad/Coins: 100", Screen());
+		Assert.Equal(0, UserInfoManager.Instance.GetLevelUser("1_1").pos);
+	}
+
+	[Fact]
 	public void J42_TimeRunningOutLosesASurvivalRace()
 	{
 		Player(1);
