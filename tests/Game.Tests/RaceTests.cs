@@ -245,7 +245,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void J44_PauseRestartShipSelectionAndExit()
 	{
-		Player(1);
+		string data = Player(1);
 		ToRace(1);
 		Play("enter TriggerTrack_1", "tap HUD/Pause/Quad");
 		Assert.Equal(0f, Time.timeScale);
@@ -263,6 +263,11 @@ public class RaceTests : IDisposable
 		Play("tap HUD/Pause/Quad", "tap PauseMenu/ShipSelection/Quad", "tap ConfirmationMenuRestartNaveSelec/Yes/Quad");
 		Assert.Equal("Menu Naves", Scene());
 		Play("tap Go/Quad", "wait 4", "tap HUD/Pause/Quad", "tap PauseMenu/Exit/Quad", "tap ConfirmationMenuExit/Yes/Quad");
+		Assert.Equal("Menu", Scene());
+		Assert.Equal(1f, Time.timeScale);
+		Boot.StartToMenu(data);
+		ToRace(1);
+		Play("tap HUD/Pause/Quad", "tap PauseMenu/Menu/Quad");
 		Assert.Equal("Menu", Scene());
 		Assert.Equal(1f, Time.timeScale);
 	}
