@@ -314,4 +314,16 @@ public class RaceTests : IDisposable
 		Assert.True(UserInfoManager.Instance.GetPlayerInfo().bTutorial1);
 		Assert.DoesNotContain("WarningTutorial/TutorialPopUp", Screen());
 	}
+
+	[Fact]
+	public void J46_TheEditorsFirstRunTutorialLeadsToSlotOnesNamePopUp()
+	{
+		Boot.StartToMenu(StartTests.NewDataFolder());
+		Assert.Contains("TutorialWarningEditorPrev/TutorialPopUp/Message: en 124", Play("tap EditorButton/Quad", "screen"));
+		Assert.Contains("TutorialWarningEditorPrev/TutorialPopUp/Message: en 125", Play("tap TutorialWarningEditorPrev/TutorialPopUp/Next/Quad", "screen"));
+		Assert.Null(GameObject.Find("Slots/SlotNameCreator"));
+		Play("tap TutorialWarningEditorPrev/TutorialPopUp/Next/Quad");
+		Assert.True(GameObject.Find("Slots/SlotNameCreator").activeSelf);
+		Assert.Null(GameObject.Find("TutorialWarningEditorPrev/TutorialPopUp"));
+	}
 }
