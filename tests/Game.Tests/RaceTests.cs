@@ -130,6 +130,21 @@ public class RaceTests : IDisposable
 	}
 
 	[Fact]
+	public void J42_ASurvivalRaceDropsTheLastRacerEveryFifteenSecondsUntilThePlayerIsLeft()
+	{
+		Player(5);
+		Play("tap TapToStart/Quad", "tap MapNext/Quad", "tap Worlds/Quad", "tap 1/Levels/1/LevelButton(Clone)/Quad", "tap PlayWindow/Play/Quad", "tap Go/Quad", "wait 4");
+		Play(Laps(1));
+		Play("wait 16");
+		Assert.Equal(1, RacerManager.Instance.racers.Values.Count(r => r.isEliminated()));
+		Play("wait 16");
+		Assert.True(Rules().isGameEnded() && !RacerManager.Instance.getRacer(0).isEliminated());
+		Play("wait 10");
+		Assert.Contains("HUD/FinishMenu/Rewards/BonusFrame2/CoinIcon/Quad/Coins: 100", Screen());
+		Assert.Equal(0, UserInfoManager.Instance.GetLevelUser("1_1").pos);
+	}
+
+	[Fact]
 	public void J42_TimeRunningOutLosesASurvivalRace()
 	{
 		Player(1);
@@ -230,7 +245,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void J44_PauseRestartShipSelectionAndExit()
 	{
-		Player(1);
+		string data = Player(1);
 		ToRace(1);
 		Play("enter TriggerTrack_1", "tap HUD/Pause/Quad");
 		Assert.Equal(0f, Time.timeScale);
@@ -248,6 +263,11 @@ public class RaceTests : IDisposable
 		Play("tap HUD/Pause/Quad", "tap PauseMenu/ShipSelection/Quad", "tap ConfirmationMenuRestartNaveSelec/Yes/Quad");
 		Assert.Equal("Menu Naves", Scene());
 		Play("tap Go/Quad", "wait 4", "tap HUD/Pause/Quad", "tap PauseMenu/Exit/Quad", "tap ConfirmationMenuExit/Yes/Quad");
+		Assert.Equal("Menu", Scene());
+		Assert.Equal(1f, Time.timeScale);
+		Boot.StartToMenu(data);
+		ToRace(1);
+		Play("tap HUD/Pause/Quad", "tap PauseMenu/Menu/Quad");
 		Assert.Equal("Menu", Scene());
 		Assert.Equal(1f, Time.timeScale);
 	}
@@ -275,12 +295,14 @@ public class RaceTests : IDisposable
 	}
 
 	[Fact]
-	public void J46_TheFirstRaceStopsForItsTutorialUntilThePlayerGoesOn()
+	public void J46_ANewPlayersTutorialLeadsFromTheMenuToTheFirstRaceWhichStopsForItsOwn()
 	{
 		string data = StartTests.NewDataFolder();
 		Boot.StartToMenu(data);
-		ToRace(1);
-		Play("wait 6");
+		Assert.Contains("WarningTutorial/TutorialPopUp/Message: en 111", Screen());
+		Assert.Contains("WarningTutorial/TutorialPopUp/Message: en 112", Play("tap WarningTutorial/TutorialPopUp/Next/Quad", "screen"));
+		Play("tap WarningTutorial/TutorialPopUp/Next/Quad", "wait 10");
+		Assert.Equal("0_1", LevelsManager.Instance.getLevelSelected().getUniqueName());
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(GameObject.Find("HUD/GameTutorial").activeSelf);
 		Play("tap HUD/GameTutorial/Ok/Quad");
@@ -290,5 +312,18 @@ public class RaceTests : IDisposable
 		Exit();
 		Boot.StartToMenu(data);
 		Assert.True(UserInfoManager.Instance.GetPlayerInfo().bTutorial1);
+		Assert.DoesNotContain("WarningTutorial/TutorialPopUp", Screen());
+	}
+
+	[Fact]
+	public void J46_TheEditorsFirstRunTutorialLeadsToSlotOnesNamePopUp()
+	{
+		Boot.StartToMenu(StartTests.NewDataFolder());
+		Assert.Contains("TutorialWarningEditorPrev/TutorialPopUp/Message: en 124", Play("tap EditorButton/Quad", "screen"));
+		Assert.Contains("TutorialWarningEditorPrev/TutorialPopUp/Message: en 125", Play("tap TutorialWarningEditorPrev/TutorialPopUp/Next/Quad", "screen"));
+		Assert.Null(GameObject.Find("Slots/SlotNameCreator"));
+		Play("tap TutorialWarningEditorPrev/TutorialPopUp/Next/Quad");
+		Assert.True(GameObject.Find("Slots/SlotNameCreator").activeSelf);
+		Assert.Null(GameObject.Find("TutorialWarningEditorPrev/TutorialPopUp"));
 	}
 }
