@@ -30,20 +30,40 @@ public class RaceTests : IDisposable
 	/// profile), at the start's "Menu".</summary>
 	static string Player(int level)
 	{
+		return Player(Enumerable.Range(1, level - 1).Select(n => "0_" + n).ToArray());
+	}
+
+	static string Player(string[] levelsPlayed)
+	{
 		string data = StartTests.NewDataFolder();
 		Boot.StartToMenu(data);
 		UserInfoManager.Instance.GetPlayerInfo().bTutorial1 = true;
-		for (int n = 1; n < level; n++)
-			UserInfoManager.Instance.UpdateLevel("0_" + n, 0, 20f);
+		foreach (string level in levelsPlayed)
+			UserInfoManager.Instance.UpdateLevel(level, 0, 20f);
 		UserInfoManager.Instance.CreateXML();
 		Boot.StartToMenu(data);
 		return data;
 	}
 
-	/// <summary>From "Menu" to the race of level 0_n: map, level, hangar, Go, and the countdown over.</summary>
+	/// <summary>The campaign's levels in the map's order, up to the given one.</summary>
+	static string[] Before(string level)
+	{
+		return new[] { "0_1", "0_2", "0_3", "0_4", "1_1", "1_2", "2_1", "3_1", "3_2" }.TakeWhile(l => l != level).ToArray();
+	}
+
+	/// <summary>From "Menu" to the race of level 0_n (or world_n): map, level, hangar, Go, and the countdown over.</summary>
 	static void ToRace(int level, bool countdown = true)
 	{
-		Play("tap TapToStart/Quad", "tap Worlds/Quad", "tap 0/Levels/" + level + "/LevelButton(Clone)/Quad", "tap PlayWindow/Play/Quad", "tap Go/Quad");
+		ToRace("0_" + level, countdown);
+	}
+
+	static void ToRace(string level, bool countdown = true)
+	{
+		Play("tap TapToStart/Quad", "tap Worlds/Quad", "tap " + level.Replace("_", "/Levels/") + "/LevelButton(Clone)/Quad");
+		// A level still selected on the map plays at the second tap of its marker.
+		if (Scene() == "Menu")
+			Play("tap PlayWindow/Play/Quad");
+		Play("tap Go/Quad");
 		Assert.Equal("RacingGame", Scene());
 		if (countdown)
 			Play("wait 4");
@@ -159,9 +179,9 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void J42_GhostVsAndGhostClubEndAfterTheirLaps()
 	{
-		foreach (int level in new[] { 3, 4 })
+		foreach (string level in new[] { "1_2", "3_2" })
 		{
-			Player(level);
+			Player(Before(level));
 			ToRace(level);
 			Play(Laps(3));
 			Assert.True(Rules().isGameEnded());
@@ -224,17 +244,17 @@ public class RaceTests : IDisposable
 	public void J43_AGhostClubRecordIsSavedAndTheNextRaceReplaysIt()
 	{
 		// On Android the ghost goes to the app's own folder, apart from the game data.
-		string data = Player(4);
+		string data = Player(Before("3_2"));
 		Application.platform = RuntimePlatform.Android;
 		Application.persistentDataPath = Path.Combine(data, "app");
 		Directory.CreateDirectory(Application.persistentDataPath);
-		ToRace(4);
+		ToRace("3_2");
 		Play(Laps(3));
 		Play("wait 10");
 		Exit();
-		Assert.True(File.Exists(Path.Combine(data, "app", Utilities.ghostFileName + "0_4User.bin")));
+		Assert.True(File.Exists(Path.Combine(data, "app", Utilities.ghostFileName + "3_2User.bin")));
 
-		ToRace(4);
+		ToRace("3_2");
 		Transform ghost = GameObject.Find("GhostUser").transform;
 		Assert.True(ghost.GetComponentInChildren<MeshRenderer>().enabled);
 		Vector3 at = ghost.position;
