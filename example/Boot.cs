@@ -34,7 +34,6 @@ public static class Boot
 		// wake, as Unity loads a scene; they wake in this order, and Start runs in the same order,
 		// so AudioManager, OptionsVolume and NewUnlockManager start before UserInfoManager.
 		GameObject camera = Make("GUI Camera", typeof(Camera), typeof(DontDestroy));
-		camera.tag = "MainCamera";
 		GameObject audio = Make("AudioManager", typeof(AudioManager), typeof(OptionsVolume), typeof(DontDestroy));
 		AudioManager audioManager = audio.GetComponent<AudioManager>();
 		foreach (string source in new[] { "FXInstant", "FXRespawn", "Music", "MusicEvent", "FXLoop" })

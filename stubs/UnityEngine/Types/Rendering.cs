@@ -138,15 +138,8 @@ namespace UnityEngine
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
-		/// <summary>The first enabled camera tagged "MainCamera": the scene's own before one kept across loads (the host's GUI camera).</summary>
-		public static Camera main
-		{
-			get
-			{
-				Camera[] tagged = FindObjectsOfType<Camera>().Where(c => c.isActiveAndEnabled && c.CompareTag("MainCamera")).ToArray();
-				return tagged.FirstOrDefault(c => !c.transform.root.gameObject.keepOnLoad) ?? tagged.FirstOrDefault();
-			}
-		}
+		/// <summary>The first enabled camera tagged "MainCamera".</summary>
+		public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.isActiveAndEnabled && c.CompareTag("MainCamera")); } }
 		/// <summary>Nothing renders here, so the camera "rendering now" is the main one.</summary>
 		public static Camera current { get { return main; } }
 
