@@ -273,6 +273,26 @@ public class RaceTests : IDisposable
 	}
 
 	[Fact]
+	public void J07_ThePauseMenuTogglesTheShipsControlsAndTheTutorialChoosesOne()
+	{
+		Boot.StartToMenu(StartTests.NewDataFolder());
+		Play("tap WarningTutorial/TutorialPopUp/Next/Quad", "tap WarningTutorial/TutorialPopUp/Next/Quad", "wait 10", "tap HUD/GameTutorial/Accelerometer/Quad");
+		Assert.Equal("Accelerometer", PlayerPrefs.GetString("ControlSelected"));
+		Play("tap HUD/GameTutorial/Pad/Quad", "tap HUD/GameTutorial/Ok/Quad", "tap HUD/Pause/Quad");
+		Assert.Equal("Classic", PlayerPrefs.GetString("ControlSelected"));
+		CarSimpleController ship = RacerManager.Instance.getRacer(0).getVehicle().GetComponent<CarSimpleController>();
+		Assert.Equal(ControlType.Pad, ship.controlType);
+		Assert.False(ship.AutoAcel);
+		// The ship's own Update sets both again every frame (here Pad and PlayerPrefs' AutoAccel), so the taps are
+		// looked at before a frame runs.
+		foreach (string button in new[] { "PauseMenu/Controls/Quad", "PauseMenu/AutoAccel/Quad" })
+			foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
+				GameObject.Find(button).SendMessage(message);
+		Assert.Equal(ControlType.Classic, ship.controlType);
+		Assert.True(ship.AutoAcel);
+	}
+
+	[Fact]
 	public void J40_TheCountdownStartsTheRaceOnce()
 	{
 		Boot.StartToMenu(StartTests.NewDataFolder());
