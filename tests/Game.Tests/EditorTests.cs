@@ -33,7 +33,7 @@ public class EditorTests : IDisposable
 		Boot.StartToMenu(data);
 		Play("tap EditorButton/Quad", NewIn(1),
 			NameField + " MyLoop", NameOk,
-			"tap Environments/1/EnvironmentButton/EnvironmentButtonQuad", "tap GUI/Asset/Select/Quad", "tapat Board 1010 1010");
+			"tap EnvironmentsSlots/1/EnvironmentButton/EnvironmentButtonQuad", "tap GUI/Asset/SelectButton/SelectButton/Quad", "tapat Board 1010 1010");
 		return data;
 	}
 
@@ -143,6 +143,28 @@ public class EditorTests : IDisposable
 	}
 
 	[Fact]
+	public void J46_ANewPlayersFirstEditorVisitShowsTheTutorialOnce()
+	{
+		string data = StartTests.NewDataFolder();
+		Boot.StartToMenu(data);
+		const string prev = "TutorialWarningEditorPrev/TutorialPopUp/", text = "EditorHeights(Clone)/Background/Tutorial/TextBox/TextBoxQuad/Text: en ";
+		Assert.Contains(prev + "Message: en 130", Play("tap EditorButton/Quad", NewIn(1), NameField + " MyLoop", NameOk, "screen"));
+		Assert.Contains(prev + "Message: en 131", Play("tap " + prev + "Next/Quad", "screen"));
+		Assert.Contains(text + "385", Play("tap " + prev + "Next/Quad", "screen"));
+		Assert.Contains(text + "386", Play("tapat Board 1010 1010", "screen"));
+		Assert.DoesNotContain(text, Play("tap TutorialWarningEditor/Finish/Quad", "screen"));
+		Add("Straights", "t_r_l1_a");
+		Assert.Contains(text + "386", Play(Tool("Help"), "screen"));
+		Assert.DoesNotContain(text, Play(Tool("Help"), "screen"));
+
+		Play(SaveAndExit);
+		Boot.StartToMenu(data);
+		Assert.DoesNotContain(prev, Play("tap EditorButton/Quad", "screen"));
+		Assert.DoesNotContain(text, Play("tap Slots/1/SlotButton/SlotButtonQuad", "tap EditButton/Quad", "wait 3", "screen"));
+		Assert.Equal("Editor", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
 	public void J20_SlotsAreNamedAndUnlockedAsTheRulesSay()
 	{
 		Boot.StartToMenu(StartTests.NewDataFolder());
@@ -219,19 +241,19 @@ public class EditorTests : IDisposable
 		Boot.StartToMenu(StartTests.NewDataFolder());
 		Play("tap EditorButton/Quad", NewIn(1),
 			NameField + " MyLoop", NameOk,
-			"tap Environments/2/EnvironmentLocked/Quad");
-		Assert.NotNull(GameObject.Find("Environments/BuyKohinspopup"));
+			"tap EnvironmentsSlots/2/EnvironmentLocked/Quad");
+		Assert.NotNull(GameObject.Find("EnvironmentsSlots/BuyKohinspopup"));
 		UserInfoManager.Instance.UpdatePlayerKohins(UserInfoManager.Instance.GetPlayerName(), 5000, true);
-		Assert.Contains("Environments/2/EnvironmentButton/EnvironmentButtonQuad/Name: en 236", Play("tap Environments/2/EnvironmentLocked/Quad", "screen"));
+		Assert.Contains("EnvironmentsSlots/2/EnvironmentButton/EnvironmentButtonQuad/Name: en 236", Play("tap EnvironmentsSlots/2/EnvironmentLocked/Quad", "screen"));
 		Assert.Equal(0, UserInfoManager.Instance.GetPlayerInfo().kohins);
 
-		Play("tap Environments/1/EnvironmentButton/EnvironmentButtonQuad");
+		Play("tap EnvironmentsSlots/1/EnvironmentButton/EnvironmentButtonQuad");
 		// The extra scenery goes round its list over the spots.
 		Assert.Equal(new[] { "Env_0_Extra_1(Clone)", "Env_0_Extra_2(Clone)", "Env_0_Extra_1(Clone)" },
 			GameObject.Find("Targets/Extras").transform.Cast<Transform>().Select(spot => spot.GetChild(0).name).ToArray());
 		Assert.Contains("GUI/Asset/Buy/BuyButtonQuad/Amount: 20", Play("tap GUI/Next/Quad", "screen"));
 		UserInfoManager.Instance.UpdatePlayerTokens(UserInfoManager.Instance.GetPlayerName(), 20, true);
-		Play("tap GUI/Asset/Buy/BuyButtonQuad", "tap GUI/Asset/Select/Quad");
+		Play("tap GUI/Asset/Buy/BuyButtonQuad", "tap GUI/Asset/SelectButton/SelectButton/Quad");
 		Assert.Equal("Editor", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.Equal(0, CircuitSlotManager.Instance.getCircuitSlot(1).getEnvironmentAssetID());
 		// The chosen scenery stands on the board: no piece goes over its tiles.

@@ -187,7 +187,7 @@ public class RaceTests : IDisposable
 	{
 		Play("tap " + editorButton, "tap Slots/1/SlotButton/SlotEmpty/NewCircuit/Quad",
 			"type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName MyLoop", "tap Slots/SlotNameCreator/Ok/Quad",
-			"tap Environments/1/EnvironmentButton/EnvironmentButtonQuad", "tap GUI/Asset/Select/Quad", "tapat Board 1010 1010");
+			"tap EnvironmentsSlots/1/EnvironmentButton/EnvironmentButtonQuad", "tap GUI/Asset/SelectButton/SelectButton/Quad", "tapat Board 1010 1010");
 		EditorTests.BuildLoop();
 		Play("tap EditorManager/Tools/SaveExit/Quad", "tap EditorManager/SaveMenu/Yes/Quad", "tap TimeAttackButton/Quad", "tap Go/Quad", "wait 4");
 	}
