@@ -207,7 +207,7 @@ public class RaceTests : IDisposable
 	{
 		Play("tap " + editorButton, "tap Slots/1/SlotButton/SlotEmpty/NewCircuit/Quad",
 			"type Slots/SlotNameCreator/CircuitName/CircuitNameQuad/CircuitName MyLoop", "tap Slots/SlotNameCreator/Ok/Quad",
-			"tap Environments/1/EnvironmentButton/EnvironmentButtonQuad", "tap GUI/Asset/Select/Quad", "tapat Board 1010 1010");
+			"tap EnvironmentsSlots/1/EnvironmentButton/EnvironmentButtonQuad", "tap GUI/Asset/SelectButton/SelectButton/Quad", "tapat Board 1010 1010");
 		EditorTests.BuildLoop();
 		Play("tap EditorManager/Tools/SaveExit/Quad", "tap EditorManager/SaveMenu/Yes/Quad", "tap TimeAttackButton/Quad", "tap Go/Quad", "wait 4");
 	}
@@ -290,6 +290,26 @@ public class RaceTests : IDisposable
 		Play("tap HUD/Pause/Quad", "tap PauseMenu/Menu/Quad");
 		Assert.Equal("Menu", Scene());
 		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void J07_ThePauseMenuTogglesTheShipsControlsAndTheTutorialChoosesOne()
+	{
+		Boot.StartToMenu(StartTests.NewDataFolder());
+		Play("tap WarningTutorial/TutorialPopUp/Next/Quad", "tap WarningTutorial/TutorialPopUp/Next/Quad", "wait 10", "tap HUD/GameTutorial/Accelerometer/Quad");
+		Assert.Equal("Accelerometer", PlayerPrefs.GetString("ControlSelected"));
+		Play("tap HUD/GameTutorial/Pad/Quad", "tap HUD/GameTutorial/Ok/Quad", "tap HUD/Pause/Quad");
+		Assert.Equal("Classic", PlayerPrefs.GetString("ControlSelected"));
+		CarSimpleController ship = RacerManager.Instance.getRacer(0).getVehicle().GetComponent<CarSimpleController>();
+		Assert.Equal(ControlType.Pad, ship.controlType);
+		Assert.False(ship.AutoAcel);
+		// The ship's own Update sets both again every frame (here Pad and PlayerPrefs' AutoAccel), so the taps are
+		// looked at before a frame runs.
+		foreach (string button in new[] { "PauseMenu/Controls/Quad", "PauseMenu/AutoAccel/Quad" })
+			foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
+				GameObject.Find(button).SendMessage(message);
+		Assert.Equal(ControlType.Classic, ship.controlType);
+		Assert.True(ship.AutoAcel);
 	}
 
 	[Fact]
