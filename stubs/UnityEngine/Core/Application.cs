@@ -79,7 +79,9 @@ namespace UnityEngine
 		/// <summary>Every logged line ("Error: " / "Warning: " / "Exception: " before those kinds).</summary>
 		public static event Action<string> Logged;
 
-		static void Write(string line) { Console.WriteLine(line); Logged?.Invoke(line); }
+		static readonly HashSet<string> printed = new HashSet<string>();
+		/// <summary>An exception thrown again with the same text and stack is printed once, as Unity's console collapses it.</summary>
+		static void Write(string line) { if (!line.StartsWith("Exception: ") || printed.Add(line)) Console.WriteLine(line); Logged?.Invoke(line); }
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 		public static void Log(object message) { Write(Text(message)); }
 		public static void Log(object message, Object context) { Write(Text(message)); }
