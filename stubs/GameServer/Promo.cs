@@ -43,20 +43,24 @@ namespace GameServer
 			return Json(info);
 		}
 
-		/// <summary>The operator's input, for the host: "promo &lt;code&gt; &lt;kohins&gt; &lt;tokens&gt;", "info &lt;key&gt; &lt;value&gt;" or "weekend" (the weekend tournament ends, the next starts).</summary>
+		/// <summary>The operator's input, for the host: "promo &lt;code&gt; &lt;kohins&gt; &lt;tokens&gt;", "info &lt;key&gt; &lt;value&gt;",
+		/// "global &lt;code&gt; &lt;value&gt;" (the value is the rest of the line) or "weekend" (the weekend tournament ends, the next starts).</summary>
 		public string Set(string line)
 		{
 			string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			string[] global = line.Trim().Split(new[] { ' ' }, 3);
 			if (w.Length == 4 && w[0] == "promo")
 				promoCodes[w[1]] = new PromoCode { kohins = int.Parse(w[2]), tokens = int.Parse(w[3]) };
 			else if (w.Length == 3 && w[0] == "info")
 				versionInfo[w[1]] = w[2];
+			else if (global.Length == 3 && global[0] == "global")
+				globals[global[1]] = global[2];
 			else if (w.Length == 1 && w[0] == "weekend")
 				EndTournament();
 			else if (w.Length == 1 && w[0] == "league")
 				leagueEnd = DateTime.UtcNow;
 			else
-				return "server: promo <code> <kohins> <tokens>, info <key> <value>, weekend, or league";
+				return "server: promo <code> <kohins> <tokens>, info <key> <value>, global <code> <value>, weekend, or league";
 			return "server: " + line;
 		}
 	}

@@ -106,18 +106,23 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J03_TheGlobalCodesSetTheirValues()
+	public void J03_TheOperatorsGlobalValuesSetTheEnergyOfAVideoAndTheHangarsPrice()
 	{
 		GameServer.Server server = new GameServer.Server();
-		server.globals["tournamentpassactivation"] = "9";
-		server.globals["tournamentpassn"] = "40";
-		server.globals["energytoadd"] = "4";
-		Boot.Start(NewDataFolder(), server);
-		Boot.RunUntilMenu(3000);
-		EngineLoop.Run(2f);
-
+		foreach (string line in new[] { "global energytoadd 3", "global tournamentpassactivation 9", "promo GIFT 1500 0",
+			"global productsingamenaves <productsingame><product ID=\"Nave01\" Price=\"1200\" priceType=\"kohins\" profileType=\"default\" tier=\"rare\" type=\"nave\"/></productsingame>" })
+			server.Set(line);
+		Boot.StartToMenu(NewDataFolder(), server);
 		Assert.Equal(9, Login().tournamentPassActivation);
-		Assert.Equal(40, Login().tournamentPassN);
-		Assert.Equal(4, UserInfoManager.Instance.energyToAdd);
+		Boot.Command("tap More/Quad");
+		Assert.EndsWith("energy 3", Boot.Command("tap NotEnergy/Video/Quad"));
+
+		foreach (string line in new[] { "tap Links/PromoCodes/Quad", "type PromoCodePopUp(Clone)/PromoCode/PromoCodeQuad/Code GIFT", "tap PromoCodePopUp(Clone)/Send/Quad",
+			"tap TapToStart/Quad", "tap Worlds/Quad", "tap LevelButton(Clone)/Quad", "tap PlayWindow/Play/Quad", "tap NavesWindow/1/Quad" })
+			Boot.Command(line);
+		Assert.Contains("Hangar/PriceWindow/PriceWindowQuad/Price: 1200", Boot.Command("screen"));
+		Boot.Command("tap GetItButton/Quad");
+		Assert.StartsWith("[Menu Naves] Username: kohins 300,", Boot.Command("tap PopUpBuyWarning/YesButton/Quad"));
+		Assert.True(UserInfoManager.Instance.GetNaveInfo("01").avaliable);
 	}
 }
