@@ -238,21 +238,21 @@ public class EditorTests : IDisposable
 	[Fact]
 	public void J21_EnvironmentsAndSceneryAreBoughtAndChosenForTheCircuit()
 	{
-		Boot.StartToMenu(StartTests.NewDataFolder());
-		Play("tap EditorButton/Quad", NewIn(1),
-			NameField + " MyLoop", NameOk,
-			"tap EnvironmentsSlots/2/EnvironmentLocked/Quad");
-		Assert.NotNull(GameObject.Find("EnvironmentsSlots/BuyKohinspopup"));
-		UserInfoManager.Instance.UpdatePlayerKohins(UserInfoManager.Instance.GetPlayerName(), 5000, true);
-		Assert.Contains("EnvironmentsSlots/2/EnvironmentButton/EnvironmentButtonQuad/Name: en 236", Play("tap EnvironmentsSlots/2/EnvironmentLocked/Quad", "screen"));
+		GameServer.Server server = new GameServer.Server();
+		server.Set("promo RICH 5000 20");
+		Boot.StartToMenu(StartTests.NewDataFolder(), server);
+		Play("tap Links/PromoCodes/Quad", "type PromoCodePopUp(Clone)/PromoCode/PromoCodeQuad/Code RICH", "tap PromoCodePopUp(Clone)/Send/Quad",
+			"tap EditorButton/Quad", NewIn(1), NameField + " MyLoop", NameOk);
+		Assert.Contains("EnvironmentsSlots/3/EnvironmentButton/EnvironmentButtonQuad/Name: en 237", Play("tap EnvironmentsSlots/3/EnvironmentLocked/Quad", "screen"));
 		Assert.Equal(0, UserInfoManager.Instance.GetPlayerInfo().kohins);
+		Play("tap EnvironmentsSlots/2/EnvironmentLocked/Quad");
+		Assert.NotNull(GameObject.Find("EnvironmentsSlots/BuyKohinspopup"));
 
-		Play("tap EnvironmentsSlots/1/EnvironmentButton/EnvironmentButtonQuad");
+		Play("tap EnvironmentsSlots/3/EnvironmentButton/EnvironmentButtonQuad");
 		// The extra scenery goes round its list over the spots.
-		Assert.Equal(new[] { "Env_0_Extra_1(Clone)", "Env_0_Extra_2(Clone)", "Env_0_Extra_1(Clone)" },
+		Assert.Equal(new[] { "Env_2_Extra_1(Clone)", "Env_2_Extra_2(Clone)", "Env_2_Extra_1(Clone)" },
 			GameObject.Find("Targets/Extras").transform.Cast<Transform>().Select(spot => spot.GetChild(0).name).ToArray());
 		Assert.Contains("GUI/Asset/Buy/BuyButtonQuad/Amount: 20", Play("tap GUI/Next/Quad", "screen"));
-		UserInfoManager.Instance.UpdatePlayerTokens(UserInfoManager.Instance.GetPlayerName(), 20, true);
 		Play("tap GUI/Asset/Buy/BuyButtonQuad", "tap GUI/Asset/SelectButton/SelectButton/Quad");
 		Assert.Equal("Editor", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.Equal(0, CircuitSlotManager.Instance.getCircuitSlot(1).getEnvironmentAssetID());
