@@ -1,3 +1,5 @@
+using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -67,5 +69,32 @@ public class StoreTests
 		Assert.Equal(typeof(CloudPlatform), SceneManager.Instance.gameProgressTool.cloudPlatform.GetType());
 		Assert.Null(GameObject.Find("Accounts(Clone)"));
 		Assert.True(TapjoyUnity.Internal.ApiBindingAndroid.Installed);
+	}
+
+	[Fact]
+	public void J08_TheConflictScreenShowsBothCopiesAndTheCopyChosenIsKept()
+	{
+		string data = StartTests.NewDataFolder();
+		Boot.StartToMenu(data);
+		int kohins = Player().kohins;
+		SaveFileInfo cloudCopy = new SaveFileInfo();
+		cloudCopy.LoadSaveFileInfo(Utilities.Decrypt(File.ReadAllText(Boot.ProfileFile())));
+		UserInfoManager.Instance.UpdatePlayerKohins(Player().name, 250, true);
+		EngineLoop.Frame();
+		CloudPlatform cloud = SceneManager.Instance.gameProgressTool.cloudPlatform;
+		cloud.GetLocalSaveFileInfo();
+		typeof(CloudPlatform).GetField("savefileInfoCloud", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cloud, cloudCopy);
+
+		cloud.ShowConflict();
+		EngineLoop.Frame();
+		string screen = Boot.Command("screen");
+		Assert.Contains("Accounts(Clone)/LocalAccount/KohinsIcon/KohinsIconQuad/Text: " + (kohins + 250), screen);
+		Assert.Contains("Accounts(Clone)/RemoteAccount/KohinsIcon/KohinsIconQuad/Text: " + kohins, screen);
+		Boot.Command("tap Accounts(Clone)/RemoteAccount/SelectButton/Quad");
+		Boot.Command("tap Accounts(Clone)/RemoteAccount/PopUpConfirm/RemoteAccount/Quad");
+
+		Assert.Null(GameObject.Find("Accounts(Clone)"));
+		Boot.StartToMenu(data);
+		Assert.Equal(kohins, Player().kohins);
 	}
 }
