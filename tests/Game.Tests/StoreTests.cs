@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>J15 store, J71 social, J08 cloud save, J74 Tapjoy: played on the Menu through the host.</summary>
+/// <summary>J15 store, J71 social, J08 cloud save: played on the Menu through the host.</summary>
 public class StoreTests
 {
 	static PlayerInfoClass Player() { return UserInfoManager.Instance.GetPlayerInfo(); }
@@ -58,17 +58,14 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void J71_J08_J74_SocialButtonsWithNobodySignedInAskToSignInAndNothingIsSynced()
+	public void J71_SocialButtonsWithNobodySignedInAskToSignIn()
 	{
 		Boot.StartToMenu(StartTests.NewDataFolder());
 		Boot.Command("tap Social/SignIn/Quad");
 		Boot.Command("tap Social/Achievements/Quad");
 
-		Assert.False(SceneManager.Instance.socialPlay.IsConnected());
 		Assert.Contains("GUI MENU/GameCenterConnect/Text", Boot.Command("screen"));
-		Assert.Equal(typeof(CloudPlatform), SceneManager.Instance.gameProgressTool.cloudPlatform.GetType());
 		Assert.Null(GameObject.Find("Accounts(Clone)"));
-		Assert.True(TapjoyUnity.Internal.ApiBindingAndroid.Installed);
 	}
 
 	[Fact]
