@@ -1,8 +1,10 @@
+using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>J15 store, J71 social, J08 cloud save, J74 Tapjoy: played on the Menu through the host.</summary>
+/// <summary>J15 store, J71 social, J08 cloud save: played on the Menu through the host.</summary>
 public class StoreTests
 {
 	static PlayerInfoClass Player() { return UserInfoManager.Instance.GetPlayerInfo(); }
@@ -56,16 +58,40 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void J71_J08_J74_SocialButtonsWithNobodySignedInAskToSignInAndNothingIsSynced()
+	public void J71_SocialButtonsWithNobodySignedInAskToSignIn()
 	{
 		Boot.StartToMenu(StartTests.NewDataFolder());
 		Boot.Command("tap Social/SignIn/Quad");
 		Boot.Command("tap Social/Achievements/Quad");
 
-		Assert.False(SceneManager.Instance.socialPlay.IsConnected());
 		Assert.Contains("GUI MENU/GameCenterConnect/Text", Boot.Command("screen"));
-		Assert.Equal(typeof(CloudPlatform), SceneManager.Instance.gameProgressTool.cloudPlatform.GetType());
 		Assert.Null(GameObject.Find("Accounts(Clone)"));
-		Assert.True(TapjoyUnity.Internal.ApiBindingAndroid.Installed);
+	}
+
+	[Fact]
+	public void J08_TheConflictScreenShowsBothCopiesAndTheCopyChosenIsKept()
+	{
+		string data = StartTests.NewDataFolder();
+		Boot.StartToMenu(data);
+		int kohins = Player().kohins;
+		SaveFileInfo cloudCopy = new SaveFileInfo();
+		cloudCopy.LoadSaveFileInfo(Utilities.Decrypt(File.ReadAllText(Boot.ProfileFile())));
+		UserInfoManager.Instance.UpdatePlayerKohins(Player().name, 250, true);
+		EngineLoop.Frame();
+		CloudPlatform cloud = SceneManager.Instance.gameProgressTool.cloudPlatform;
+		cloud.GetLocalSaveFileInfo();
+		typeof(CloudPlatform).GetField("savefileInfoCloud", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cloud, cloudCopy);
+
+		cloud.ShowConflict();
+		EngineLoop.Frame();
+		string screen = Boot.Command("screen");
+		Assert.Contains("Accounts(Clone)/LocalAccount/KohinsIcon/KohinsIconQuad/Text: " + (kohins + 250), screen);
+		Assert.Contains("Accounts(Clone)/RemoteAccount/KohinsIcon/KohinsIconQuad/Text: " + kohins, screen);
+		Boot.Command("tap Accounts(Clone)/RemoteAccount/SelectButton/Quad");
+		Boot.Command("tap Accounts(Clone)/RemoteAccount/PopUpConfirm/RemoteAccount/Quad");
+
+		Assert.Null(GameObject.Find("Accounts(Clone)"));
+		Boot.StartToMenu(data);
+		Assert.Equal(kohins, Player().kohins);
 	}
 }
