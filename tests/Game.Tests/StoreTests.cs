@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>J15 store, J71 social, J08 cloud save: played on the Menu through the host.</summary>
+/// <summary>J15 store, J71 social, J08 cloud save, J74 Tapjoy: played on the Menu through the host.</summary>
 public class StoreTests
 {
 	static PlayerInfoClass Player() { return UserInfoManager.Instance.GetPlayerInfo(); }
@@ -58,9 +58,11 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void J71_SocialButtonsWithNobodySignedInAskToSignIn()
+	public void J71_J74_SocialButtonsWithNobodySignedInAskToSignInAndTheStartInstallsTapjoy()
 	{
+		typeof(TapjoyUnity.Internal.ApiBindingAndroid).GetProperty("Installed").SetValue(null, false);
 		Boot.StartToMenu(StartTests.NewDataFolder());
+		Assert.True(TapjoyUnity.Internal.ApiBindingAndroid.Installed);
 		Boot.Command("tap Social/SignIn/Quad");
 		Boot.Command("tap Social/Achievements/Quad");
 
