@@ -156,13 +156,16 @@ public class LeagueTests : IDisposable
 	}
 
 	[Fact]
-	public void APrizeOfTheEndedLeagueIsClaimedOnce()
+	public void TheLeaguesEndEmptiesTheBoardsTakesTheCircuitsAwayAndItsPrizeIsClaimedOnce()
 	{
 		GameServer.Server server = new GameServer.Server();
 		string ana = Ana(server);
 		Player(server);
 		Enter("Bob");
 		Play("tap Rival1/Rival1Quad", "tap LikeButton/Quad", "server league");
+		Assert.Contains("Rivals/ProfileWindow/ProfileWindowQuad/CreatorPos: 1", Play("tap Back/Quad", "screen"));
+		Assert.DoesNotContain("Rivals/ProfileWindow/Rival1", Play("screen"));
+		Assert.Empty(server.circuits);
 
 		Player(server, ana);
 		int tokens = UserInfoManager.Instance.GetPlayerInfo().tokens;
@@ -177,26 +180,9 @@ public class LeagueTests : IDisposable
 		Play("tap LeagueButton/Quad");
 		Assert.Null(GameObject.Find("CreatorsResultsPopUp"));
 		Assert.Equal(tokens + 100, UserInfoManager.Instance.GetPlayerInfo().tokens);
-	}
-
-	[Fact]
-	public void TheLeaguesEndEmptiesTheBoardsAndTakesTheCircuitsAway()
-	{
-		GameServer.Server server = new GameServer.Server();
-		string ana = Ana(server);
-		Player(server);
-		Enter("Bob");
-		Play("tap Rival1/Rival1Quad", "tap LikeButton/Quad", "server league");
-		Assert.Contains("Rivals/ProfileWindow/ProfileWindowQuad/CreatorPos: 1", Play("tap Back/Quad", "screen"));
-		Assert.DoesNotContain("Rivals/ProfileWindow/Rival1", Play("screen"));
-		Assert.Empty(server.circuits);
-
-		Player(server, ana);
-		Play("tap LeagueButton/Quad", "tap CreatorsResultsPopUp/Back/Quad");
 		Assert.True(GameObject.Find("Rivals/ProfileWindow/UploadCircuitButton").activeSelf);
 		Assert.Null(GameObject.Find("Rivals/ProfileWindow/MyCircuitButton"));
 		Assert.DoesNotContain("Creators/Leaderboard/Leader1", Play("tap CreatorsButton/Quad", "screen"));
-		Assert.False(server.prizes.Single().claimed);
 	}
 
 	[Fact]

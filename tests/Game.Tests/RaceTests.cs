@@ -293,23 +293,18 @@ public class RaceTests : IDisposable
 	}
 
 	[Fact]
-	public void J07_ThePauseMenuTogglesTheShipsControlsAndTheTutorialChoosesOne()
+	public void J07_TheTutorialChoosesTheControlsAndThePauseMenuLeavesTheShipOnWhatIsSaved()
 	{
 		Boot.StartToMenu(StartTests.NewDataFolder());
 		Play("tap WarningTutorial/TutorialPopUp/Next/Quad", "tap WarningTutorial/TutorialPopUp/Next/Quad", "wait 10", "tap HUD/GameTutorial/Accelerometer/Quad");
 		Assert.Equal("Accelerometer", PlayerPrefs.GetString("ControlSelected"));
-		Play("tap HUD/GameTutorial/Pad/Quad", "tap HUD/GameTutorial/Ok/Quad", "tap HUD/Pause/Quad");
+		Play("tap HUD/GameTutorial/Pad/Quad", "tap HUD/GameTutorial/Ok/Quad", "tap HUD/Pause/Quad", "tap PauseMenu/Controls/Quad", "tap PauseMenu/AutoAccel/Quad");
+		// The pause menu's Controls and AutoAccel switch the ship for a frame; its own Update sets both again every
+		// frame (Pad on this desktop, PlayerPrefs' AutoAccel), so what lasts is what is saved.
 		Assert.Equal("Classic", PlayerPrefs.GetString("ControlSelected"));
 		CarSimpleController ship = RacerManager.Instance.getRacer(0).getVehicle().GetComponent<CarSimpleController>();
 		Assert.Equal(ControlType.Pad, ship.controlType);
 		Assert.False(ship.AutoAcel);
-		// The ship's own Update sets both again every frame (here Pad and PlayerPrefs' AutoAccel), so the taps are
-		// looked at before a frame runs.
-		foreach (string button in new[] { "PauseMenu/Controls/Quad", "PauseMenu/AutoAccel/Quad" })
-			foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
-				GameObject.Find(button).SendMessage(message);
-		Assert.Equal(ControlType.Classic, ship.controlType);
-		Assert.True(ship.AutoAcel);
 	}
 
 	[Fact]

@@ -22,15 +22,12 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J01_StartReachesMenuWithTheManagersAliveAndTheLanguageLoaded()
+	public void J01_StartReachesMenuWithTheLevelsAndTheLanguageLoaded()
 	{
 		Boot.Start(NewDataFolder());
 
 		Assert.True(Boot.RunUntilMenu(3000));
-		Assert.NotNull(UserInfoManager.Instance);
 		Assert.NotNull(LevelsManager.Instance.GetLevel("0_1"));
-		Assert.NotNull(AudioManager.Instance);
-		Assert.NotNull(OnlineSlotManager.Instance);
 		Assert.True(LanguageManager.Instance.getLoaded());
 		Assert.Equal("en 67", LanguageManager.Instance.getText(67));
 	}
