@@ -9,7 +9,6 @@ using SimpleJSON;
 public class ControlVersion
 {
 	public float versionActual = 0;
-	public float versionObligatoria = -1;
 	public float versionRevision = 0;
 	public string[] sistemaVideos;
 	public string urlStore = "http://studio.example/direct_cosmic.php";
@@ -17,7 +16,6 @@ public class ControlVersion
 	public string urlFacebook = string.Empty;
 	public string crossPromoKey = string.Empty;
 	public string urlCrossPromo = string.Empty;
-	public bool received = false;
 
 	//video networks in order of preference (names as PubliVideosManager keys them)
 	public string[] GetSistemaVideos()
@@ -31,7 +29,6 @@ public class ControlVersion
 		JSONNode N = JSON.Parse(json);
 
 		if (N["versionActual"] != null) versionActual = ToFloat(N["versionActual"].Value);
-		if (N["versionObligatoria"] != null) versionObligatoria = ToFloat(N["versionObligatoria"].Value);
 		if (N["versionRevision"] != null) versionRevision = ToFloat(N["versionRevision"].Value);
 		if (N["sistemaVideos"] != null)
 		{
@@ -42,8 +39,6 @@ public class ControlVersion
 		if (N["urlFacebook"] != null) urlFacebook = N["urlFacebook"].Value;
 		if (N["crossPromo"] != null) crossPromoKey = N["crossPromo"].Value;
 		if (N["urlCrossPromo"] != null) urlCrossPromo = N["urlCrossPromo"].Value;
-
-		received = true;
 	}
 
 	float ToFloat(string s)

@@ -105,7 +105,6 @@ public class LocalNotification
 		public long delay;
 		public string title;
 		public string message;
-		public Color bgColor;
 	}
 
 	public static List<Notification> Scheduled = new List<Notification>();
@@ -114,7 +113,7 @@ public class LocalNotification
 	public static void SendNotification(int id, long delay, string title, string message, Color bgColor)
 	{
 		Scheduled.RemoveAll(n => n.id == id);
-		Scheduled.Add(new Notification { id = id, delay = delay, title = title, message = message, bgColor = bgColor });
+		Scheduled.Add(new Notification { id = id, delay = delay, title = title, message = message });
 	}
 }
 

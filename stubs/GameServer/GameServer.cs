@@ -16,13 +16,9 @@ namespace GameServer
 		public string password;
 		public string token;
 		public string username = string.Empty;
-		public string deviceId;
 		public int dataVersion;
 		public string progress = string.Empty;
-		public int videos;
-		public float gameTime;
 		public Dictionary<string, string> social = new Dictionary<string, string>();
-		public List<string> bought = new List<string>();
 	}
 
 	public partial class Server
@@ -74,15 +70,10 @@ namespace GameServer
 				user.progress = Field(form, "xml");
 				user.dataVersion = Convert.ToInt32(Field(form, "data_version"));
 				break;
-			case "watched_video":
-				user.videos += Convert.ToInt32(Field(form, "add"));
-				break;
-			case "game_time":
-				user.gameTime += Convert.ToSingle(Field(form, "add"), System.Globalization.CultureInfo.InvariantCulture);
-				break;
 			case "promo_code": return Promo(user, form);
+			case "watched_video":
+			case "game_time":
 			case "buy":
-				user.bought.Add(Field(form, "item_id"));
 				break;
 			default:
 				return Error("Unknown request " + name);
@@ -98,7 +89,6 @@ namespace GameServer
 				created.id = (nextId++).ToString();
 				created.password = Guid.NewGuid().ToString("N");
 				created.token = Guid.NewGuid().ToString("N");
-				created.deviceId = form["device_id"];
 				users[created.id] = created;
 				return Ok(created, true);
 			}

@@ -1,5 +1,4 @@
-// Stand-in for Unity Analytics (namespace UnityEngine.Analytics): custom events are kept, in the
-// order sent, in Analytics.Sent.
+// Stand-in for Unity Analytics (namespace UnityEngine.Analytics): custom events are accepted, and go nowhere.
 using System.Collections.Generic;
 
 namespace UnityEngine.Analytics
@@ -8,11 +7,8 @@ namespace UnityEngine.Analytics
 
 	public static class Analytics
 	{
-		public static List<KeyValuePair<string, IDictionary<string, object>>> Sent = new List<KeyValuePair<string, IDictionary<string, object>>>();
-
 		public static AnalyticsResult CustomEvent(string eventName, IDictionary<string, object> data)
 		{
-			Sent.Add(new KeyValuePair<string, IDictionary<string, object>>(eventName, data));
 			return AnalyticsResult.Ok;
 		}
 	}

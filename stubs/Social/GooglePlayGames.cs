@@ -92,16 +92,11 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
 	public struct SavedGameMetadataUpdate
 	{
-		public TimeSpan? PlayedTime;
-		public string Description;
-
 		public class Builder
 		{
-			TimeSpan? playedTime;
-			string description;
-			public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime) { playedTime = newPlayedTime; return this; }
-			public Builder WithUpdatedDescription(string description) { this.description = description; return this; }
-			public SavedGameMetadataUpdate Build() { return new SavedGameMetadataUpdate { PlayedTime = playedTime, Description = description }; }
+			public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime) { return this; }
+			public Builder WithUpdatedDescription(string description) { return this; }
+			public SavedGameMetadataUpdate Build() { return new SavedGameMetadataUpdate(); }
 		}
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Application, RuntimePlatform, PlayerPrefs (kept in a file in the data folder)
-// and Debug (log to the console and to the host's Debug.Logged event; drawing calls do nothing).
+// and Debug (log to the console; drawing calls do nothing).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,10 +22,9 @@ namespace UnityEngine
 		public static string version = "1.0";
 		/// <summary>The last URL the game opened (nothing is opened here).</summary>
 		public static string lastURL;
-		public static bool quitRequested;
 
 		public static void OpenURL(string url) { lastURL = url; }
-		public static void Quit() { quitRequested = true; EngineLoop.SendToAll("OnApplicationQuit"); }
+		public static void Quit() { EngineLoop.SendToAll("OnApplicationQuit"); }
 	}
 
 	/// <summary>Kept in &lt;persistentDataPath&gt;/PlayerPrefs.xml, written when a value changes.</summary>
@@ -69,30 +68,20 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
 		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
 	}
 
 	public static class Debug
 	{
-		/// <summary>Every logged line ("Error: " / "Warning: " / "Exception: " before those kinds).</summary>
-		public static event Action<string> Logged;
-
 		static readonly HashSet<string> printed = new HashSet<string>();
 		/// <summary>An exception thrown again with the same text and stack is printed once, as Unity's console collapses it.</summary>
-		static void Write(string line) { if (!line.StartsWith("Exception: ") || printed.Add(line)) Console.WriteLine(line); Logged?.Invoke(line); }
+		static void Write(string line) { if (!line.StartsWith("Exception: ") || printed.Add(line)) Console.WriteLine(line); }
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 		public static void Log(object message) { Write(Text(message)); }
-		public static void Log(object message, Object context) { Write(Text(message)); }
 		public static void LogWarning(object message) { Write("Warning: " + Text(message)); }
 		public static void LogError(object message) { Write("Error: " + Text(message)); }
-		public static void LogError(object message, Object context) { Write("Error: " + Text(message)); }
 		public static void LogException(Exception exception) { Write("Exception: " + exception); }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void Break() { }
 	}
 }

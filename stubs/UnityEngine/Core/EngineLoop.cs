@@ -31,7 +31,6 @@ namespace UnityEngine
 			Time.frameCount++;
 			currentPhase = Phase.Update;
 			Time.unscaledDeltaTime = FrameTime;
-			Time.realtimeSinceStartup += FrameTime;
 			Time.clock += FrameTime * Time.timeScale;
 			foreach (WWW w in requests.ToArray()) { requests.Remove(w); w.Complete(); }
 			RunStarts();
@@ -95,7 +94,6 @@ namespace UnityEngine
 			PlayerPrefs.cache = null;
 			Resources.ClearCache();
 			Application.lastURL = null;
-			Application.quitRequested = false;
 		}
 
 		internal static void RequestScene(string name) { pendingScene = name; }
@@ -187,13 +185,11 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		static float delta;
 		internal static float fixedLeft;
 		internal static bool inFixed;
 		internal static double clock;
 		public static float time { get { return (float)clock; } }
 		public static float unscaledDeltaTime;
-		public static float realtimeSinceStartup;
 		public static int frameCount;
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
@@ -201,7 +197,7 @@ namespace UnityEngine
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : unscaledDeltaTime * timeScale; } }
 		internal static void Reset()
 		{
-			clock = 0; unscaledDeltaTime = realtimeSinceStartup = fixedLeft = 0; frameCount = 0;
+			clock = 0; unscaledDeltaTime = fixedLeft = 0; frameCount = 0;
 			fixedDeltaTime = 0.02f; timeScale = 1f; inFixed = false;
 		}
 	}
@@ -289,7 +285,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name { get; }
 		internal Scene(string name) { this.name = name; }
-		public bool IsValid() { return !string.IsNullOrEmpty(name); }
 	}
 
 	public enum LoadSceneMode { Single, Additive }

@@ -29,7 +29,6 @@ namespace UnityEngine
 
 		/// <summary>Destroyed at the end of the frame (or t seconds later), as in Unity.</summary>
 		public static void Destroy(Object obj, float t = 0f) { if (obj) EngineLoop.QueueDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (obj) EngineLoop.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -87,7 +86,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy { get { return activeFlag && !destroyed && (trans.parent == null || trans.parent.gameObject.activeInHierarchy); } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -258,14 +256,12 @@ namespace UnityEngine
 		{
 			return StartCoroutine((IEnumerator)Messages.Find(GetType(), methodName, value == null ? 0 : 1).Invoke(this, value == null ? null : new[] { value }));
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; coroutines.Clear(); }
 		internal void Receive(string methodName, object value)
 		{
 			MethodInfo m = Messages.Find(GetType(), methodName, value == null ? 0 : 1) ?? Messages.Find(GetType(), methodName, 0);
 			if (m != null) Messages.Invoke(this, m, m.GetParameters().Length == 0 ? null : new[] { value });
 		}
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	/// <summary>Engine messages (Awake, Update, ...) found and called by reflection.</summary>

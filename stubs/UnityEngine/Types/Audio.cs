@@ -1,5 +1,5 @@
 // Stand-in for Unity's sound and animation components: AudioSource, AudioClip, AudioListener, the
-// AudioMixer (keeps its exposed values by name), Animator (keeps its parameters) and Animation (plays
+// AudioMixer (keeps its exposed values by name), Animator and Animation (plays
 // its clip for the clip's length on game time). No sound is made and nothing is animated.
 using System.Collections.Generic;
 
@@ -51,15 +51,11 @@ namespace UnityEngine
 		public void Stop() { playing = false; }
 	}
 
-	/// <summary>Keeps the parameters the game sets, by name (a copy starts with none, as from its controller).</summary>
+	/// <summary>No animation runs: the parameters the game sets are not kept.</summary>
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
-		public void SetInteger(string name, int value) { ints[name] = value; }
-		public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
+		public void SetBool(string name, bool value) { }
+		public void SetInteger(string name, int value) { }
 	}
 }
 

@@ -33,9 +33,7 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		static int level = 5;
-		public static void SetQualityLevel(int index) { level = index; }
-		public static int GetQualityLevel() { return level; }
+		public static void SetQualityLevel(int index) { }
 	}
 
 	public enum SystemLanguage

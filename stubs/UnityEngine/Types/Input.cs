@@ -1,6 +1,6 @@
-// Stand-in for Unity's Input: the host sets the state (touches, mouse, keys, buttons, axes, tilt) between
-// frames and the game reads it as from a device. A key or button set down (up) between two frames reads
-// as GetKeyDown (GetKeyUp) during the next frame. Mouse buttons are KeyCode.Mouse0..Mouse2.
+// Stand-in for Unity's Input: the host sets the state (touches, mouse, keys, tilt) between frames and the
+// game reads it as from a device. A key set down (up) between two frames reads as GetKeyDown
+// (GetMouseButtonUp for a mouse button) during the next frame. Mouse buttons are KeyCode.Mouse0..Mouse2.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,15 +11,11 @@ namespace UnityEngine
 		public static Vector3 mousePosition;
 		public static Vector3 acceleration = new Vector3(0, 0, -1);
 		public static DeviceOrientation deviceOrientation = DeviceOrientation.LandscapeLeft;
-		public static string[] joystickNames = new string[0];
 
 		// Per key or button: held, and the frame count when it last changed.
 		static readonly Dictionary<object, (bool held, int frame)> state = new Dictionary<object, (bool, int)>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static void SetKey(KeyCode key, bool down) { Set(key, down); }
-		public static void SetButton(string name, bool down) { Set(name, down); }
-		public static void SetAxis(string name, float value) { axes[name] = value; }
 		static void Set(object id, bool down)
 		{
 			if (Held(id) != down) state[id] = (down, Time.frameCount);
@@ -34,15 +30,14 @@ namespace UnityEngine
 
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
-		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
+		public static float GetAxis(string axisName) { return 0f; }
 		public static bool GetButton(string buttonName) { return Held(buttonName); }
 		public static bool GetButtonDown(string buttonName) { return Changed(buttonName, true); }
 		public static bool GetButtonUp(string buttonName) { return Changed(buttonName, false); }
-		public static bool GetKey(KeyCode key) { return Held(key); }
 		public static bool GetKeyDown(KeyCode key) { return Changed(key, true); }
 		public static bool GetMouseButton(int button) { return Held(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return Changed(KeyCode.Mouse0 + button, false); }
-		public static string[] GetJoystickNames() { return joystickNames; }
+		public static string[] GetJoystickNames() { return new string[0]; }
 	}
 
 	public struct Touch

@@ -1,5 +1,5 @@
 // Stand-in for Unity's math value types: Vector2/3/4, Quaternion, Matrix4x4, Mathf, Color, Color32,
-// Rect, Bounds, Ray, LayerMask and Random (seedable). Own code, Unity's conventions (degrees, left-handed,
+// Rect, Bounds, Ray, LayerMask and Random. Own code, Unity's conventions (degrees, left-handed,
 // Euler order Z then X then Y).
 using System;
 using System.Globalization;
@@ -279,7 +279,6 @@ namespace UnityEngine
 		public static Color black => new Color(0, 0, 0);
 		public static Color yellow => new Color(1, 0.92156863f, 0.015686275f);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-		public static Color clear => new Color(0, 0, 0, 0);
 		public static Color Lerp(Color a, Color b, float t)
 		{
 			t = Mathf.Clamp01(t);
@@ -351,7 +350,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-		public static void InitState(int seed) { rng = new System.Random(seed); }
 		// In [0, 1], both ends included.
 		static float value => rng.Next(0, 16777217) / 16777216f;
 		// Max excluded; returns min when max <= min.
