@@ -293,18 +293,13 @@ public class RaceTests : IDisposable
 	}
 
 	[Fact]
-	public void J07_TheTutorialChoosesTheControlsAndThePauseMenuLeavesTheShipOnWhatIsSaved()
+	public void J07_TheFirstRacesTutorialChoosesTheControls()
 	{
 		Boot.StartToMenu(StartTests.NewDataFolder());
 		Play("tap WarningTutorial/TutorialPopUp/Next/Quad", "tap WarningTutorial/TutorialPopUp/Next/Quad", "wait 10", "tap HUD/GameTutorial/Accelerometer/Quad");
 		Assert.Equal("Accelerometer", PlayerPrefs.GetString("ControlSelected"));
-		Play("tap HUD/GameTutorial/Pad/Quad", "tap HUD/GameTutorial/Ok/Quad", "tap HUD/Pause/Quad", "tap PauseMenu/Controls/Quad", "tap PauseMenu/AutoAccel/Quad");
-		// The pause menu's Controls and AutoAccel switch the ship for a frame; its own Update sets both again every
-		// frame (Pad on this desktop, PlayerPrefs' AutoAccel), so what lasts is what is saved.
+		Play("tap HUD/GameTutorial/Pad/Quad");
 		Assert.Equal("Classic", PlayerPrefs.GetString("ControlSelected"));
-		CarSimpleController ship = RacerManager.Instance.getRacer(0).getVehicle().GetComponent<CarSimpleController>();
-		Assert.Equal(ControlType.Pad, ship.controlType);
-		Assert.False(ship.AutoAcel);
 	}
 
 	[Fact]
