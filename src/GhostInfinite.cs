@@ -213,8 +213,8 @@ public class GhostInfinite : GameRules {
             {
                 rac.bCaptureAvaliable = false;
             }
-            // If new record
-            if (r.getTimeLap() < ghostTime)
+            // If new record, or a lap as fast as the ghost: EndGame saves the ghost for either
+            if (r.getTimeLap() <= ghostTime)
             {
                 PlayerPrefs.SetFloat("GhostRecordUser", r.getTimeLap());
                 bestTimeGUI[id].SetTime(r.getTimeLap());

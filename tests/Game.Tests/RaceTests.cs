@@ -218,13 +218,19 @@ public class RaceTests : IDisposable
 		string data = Player(1);
 		ToSlotRace("EditorButton/Quad");
 		Assert.IsType<GhostInfinite>(Rules());
-		Play("enter TriggerTrack_1");
-		for (int lap = 0; lap < 4; lap++)
-			Play("enter TriggerTrack_4", "enter TriggerTrack_7", "enter TriggerTrack_1");
-		Play("wait 8");
-		Assert.Contains("HUD/FinishMenu/Rewards/Lap4/Lap4Quad/Time: 00:03:09", Screen());
-		Exit();
-		Assert.Contains("SlotView/CircuitWindow/BestTime: 00:03:09", Screen());
+		// The second race's laps are the first's: its best lap equals the ghost's time.
+		for (int race = 0; race < 2; race++)
+		{
+			if (race == 1)
+				Play("tap TimeAttackButton/Quad", "tap Go/Quad", "wait 4");
+			Play("enter TriggerTrack_1");
+			for (int lap = 0; lap < 4; lap++)
+				Play("enter TriggerTrack_4", "enter TriggerTrack_7", "enter TriggerTrack_1");
+			Play("wait 8");
+			Assert.Contains("HUD/FinishMenu/Rewards/Lap4/Lap4Quad/Time: 00:03:09", Screen());
+			Exit();
+			Assert.Contains("SlotView/CircuitWindow/BestTime: 00:03:09", Screen());
+		}
 		Assert.True(File.Exists(Path.Combine(data, "XML", Utilities.ghostFileName + "1User.bin")));
 	}
 
