@@ -59,12 +59,6 @@ public class DailyChallengeInfo
 		}
 	}
 
-	public bool isCompleted(char difficulty)
-	{
-		checkDay();
-		return completed[Array.IndexOf(DIFFICULTIES, difficulty)];
-	}
-
 	/// <summary>
 	/// Number of the day (days since 0001-01-01), which chooses the day's circuits.
 	/// </summary>

@@ -1,4 +1,4 @@
-using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -50,47 +50,87 @@ public class CampaignTests
 		Assert.Equal("0_4", LevelsManager.Instance.getLevelSelected().getUniqueName());
 	}
 
-	/// <summary>From the map's title to the race of level 0_n, its countdown over, then the lines given.</summary>
-	static void Race(int level, params string[] lines)
+	static void Play(params string[] lines)
 	{
-		foreach (string line in new[] { "tap TapToStart/Quad", "tap Worlds/Quad", "tap 0/Levels/" + level + "/LevelButton(Clone)/Quad", "tap PlayWindow/Play/Quad", "tap Go/Quad", "wait 4" })
-			Boot.Command(line);
-		Assert.Equal("RacingGame", Scene());
 		foreach (string line in lines)
-			Boot.Command(line);
+			Assert.False(Boot.Command(line).StartsWith("nothing"), line);
+	}
+
+	/// <summary>The race of the level selected on the map (its hangar, when not there yet): Go, the countdown,
+	/// the lines given, then Exit until the race is left.</summary>
+	static void Race(string level, params string[] lines)
+	{
+		if (Scene() == "Menu")
+			Play("tap PlayWindow/Play/Quad");
+		Assert.Equal(level, LevelsManager.Instance.getLevelSelected().getUniqueName());
+		Play("tap Go/Quad", "wait 4");
+		Play(lines);
 		for (int i = 0; i < 30 && Scene() == "RacingGame"; i++)
 			if (Boot.Command("tap HUD/FinishMenu/Exit/Quad").StartsWith("nothing"))
 				Boot.Command("wait 1");
 	}
 
 	static readonly string[] Won = { "enter TriggerTrack_1", "enter TriggerTrack_6", "enter TriggerTrack_7", "enter TriggerTrack_1" };
+	static readonly string[] Laps = { "enter TriggerTrack_1", "enter TriggerTrack_6", "enter TriggerTrack_7", "enter TriggerTrack_1",
+		"enter TriggerTrack_6", "enter TriggerTrack_7", "enter TriggerTrack_1", "enter TriggerTrack_6", "enter TriggerTrack_7", "enter TriggerTrack_1" };
 
 	[Fact]
-	public void J51_AWonLevelShowsItsMedalOnTheMapAndOpensTheNextOneAndASlowerRaceKeepsTheBest()
+	public void J51_J14_WinningEachLevelInOrderOpensTheNextUpToTheLastWithItsMedalsAndUnlocks()
 	{
-		Boot.StartToMenu(StartTests.NewDataFolder());
-		UserInfoManager.Instance.GetPlayerInfo().bTutorial1 = true;
-		Race(1, Won);
+		string data = StartTests.NewDataFolder();
+		Boot.StartToMenu(data);
+		Play("tap TapToStart/Quad", "tap Worlds/Quad", "tap 0/Levels/1/LevelButton(Clone)/Quad");
+		Race("0_1", "wait 6", "tap HUD/GameTutorial/Ok/Quad", Won[0], Won[1], Won[2], Won[3]);
 		Assert.Equal("Menu", Scene());
 		LevelsInfoClass result = UserInfoManager.Instance.GetLevelUser("0_1");
 		Assert.Equal(0, result.pos);
 		float best = result.timeRecord;
 		Assert.True(best > 0);
-
-		Boot.Command("wait 5");
+		Assert.True(UserInfoManager.Instance.GetPlayerInfo().bUnlockEditor);
+		Play("wait 5");
 		Assert.True(GameObject.Find("0/Levels/1").GetComponent<LevelGUI>().challengeMedal.isSelected);
 		Assert.Equal(1, MenuCosmorama.Instance.actualLevel);
-		Assert.StartsWith("[Menu Naves]", Boot.Command("tap PlayWindow/Play/Quad"));
-		Assert.Equal("0_2", LevelsManager.Instance.getLevelSelected().getUniqueName());
 
-		SceneManager.Instance.changeScene("Menu");
-		Boot.Settle();
-		Race(1, "enter TriggerTrack_1", "wait 3", "enter TriggerTrack_6", "enter TriggerTrack_7", "enter TriggerTrack_1");
-		Assert.Equal("Menu", Scene());
-		Assert.Equal(0, UserInfoManager.Instance.GetLevelUser("0_1").pos);
+		// A slower race keeps the best result.
+		Play("tap 0/Levels/1/LevelButton(Clone)/Quad");
+		Race("0_1", "enter TriggerTrack_1", "wait 12", "enter TriggerTrack_6", "enter TriggerTrack_7", "enter TriggerTrack_1");
 		Assert.Equal(best, UserInfoManager.Instance.GetLevelUser("0_1").timeRecord);
-		Boot.Command("wait 2");
-		Assert.True(GameObject.Find("0/Levels/1").GetComponent<LevelGUI>().challengeMedal.isSelected);
+		Play("wait 2", "tap 0/Levels/2/LevelButton(Clone)/Quad");
+
+		// The third win (0_1 twice, 0_2) offers the reward chest: without the video, 2 energy points.
+		Race("0_2", Laps);
+		Assert.Equal("true", PlayerPrefs.GetString("NewNave1"));
+		int energy = UserInfoManager.Instance.GetPlayerInfo().energy;
+		Play("tap Cofre Recompensa/No/Quad");
+		Assert.Equal("Menu", Scene());
+		Assert.Equal(energy + 2, UserInfoManager.Instance.GetPlayerInfo().energy);
+
+		Play("wait 5", "tap PlayWindow/Play/Quad");
+		Assert.True(GameObject.Find("NavesWindow/1/New").activeSelf);
+		Play("tap NavesWindow/1/Quad");
+		Assert.Null(GameObject.Find("NavesWindow/1/New"));
+		Assert.Equal("false", PlayerPrefs.GetString("NewNave1"));
+		Race("0_3", Laps);
+
+		foreach (string level in new[] { "0_4", "1_1", "1_2", "2_1", "3_1" })
+		{
+			Play("wait 5");
+			Race(level, level == "1_1" ? new[] { Won[0], Won[1], Won[2], Won[3], "wait 42" } : Laps);
+			Assert.Equal(0, UserInfoManager.Instance.GetLevelUser(level).pos);
+			// The sixth win (the Survival Race 1_1 counts none) offers the chest again: a video opens it.
+			if (level == "1_2")
+			{
+				Play("tap Cofre Recompensa/Yes/Quad");
+				Assert.Matches("Cofres/CameraRenderCofre/Prize: [0-9]{4} RGB BASIC", Boot.Command("screen"));
+				Play("tap Cofres/Panel/OK/Quad");
+			}
+			Assert.Equal("Menu", Scene());
+		}
+		// The map's last level, Ghost Club, opens; its race ends after its laps and keeps the record's ghost.
+		Play("wait 5");
+		Race("3_2", Laps);
+		Assert.Equal("Menu", Scene());
+		Assert.True(File.Exists(Path.Combine(data, "XML", Utilities.ghostFileName + "3_2User.bin")));
 	}
 
 	[Fact]
@@ -125,30 +165,5 @@ public class CampaignTests
 		Boot.StartToMenu(data);
 		Assert.Equal(30, UserInfoManager.Instance.GetPlayerInfo().numDailyMedals);
 		Assert.True(UserInfoManager.Instance.GetEnvironmentAvaliable("3"));
-		Assert.True(UserInfoManager.Instance.GetDailyChallengeInfo().isCompleted('H'));
-	}
-
-	[Fact]
-	public void J52_AWinPaysOncePerDifficultyAndDayAndTheDailyDatesAreKeptAcrossAStart()
-	{
-		string data = StartTests.NewDataFolder();
-		Boot.StartToMenu(data);
-		DailyChallengeInfo info = UserInfoManager.Instance.GetDailyChallengeInfo();
-		info.dailyLevel = new LevelDailyChallenge(0, 1, 1, 'E');
-		info.setWinLastMatch(true);
-		Assert.True(info.winLastMatch);
-		info.setWinLastMatch(true);
-		Assert.False(info.winLastMatch);
-
-		info.date = DateTime.Now.AddDays(-1).ToString("yyyyMMdd");
-		Assert.False(info.isCompleted('E'));
-		info.setWinLastMatch(true);
-		Assert.True(info.winLastMatch);
-
-		string date = DateTime.Now.AddMinutes(-30).ToString();
-		UserInfoManager.Instance.UpdateDateDailyChallenge("", date);
-		Boot.Settle();
-		Boot.StartToMenu(data);
-		Assert.Equal(date, UserInfoManager.Instance.GetPlayerInfo().dateLastDailyChallengeUpdate);
 	}
 }

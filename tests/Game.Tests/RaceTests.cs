@@ -177,20 +177,6 @@ public class RaceTests : IDisposable
 	}
 
 	[Fact]
-	public void J42_GhostVsAndGhostClubEndAfterTheirLaps()
-	{
-		foreach (string level in new[] { "1_2", "3_2" })
-		{
-			Player(Before(level));
-			ToRace(level);
-			Play(Laps(3));
-			Assert.True(Rules().isGameEnded());
-			Play("wait 10");
-			Assert.True(GameObject.Find("HUD/FinishMenu").activeSelf);
-		}
-	}
-
-	[Fact]
 	public void J42_TheTournamentDataKeepsTheGhostsItsFileNames()
 	{
 		XmlDocument doc = new XmlDocument();
