@@ -1,6 +1,6 @@
 // Stand-in for the game's servers, continued: promotional codes (api/promo_code) and what the version
 // server answers besides the required version (the published version, the promotions, the store
-// link: ControlVersion's keys). Both are the server's data, added by a test or by the host (Set).
+// link: ControlVersion's keys). Both are the server's data, added by a test or by the host (Set), which also sets the global values (GameServer.cs).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
