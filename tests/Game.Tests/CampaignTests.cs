@@ -126,11 +126,12 @@ public class CampaignTests
 			}
 			Assert.Equal("Menu", Scene());
 		}
-		// The map's last level, Ghost Club, opens; its race ends after its laps and keeps the record's ghost.
+		// The map's last level opens: Ghost Vs against the bundled ghost (30 s a lap), whose record a faster lap takes.
 		Play("wait 5");
 		Race("3_2", Laps);
 		Assert.Equal("Menu", Scene());
-		Assert.True(File.Exists(Path.Combine(data, "XML", Utilities.ghostFileName + "3_2User.bin")));
+		Assert.InRange(PlayerPrefs.GetFloat("GhostRecordDalremex"), 0.01f, 29f);
+		Assert.True(File.Exists(Path.Combine(data, "XML", "ghost3_2K0Dalremex.xml")));
 	}
 
 	[Fact]

@@ -233,24 +233,26 @@ public class RaceTests : IDisposable
 	}
 
 	[Fact]
-	public void J43_AGhostClubRecordIsSavedAndTheNextRaceReplaysIt()
+	public void J43_ASlotsGhostRecordIsSavedInTheAppsFolderAndTheNextRaceReplaysIt()
 	{
 		// On Android the ghost goes to the app's own folder, apart from the game data.
-		string data = Player(Before("3_2"));
+		string data = Player(1);
 		Application.platform = RuntimePlatform.Android;
 		Application.persistentDataPath = Path.Combine(data, "app");
 		Directory.CreateDirectory(Application.persistentDataPath);
-		ToRace("3_2");
-		Play(Laps(3));
-		Play("wait 10");
+		ToSlotRace("EditorButton/Quad");
+		Play("enter TriggerTrack_1");
+		for (int lap = 0; lap < 4; lap++)
+			Play("enter TriggerTrack_4", "wait 0.5", "enter TriggerTrack_7", "wait 0.5", "enter TriggerTrack_1");
+		Play("wait 8");
 		Exit();
-		Assert.True(File.Exists(Path.Combine(data, "app", Utilities.ghostFileName + "3_2User.bin")));
+		Assert.True(File.Exists(Path.Combine(data, "app", Utilities.ghostFileName + "1User.bin")));
 
-		ToRace("3_2");
+		Play("tap TimeAttackButton/Quad", "tap Go/Quad", "wait 4");
 		Transform ghost = GameObject.Find("GhostUser").transform;
 		Assert.True(ghost.GetComponentInChildren<MeshRenderer>().enabled);
 		Vector3 at = ghost.position;
-		EngineLoop.Run(1f);
+		EngineLoop.Run(2f);
 		Assert.NotEqual(at, ghost.position);
 	}
 
