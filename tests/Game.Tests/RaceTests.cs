@@ -45,12 +45,6 @@ public class RaceTests : IDisposable
 		return data;
 	}
 
-	/// <summary>The campaign's levels in the map's order, up to the given one.</summary>
-	static string[] Before(string level)
-	{
-		return new[] { "0_1", "0_2", "0_3", "0_4", "1_1", "1_2", "2_1", "3_1", "3_2" }.TakeWhile(l => l != level).ToArray();
-	}
-
 	/// <summary>From "Menu" to the race of level 0_n (or world_n): map, level, hangar, Go, and the countdown over.</summary>
 	static void ToRace(int level, bool countdown = true)
 	{
