@@ -555,6 +555,10 @@ public class AudioManager : MonoBehaviour {
 				// The mode tracks loop, unlike the intro clips, which set loop to false.
 				Music.loop = true;
 				switch (musicToChangeAfterIntro) {
+				case MusicType.Event:
+					// Event mode keeps its own clip, now looping.
+					Music.Play ();
+					break;
 				case MusicType.GhostVS:
 					
 					AudioClip newClip2 = GhostVSMusic [UnityEngine.Random.Range (0, GhostVSMusic.Length)];
