@@ -78,13 +78,15 @@ public class AutoLoadMenu : MonoBehaviour
 			else
 			{
 				
-				JSONNode N=JSON.Parse(www.text); 
+				JSONNode N = null;
+				try { N=JSON.Parse(www.text); } catch (System.Exception) { }
 				
 				
-				float versionObligatoria  = System.Convert.ToSingle(N ["versionObligatoria"].Value);
+				float versionObligatoria;
 
 				
-				UpdatePlayerPrefVO(versionObligatoria);
+				if(N != null && float.TryParse(N ["versionObligatoria"].Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out versionObligatoria))
+					UpdatePlayerPrefVO(versionObligatoria);
 				
 				CheckVersionObligatoria();
 			}
