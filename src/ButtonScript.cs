@@ -294,6 +294,7 @@ public class ButtonScript : MonoBehaviour
                 graphicColor.a = alpha / 2;
                 GUI.color = graphicColor;
                 Rect graphicRect = new Rect(rect.xMin, rect.yMin, rect.width * num, rect.height);
+                GUI.DrawTexture(graphicRect, actualTexture);
             }
 
             else
