@@ -87,9 +87,11 @@ public class ButtonScriptMoveRange : MonoBehaviour
 
 					me.position = pos;
 					
-					// Here percent comes from the raw viewport x rather than the knob, so it is
-					// not clamped and can fall outside 0..1.
-					percent = 0.5f + (actualPosition.x-posStart) / ((posStart+rightRange) - (posStart-leftRange));
+					// Here percent comes from the knob, kept within its -0.2..0.2 travel, so it
+					// stays within 0..1.
+					pos.x = Mathf.Clamp (pos.x, -0.2f, 0.2f);
+					me.position = pos;
+					percent = (me.position.x+0.2f) / (0.4f);
 			
 				}
 

@@ -96,5 +96,9 @@ public class OptionsTests
 		Assert.True(GameObject.Find("Controls/Accelerometer").GetComponent<ButtonScriptQuad>().isSelected);
 		Assert.True(GameObject.Find("Controls/AutoAccel").GetComponent<ButtonScriptQuad>().isSelected);
 		Assert.InRange(PlayerPrefs.GetFloat("SensAccel"), 0.25f, 0.3f);
+
+		// A finger past the slider's right end gives the highest sensitivity, 0.5, and no more.
+		Play("slide SensPadSlider/Box 0.95");
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("SensAccel"));
 	}
 }
