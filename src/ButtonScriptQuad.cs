@@ -161,6 +161,9 @@ public class ButtonScriptQuad : MonoBehaviour{
 				
 			}else{
 				padrePos = padre.position;
+				if (dadInfoWorld == true){
+					padrePos = Camera.main.WorldToViewportPoint(padrePos);
+				}
 			}
 			
 			float minRatio = 16f/9f;
