@@ -452,7 +452,7 @@ public class CameraPlayer : MonoBehaviour
                 }
             }
             //YourGhost warnings update
-            i = 0;
+            // Ghost bars follow the AI racers' bars, so i keeps counting from there.
             foreach(GameObject ghost in targetsWarningBehind)
             {
                 GameObject racer = ghost;
