@@ -266,7 +266,7 @@ public class CircuitSlotManager : MonoBehaviour {
         int xmlversionCircuit = 2;
 
         aux = "<obj name= \"" + cS.getName() + "\" v = \"" + xmlversionCircuit + "\">\n";
-        aux += "<data name =\"" + cS.getName() + "\" cname =\"" + cS.getCircuitName() + "\" rname =\"" + cS.getCreatorName() + "\" date =\"" + cS.getDate() + "\" state =\"" + cS.getSlotState() + "\" environmentID =\"" + cS.getEnviromentID() + "\" asset =\"" + cS.getEnvironmentAssetID() + "\" numPlayed =\"" + cS.getNumPlayed() + "\">\n";
+        aux += "<data name =\"" + cS.getName() + "\" cname =\"" + System.Security.SecurityElement.Escape(cS.getCircuitName()) + "\" rname =\"" + System.Security.SecurityElement.Escape(cS.getCreatorName()) + "\" date =\"" + cS.getDate() + "\" state =\"" + cS.getSlotState() + "\" environmentID =\"" + cS.getEnviromentID() + "\" asset =\"" + cS.getEnvironmentAssetID() + "\" numPlayed =\"" + cS.getNumPlayed() + "\">\n";
         List<float> _bestTimes = cS.getBestTimes();
         if (_bestTimes != null)
         {

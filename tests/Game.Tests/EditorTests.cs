@@ -224,6 +224,18 @@ public class EditorTests : IDisposable
 	}
 
 	[Fact]
+	public void J24_ACircuitNamedWithAnAmpersandIsInItsSlotAfterARestart()
+	{
+		string data = StartTests.NewDataFolder();
+		Boot.StartToMenu(data);
+		Play("tap EditorButton/Quad", NewIn(1), NameField + " Rock&Roll", NameOk,
+			"tap EnvironmentsSlots/1/EnvironmentButton/EnvironmentButtonQuad", "tap GUI/Asset/SelectButton/SelectButton/Quad", "tapat Board 1010 1010");
+		Play(SaveAndExit);
+		Boot.StartToMenu(data);
+		Assert.Contains("Slots/1/SlotButton/SlotButtonQuad/Name: ROCK&ROLL", Play("tap EditorButton/Quad", "screen"));
+	}
+
+	[Fact]
 	public void J24_LeavingWithoutSavingGivesThePiecesBackAndDropsANewCircuit()
 	{
 		ToEditor();
