@@ -182,6 +182,8 @@ public class CloudPlatformAndroid : CloudPlatform {
         } else {
 
 			dataGameCloud = null;
+
+			saving = false;
         }
 	}
 
@@ -200,7 +202,7 @@ public class CloudPlatformAndroid : CloudPlatform {
 		savedGameClient.CommitUpdate(game, updatedMetadata, savedData, OnSavedGameWritten);
 		
 		// Cleared immediately after CommitUpdate is requested, not when the write callback
-		// arrives. If the open fails, this line is never reached, so saving stays true.
+		// arrives. If the open fails, this line is never reached and the open callback clears it.
 		saving = false;
 	}
 
