@@ -4,8 +4,8 @@ public class ColorTextWhenButtonSelected : MonoBehaviour {
 
 	public TextMesh tm;
 	public ButtonScriptQuad bsq;
-	public Color notSelectedColor = new Color(60f, 76f, 89f, 255f);
-	public Color selectedColor = new Color (224f, 242f, 255f, 255f);
+	public Color notSelectedColor = new Color(60f / 255f, 76f / 255f, 89f / 255f, 1f);
+	public Color selectedColor = new Color (224f / 255f, 242f / 255f, 255f / 255f, 1f);
 
 	void Start(){
 
