@@ -526,7 +526,8 @@ public class EngineSound : MonoBehaviour
 				}
 
 
-				FXPunishment.Play();
+				if(bPunishmentPlaying == false || FXPunishment.isPlaying == false)
+					FXPunishment.Play();
 				// Volume scales with the controller's punishment multiplier divided by 3, so a
 				// multiplier of 3 gives full volume.
 				FXPunishment.volume = 1*(csc.getMultiplyPunishment()/3f)*AudioManager.Instance.GetComponent<OptionsVolume>().muteVolumeFX * finishRaceVolFactor;
