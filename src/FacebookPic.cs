@@ -138,6 +138,7 @@ public class FacebookPic : MonoBehaviour
 
     void ParseIESetFacebookPicFromDB(WWW www, TextMesh username = null, bool nicktoo = false, GameObject facebookFriendIcon = null, bool actSelf = true)
     {
+        bool loadingPic = false;
         if (!string.IsNullOrEmpty(www.error))
         {
             OnlineSlotManager.Instance.OnlineMessages.StartConnectionError();
@@ -167,7 +168,8 @@ public class FacebookPic : MonoBehaviour
                         string pictureurl = profile["pictureurl"].ToString();
                         player = false;
                         seteado = false;
-                        StartCoroutine(SetPictureFromURL(pictureurl));
+                        loadingPic = true;
+                        StartCoroutine(SetPictureFromURLAndRestore(pictureurl, actSelf));
                     }
                     else
                     {
@@ -208,6 +210,13 @@ public class FacebookPic : MonoBehaviour
                 }
             }
         }
+        if (!loadingPic)
+            gameObject.SetActive(actSelf);
+    }
+
+    private IEnumerator SetPictureFromURLAndRestore(string url, bool actSelf)
+    {
+        yield return StartCoroutine(SetPictureFromURL(url));
         gameObject.SetActive(actSelf);
     }
 
