@@ -41,6 +41,7 @@ public class FadeInOut : MonoBehaviour {
 				opacity = 1f;
 				time = 0;
 				fadeIn = false;
+				bsq.alpha = opacity;
 			}
 		}else if(fadeOut){
 			time += Time.deltaTime;
@@ -49,6 +50,7 @@ public class FadeInOut : MonoBehaviour {
 				opacity = 0f;
 				time = 0;
 				fadeOut = false;
+				bsq.alpha = opacity;
 			}
 		}
 		if(fadeIn||fadeOut){
