@@ -148,9 +148,8 @@ public class GameRules : MonoBehaviour {
 		
 	/// <summary>
 	/// Splits the screen per player. One player gets the full screen. Two players stack
-	/// horizontally: the top half for racer 0, the bottom half for racer 1. With more than two, the
-	/// four quarter rects are used, and racers 0 to 3 must all exist, because the clone loop always
-	/// runs to index 3 whatever numPlayers is.
+	/// horizontally: the top half for racer 0, the bottom half for racer 1. With more than two, one
+	/// quarter rect is used per player, so the clone loop runs to index numPlayers - 1.
 	/// </summary>
 	private void InstantiateCameras() {
 		if (GRData.numPlayers > 1) {
@@ -203,7 +202,7 @@ public class GameRules : MonoBehaviour {
 
 				playersGUICameras.Add (newCameraGUI);
 
-				for (int i=1; i<4; i++) {
+				for (int i=1; i<GRData.numPlayers; i++) {
 					Camera cameraClone = Instantiate (newCamera) as Camera;
 					cameraClone.name = "Camera" + (i + 1);
 					cameraClone.rect = fourPlayers [i];
@@ -239,9 +238,8 @@ public class GameRules : MonoBehaviour {
 		}
 
         // HUD i is bound to GUI camera i, so HUDList must hold at least as many entries as
-        // playersGUICameras. Awake creates one HUD per player, which keeps the counts equal for
-        // one, two or four players. With three players the four cameras would index past the three
-        // HUDs.
+        // playersGUICameras. Awake creates one HUD per player and one GUI camera is made per
+        // player, which keeps the counts equal.
         for (int i = 0; i < playersGUICameras.Count; i++) {
             Camera cam = playersGUICameras[i];
             HUDList[i].GetComponent<GUICamUsed>().SetCamera(cam);
