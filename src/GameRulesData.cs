@@ -50,6 +50,11 @@ public class GameRulesData
 
         xmlString += "</rules>\n";
 
+        xmlString += "<RECS>\n<RECL>\n";
+        foreach (string ship in recommendedShips)
+            xmlString += "<ship name = \"" + ship + "\" />\n";
+        xmlString += "</RECL>\n</RECS>\n";
+
         return xmlString;
     }
     public virtual void ReadXML(XmlNode n)
