@@ -78,11 +78,13 @@ public class GameRulesManager : MonoBehaviour
             gameModeName = gameModeName.Replace(" ", string.Empty);
         }
         string gameModePath = "GameModes/" + gameModeName;
-        rules = Resources.Load<GameObject>(gameModePath).GetComponent<GameRules>();
+        GameRules prefabRules = Resources.Load<GameObject>(gameModePath).GetComponent<GameRules>();
         // The prefab is made inactive before cloning, so the copy's Awake and OnEnable wait until
-        // GRData is set; the loaded prefab itself stays inactive.
-        rules.gameObject.SetActive(false);
-        rules = Instantiate(rules) as GameRules;
+        // GRData is set; the loaded prefab's active state is restored afterwards.
+        bool prefabWasActive = prefabRules.gameObject.activeSelf;
+        prefabRules.gameObject.SetActive(false);
+        rules = Instantiate(prefabRules) as GameRules;
+        prefabRules.gameObject.SetActive(prefabWasActive);
 
         if (data == null)
         {
