@@ -183,7 +183,7 @@ public class GhostClub : GameRules
 
 		// With the sentinel still in place any lap under 1000 wins, so the first clean lap always
 		// becomes the best; the ghost is only saved while bGhostAvaliable is true.
-		if (r.getTimeLap() < ghostTime)
+		if (bGhostAvaliable && r.getTimeLap() < ghostTime)
 		{
 			PlayerPrefs.SetFloat("GhostRecordUser", r.getTimeLap());
 			
