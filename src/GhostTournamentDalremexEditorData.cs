@@ -28,9 +28,9 @@ public class GhostTournamentDalremexEditorData : GhostInfiniteData
     {
         className = "Ghost Tournament";
 
-        ghostPerLap = false;
-        numGhosts = 0;
-        colGhost = false;
+        ghostPerLap = base.ghostPerLap = false;
+        numGhosts = base.numGhosts = 0;
+        colGhost = base.colGhost = false;
         numLaps = 2;
         maxTimeValidGhost = 120f;
     }
