@@ -271,7 +271,8 @@ public class GooglePlaySocial : SocialPlay {
 			// well.
 			PlayerPrefs.SetInt("StartSocialPlayAndroid", 1);
 
-			// Unlike the Game Center version, scores are not loaded after sign-in here.
+			// Scores and achievements are loaded after sign-in.
+			LoadScores();
 			LoadAchivements();
 
 			UserInfoManager userManager = UserInfoManager.Instance;
