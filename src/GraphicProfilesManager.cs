@@ -90,7 +90,7 @@ public class GraphicProfilesManager : MonoBehaviour {
 		string profile;
 
 			if(Application.platform==RuntimePlatform.IPhonePlayer){
-				profile = GetIOSDeviceProfile();
+				profile = PlayerPrefs.GetString("GraphicProfile",GetIOSDeviceProfile());
 			}
 			else if(Application.platform==RuntimePlatform.tvOS)
 			{
