@@ -428,7 +428,7 @@ public class IAController : MonoBehaviour {
 	
 		
 		if (distance <= max_angle) {
-			if (this.actual_point + 1 >= TracksManager.Instance.getSplineSize(0))
+			if (this.actual_point + 1 >= TracksManager.Instance.getSplineSize(this.pathSelected))
             {
                 this.SetPathSelected();
                 this.actual_point = 0;
@@ -479,7 +479,7 @@ public class IAController : MonoBehaviour {
             {
                 this.v_value = -1f;
             }
-            if (Mathf.Abs(angle) >= this.angulo_release)
+            else if (Mathf.Abs(angle) >= this.angulo_release)
             {
                 this.v_value = 0f;
             }
