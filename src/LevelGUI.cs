@@ -147,7 +147,7 @@ public class LevelGUI : MonoBehaviour {
         yield return new WaitForSeconds (time);
 		///Comprobamos si hay siguiente nivel y hacemos el Path correspondiente.
 		LevelGUI nextLevel = GetNextLevel ();
-		Level l = nextLevel.level;
+		Level l = nextLevel != null ? nextLevel.level : null;
 		
 		
 		if (path) {
