@@ -5,6 +5,7 @@ using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Level manager. 
@@ -382,9 +383,9 @@ public class LevelsManager : MonoBehaviour
 
                 if (dataNode.Name == "position")
                 {
-                    float x = Convert.ToSingle(dataNode.Attributes.GetNamedItem("x").Value);
-                    float y = Convert.ToSingle(dataNode.Attributes.GetNamedItem("y").Value);
-                    float z = Convert.ToSingle(dataNode.Attributes.GetNamedItem("z").Value);
+                    float x = Convert.ToSingle(dataNode.Attributes.GetNamedItem("x").Value, CultureInfo.InvariantCulture);
+                    float y = Convert.ToSingle(dataNode.Attributes.GetNamedItem("y").Value, CultureInfo.InvariantCulture);
+                    float z = Convert.ToSingle(dataNode.Attributes.GetNamedItem("z").Value, CultureInfo.InvariantCulture);
 
                     level.posMeta.x = x;
                     level.posMeta.y = y;
@@ -479,19 +480,19 @@ public class LevelsManager : MonoBehaviour
                     string asset_name = asset_node.Attributes.GetNamedItem("name").Value;
 
                     Vector3 p = new Vector3(0, 0, 0);
-                    p.x = Convert.ToSingle(asset_node.Attributes.GetNamedItem("x").Value);
-                    p.y = Convert.ToSingle(asset_node.Attributes.GetNamedItem("y").Value);
-                    p.z = Convert.ToSingle(asset_node.Attributes.GetNamedItem("z").Value);
+                    p.x = Convert.ToSingle(asset_node.Attributes.GetNamedItem("x").Value, CultureInfo.InvariantCulture);
+                    p.y = Convert.ToSingle(asset_node.Attributes.GetNamedItem("y").Value, CultureInfo.InvariantCulture);
+                    p.z = Convert.ToSingle(asset_node.Attributes.GetNamedItem("z").Value, CultureInfo.InvariantCulture);
 
                     Vector3 scale = Vector3.zero;
-                    scale.x = Convert.ToSingle(asset_node.Attributes.GetNamedItem("sx").Value);
-                    scale.y = Convert.ToSingle(asset_node.Attributes.GetNamedItem("sy").Value);
-                    scale.z = Convert.ToSingle(asset_node.Attributes.GetNamedItem("sz").Value);
+                    scale.x = Convert.ToSingle(asset_node.Attributes.GetNamedItem("sx").Value, CultureInfo.InvariantCulture);
+                    scale.y = Convert.ToSingle(asset_node.Attributes.GetNamedItem("sy").Value, CultureInfo.InvariantCulture);
+                    scale.z = Convert.ToSingle(asset_node.Attributes.GetNamedItem("sz").Value, CultureInfo.InvariantCulture);
 
                     Vector3 rot = Vector3.zero;
-                    rot.x = Convert.ToSingle(asset_node.Attributes.GetNamedItem("rx").Value);
-                    rot.y = Convert.ToSingle(asset_node.Attributes.GetNamedItem("ry").Value);
-                    rot.z = Convert.ToSingle(asset_node.Attributes.GetNamedItem("rz").Value);
+                    rot.x = Convert.ToSingle(asset_node.Attributes.GetNamedItem("rx").Value, CultureInfo.InvariantCulture);
+                    rot.y = Convert.ToSingle(asset_node.Attributes.GetNamedItem("ry").Value, CultureInfo.InvariantCulture);
+                    rot.z = Convert.ToSingle(asset_node.Attributes.GetNamedItem("rz").Value, CultureInfo.InvariantCulture);
                     AssetData newData;
                     newData = new AssetData();
                     newData.name = asset_name;
