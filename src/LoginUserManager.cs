@@ -378,6 +378,7 @@ public class LoginUserManager : MonoBehaviour
                 yield return www;
 
                 UpdateIdTokenFromWWW(www,userGoogleID);
+                loggedIn = true;
             }else{
                 Debug.LogError("AQUI NO DEBERIA ENTRAR NUNCA");
             }
@@ -410,6 +411,7 @@ public class LoginUserManager : MonoBehaviour
                 yield return www;
 
                 UpdateIdTokenFromWWW(www,userGameCenterID);
+                loggedIn = true;
             }else{
                 Debug.LogError("AQUI NO DEBERIA ENTRAR NUNCA");
             }
@@ -642,6 +644,13 @@ public class LoginUserManager : MonoBehaviour
 
             WWW www = new WWW(_SETPROGRESS, form);
             yield return www;
+
+            if(string.IsNullOrEmpty(www.error)){
+                JSONNode jsonResults= JSON.Parse(www.text);
+                if(jsonResults!=null && jsonResults["success"].Value=="1"){
+                    data_version = newDataVersion;
+                }
+            }
         }
     }
 
