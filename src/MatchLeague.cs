@@ -20,7 +20,6 @@ public class MatchLeague {
 			date	 	= matchinfo["date"].ToString();
 			string winS = matchinfo["win"].ToString().ToUpper();
 			win			= winS == "TRUE" ? true : false;
-			date		= string.Empty;
 			score		= Convert.ToInt32(matchinfo["points"]);
 		}
 }
