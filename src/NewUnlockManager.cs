@@ -75,8 +75,11 @@ public class NewUnlockManager : MonoBehaviour {
 			PlayerPrefs.SetString ("NewNave" + nave.ToString (), "true");
 			// Also marks the ship's base skin entries as new so they show a badge together with
 			// the ship.
-			PlayerPrefs.SetString ("NewSkin" + nave.ToString (), "true");
-			PlayerPrefs.SetString ("NewSkin" + nave.ToString () + "0", "true");
+			string str = nave.ToString ();
+			if (str.Length == 1)
+				str = "0" + str;
+			newSkinUnlocked (str);
+			newSkinUnlocked (str + "0");
 		}
 
 	}

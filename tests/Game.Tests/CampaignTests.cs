@@ -108,7 +108,8 @@ public class CampaignTests
 		Play("wait 5", "tap PlayWindow/Play/Quad");
 		Assert.True(GameObject.Find("NavesWindow/1/New").activeSelf);
 		Play("tap NavesWindow/1/Quad");
-		Assert.Null(GameObject.Find("NavesWindow/1/New"));
+		// The ship is seen; its base skin, unlocked with it, keeps the badge until that is seen.
+		Assert.True(GameObject.Find("NavesWindow/1/New").activeSelf);
 		Assert.Equal("false", PlayerPrefs.GetString("NewNave1"));
 		Race("0_3", Laps);
 
