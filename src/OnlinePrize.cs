@@ -95,7 +95,7 @@ public class OnlinePrize
 		}
 		else
 		{
-			Dictionary<string, object> dictionary = (Dictionary<string, object>)Json.Deserialize(www.text);
+			Dictionary<string, object> dictionary = Json.Deserialize(www.text) as Dictionary<string, object>;
 			UnityEngine.Debug.Log("parseprize");
 			if (dictionary != null)
 			{
@@ -193,6 +193,10 @@ public class OnlinePrize
 				{
 					OSM.OnlineMessages.StartConnectionError();
 				}
+			}
+			else
+			{
+				OSM.OnlineMessages.StartConnectionError();
 			}
 		}
 	}
