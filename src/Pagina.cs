@@ -128,7 +128,9 @@ public class Pagina : MonoBehaviour {
 					}
 				}
 				// Clearing ended blocks new swipes until the outgoing pages have faded out.
-				ended = false;
+				if(avaliable){
+					ended = false;
+				}
 				break;
 			case TouchPhase.Moved:
 				if(ended){
