@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Xml;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class ParserXML : MonoBehaviour
 {
@@ -39,8 +40,8 @@ public class ParserXML : MonoBehaviour
                 if (nodeTrackData.Name == "tile")
                 {
                     if (assetName == "Env_1_Asset_1") { jj++; }
-                    float weird_y_value = float.Parse(nodeTrackData.Attributes.GetNamedItem("y").Value);
-                    Vector3 tilecoord = new Vector3(float.Parse(nodeTrackData.Attributes.GetNamedItem("x").Value), weird_y_value, float.Parse(nodeTrackData.Attributes.GetNamedItem("z").Value));
+                    float weird_y_value = float.Parse(nodeTrackData.Attributes.GetNamedItem("y").Value, CultureInfo.InvariantCulture);
+                    Vector3 tilecoord = new Vector3(float.Parse(nodeTrackData.Attributes.GetNamedItem("x").Value, CultureInfo.InvariantCulture), weird_y_value, float.Parse(nodeTrackData.Attributes.GetNamedItem("z").Value, CultureInfo.InvariantCulture));
                     listaNodeTiles.Add((tilecoord));
                 }
             }
@@ -85,9 +86,9 @@ public class ParserXML : MonoBehaviour
 					XmlNodeList childNodeSpline = nodeTrackData.ChildNodes;
                     foreach (XmlNode nodeSpline in childNodeSpline)
                     {
-                        float x = float.Parse(nodeSpline.Attributes.GetNamedItem("x").Value);
-						float y = -1.0f * float.Parse(nodeSpline.Attributes.GetNamedItem("y").Value);
-						float z = float.Parse(nodeSpline.Attributes.GetNamedItem("z").Value);
+                        float x = float.Parse(nodeSpline.Attributes.GetNamedItem("x").Value, CultureInfo.InvariantCulture);
+						float y = -1.0f * float.Parse(nodeSpline.Attributes.GetNamedItem("y").Value, CultureInfo.InvariantCulture);
+						float z = float.Parse(nodeSpline.Attributes.GetNamedItem("z").Value, CultureInfo.InvariantCulture);
                         Vector3 point = new Vector3(x, y, z);
                         points.Add(point);
                     }
