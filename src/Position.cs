@@ -55,7 +55,8 @@ public class Position : MonoBehaviour {
 					animScale = 0.0f;
 					timeAnimScale = 0.0f;
 
-					if ((System.Convert.ToInt32(GetComponent<TextMesh>().text)) > pos)
+					int prevPos;
+					if (int.TryParse(GetComponent<TextMesh>().text, out prevPos) && prevPos > pos)
 					{
 						posState = 1;
 						GetComponent<TextMesh>().color = green;
