@@ -133,6 +133,7 @@ public class QRCreator : MonoBehaviour
         var capture = new BinaryWriter(rawdata);
         capture.Write(Dbytes);
         rawdata.Close();
+        Directory.CreateDirectory(Application.dataPath + "/DalremexQR/");
         string filename = Application.dataPath + "/DalremexQR/" + fileName + ".png";
         int countOfFilesAlt = 0;
         while (File.Exists(filename))
