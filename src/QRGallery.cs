@@ -87,6 +87,8 @@ public class QRGallery : MonoBehaviour
         }
 
         //testing code
+        try
+        {
         DirectoryInfo CheckDirRes = Directory.CreateDirectory(Application.dataPath + "/Resources/QR/");
 
 
@@ -104,6 +106,15 @@ public class QRGallery : MonoBehaviour
 
         }
         File.Move(Application.dataPath + "/Resources/QR/testQRSAMPLE2.png", filename);
+        }
+        catch (IOException e)
+        {
+            Debug.LogWarning(e.Message);
+        }
+        catch (UnauthorizedAccessException e)
+        {
+            Debug.LogWarning(e.Message);
+        }
         //end testing code
         
     }
