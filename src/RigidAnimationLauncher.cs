@@ -263,6 +263,7 @@ public class RigidAnimationLauncher : MonoBehaviour {
 		time = new List<float>();
 		position = new List<Vector3>();
 		rotation = new List<Quaternion>();
+		timerCheckPoint = new List<float>();
 		
 		FileInfo fileInfogh;
 		string data = string.Empty;
