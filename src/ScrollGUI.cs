@@ -35,7 +35,7 @@ public class ScrollGUI : MonoBehaviour{
 	public void Clear(){
 		if(entries != null){
 			for(int i = entries.Count - 1; i>=0; i--){
-				Destroy(entries[i]);
+				Destroy(entries[i].gameObject);
 			}
 			entries.Clear();
 		}
