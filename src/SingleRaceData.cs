@@ -4,6 +4,7 @@ using UnityEngine;
 using System;                                // Needed for Serialization
 using System.IO;                              // Needed for reading files
 using System.Xml;                             // Need for reading XML files
+using System.Globalization;                   // Needed for number formats
 using System.Collections;                    // Needed for lists
 using System.Collections.Generic;             // Needed for generic Lists
 
@@ -101,9 +102,9 @@ public class SingleRaceData : GameRulesData
             foreach (XmlNode node_element in nodeEditorList)
             {
                 string ship = node_element.Attributes.GetNamedItem("name").Value;
-                // The conversion uses the current culture, and so does the ToString in WriteXML,
-                // so a file may only read back under a matching decimal separator.
-                float diff= Convert.ToSingle(node_element.Attributes.GetNamedItem("diff").Value);
+                // The conversion uses the invariant culture, and so does the ToString in WriteXML,
+                // so the decimal separator does not depend on the device.
+                float diff= Convert.ToSingle(node_element.Attributes.GetNamedItem("diff").Value, CultureInfo.InvariantCulture);
                 int skin = Convert.ToInt32(node_element.Attributes.GetNamedItem("skin").Value);
 
                 iaPlayers.Add(ship);
@@ -126,9 +127,9 @@ public class SingleRaceData : GameRulesData
 
         xmlString += base.WriteXML();
 
-        // With one computer racer or fewer, no rulesSR is written; reading that file back only
+        // With no computer racers, no rulesSR is written; reading that file back only
         // logs a message and keeps the constructor's four random racers.
-        if (numIaPlayers > 1)
+        if (numIaPlayers > 0)
         {
             xmlString += "<rulesSR numIAs = \"" + numIaPlayers.ToString() + "\">\n";
 
@@ -137,7 +138,7 @@ public class SingleRaceData : GameRulesData
             for (int i = 0; i < numIaPlayers; i++)
             {
                 xmlString += "<IA name = \"" + iaPlayers[i] + "\" ";
-                xmlString += "diff = \"" + difficultyIA[i].ToString() + "\" ";
+                xmlString += "diff = \"" + difficultyIA[i].ToString(CultureInfo.InvariantCulture) + "\" ";
                 xmlString += "skin = \"" + skinsIA[i].ToString() + "\" ";
                 xmlString += "/>\n";
             }
