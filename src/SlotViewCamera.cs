@@ -8,6 +8,7 @@ public class SlotViewCamera:EditorCamera{
 		int triggersLength = TriggersManager.Instance.getAutoTriggersSize();
 
 		if(triggersLength >0){
+			target_position = Vector3.zero;
 			for(int i=0;i<triggersLength;i++){
 				target_position += TriggersManager.Instance.getAutoTrigger(i).transform.position;
 			}
