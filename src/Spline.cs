@@ -49,7 +49,7 @@ public class Spline : MonoBehaviour {
 			nogroundIndxs.Add(splines.Count-1);
 
     }
-    public void ClearSplines() { splines.Clear(); }
+    public void ClearSplines() { splines.Clear(); nogroundIndxs.Clear(); }
     public List<_spline> GetSplines() { return splines; }
 
 }
