@@ -82,7 +82,7 @@ public class SurvivalTime : GameRules
 		// record.
 		float record = -1f;
 
-		if(LevelsManager.Instance.tutorial && lActual.GetType().ToUpper() == "LEVEL")
+		if(!LevelsManager.Instance.tutorial && lActual.GetType().ToUpper() == "LEVEL")
 			record = UserInfoManager.Instance.GetLevelUser(LevelsManager.Instance.getLevelSelected().getUniqueName()).timeRecord;
 
 		for (int i=0; i<GRData.numPlayers; i++)

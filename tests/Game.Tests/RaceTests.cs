@@ -159,6 +159,15 @@ public class RaceTests : IDisposable
 	}
 
 	[Fact]
+	public void J41_ASurvivalTimeLevelShowsItsRecord()
+	{
+		Player(new[] { "0_1", "0_2", "0_3", "0_4", "1_1", "1_2", "2_1" });
+		ToRace("2_1");
+		// The 20 s that the profile holds for 2_1.
+		Assert.Contains("HUD/Right/LapTime/LapTimeQuad/Record/Sec: 20:", Screen());
+	}
+
+	[Fact]
 	public void J42_TimeRunningOutLosesASurvivalRace()
 	{
 		Player(1);
