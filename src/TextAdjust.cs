@@ -4,11 +4,15 @@ public class TextAdjust : MonoBehaviour {
 
 	public string originalText;
 	public int lineLenght = 10;
+	private string wrappedText;
 	void OnEnable()
 	{
-		// Captured on every enable, so re-enabling wraps text that was already wrapped.
-		originalText = GetComponent<TextMesh> ().text;
-		GetComponent<TextMesh> ().text = formatText();
+		// Captured again only when the text changed since it was wrapped, so re-enabling does not
+		// wrap text that was already wrapped.
+		if (GetComponent<TextMesh> ().text != wrappedText)
+			originalText = GetComponent<TextMesh> ().text;
+		wrappedText = formatText();
+		GetComponent<TextMesh> ().text = wrappedText;
 	}
 	
 	string formatText ()
