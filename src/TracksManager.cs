@@ -138,9 +138,9 @@ public class TracksManager : MonoBehaviour
 
         //Si el track se encuentra a gran altura ha de ser autoescalado siempre
         float diffHeightWithStart = Mathf.Abs(obj.transform.position.y - fin.transform.position.y);
-        // A piece whose start and "fin" differ in height by less than 5 units is flagged special.
-        // Steeper pieces stay non-special.
-        if(diffHeightWithStart < 5.0f) {
+        // A piece whose start and "fin" differ in height by 5 units or more is flagged special.
+        // Flatter pieces stay non-special.
+        if(diffHeightWithStart >= 5.0f) {
             special = true;
         }
 
