@@ -288,9 +288,8 @@ public class TriggersManager : MonoBehaviour {
         else if (type == "turbo")
         {
             numTurbo--;
-            // The key is rebuilt as "turbo_N(Clone)", but addTrigger stores turbo keys as
-            // "TriggerTurbo_N(Clone)".
-            string nameTrigger = type + "_" + number + "(Clone)";
+            // The key is rebuilt as "TriggerTurbo_N(Clone)", matching how addTrigger stores turbo keys.
+            string nameTrigger = "TriggerTurbo_" + number + "(Clone)";
             Destroy(triggersTurbo[nameTrigger]);
             triggersTurbo.Remove(nameTrigger);
         }
@@ -367,9 +366,8 @@ public class TriggersManager : MonoBehaviour {
             t.mesh = null;
             autoTriggers.Add(t);
         }else if (num % numAutoTriggers == 0 ) {
-            // This relies on the track with number num having just been added and being the
-            // highest-numbered one.
-            GameObject trigger = getLastCheckpoint();
+            // The checkpoint is placed on the track with number num.
+            GameObject trigger = getXCheckpoint(num-1);
             string prefab;
             if(name.Contains("t_e_hose") && name != "t_e_hose_In_ug" && name != "t_e_hose_InOut_ug" && name != "t_e_hose_l_In_ug" && name != "t_e_hose_l_InOut_ug" && name != "t_e_hose_r_In_ug" && name != "t_e_hose_r_InOut_ug") {
                prefab = "Checkpoints/Checkpoint_hose";
