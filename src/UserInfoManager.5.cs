@@ -15,8 +15,8 @@ public partial class UserInfoManager : MonoBehaviour
         playerString +="\t";
 		// Attribute names here are what the save file holds. Renaming one changes the file format,
 		// and numCosmoramaWins is written under numGoldCosmoramaWins. Values are inserted as their
-		// ToString text, without escaping.
-		playerString += "<player name=\""+playerInfo.name+"\" kohins=\""+playerInfo.kohins+"\" tokens=\""+playerInfo.tokens+"\" exp=\""+playerInfo.exp+"\" level=\""+playerInfo.level+"\" numDailyAward=\""+playerInfo.numDailyAwards+
+		// ToString text; the name is escaped for XML.
+		playerString += "<player name=\""+System.Security.SecurityElement.Escape(playerInfo.name)+"\" kohins=\""+playerInfo.kohins+"\" tokens=\""+playerInfo.tokens+"\" exp=\""+playerInfo.exp+"\" level=\""+playerInfo.level+"\" numDailyAward=\""+playerInfo.numDailyAwards+
             "\" dateDailyAward=\""+playerInfo.dateLastDailyAward.ToString()+"\" superDailyAward=\""+playerInfo.superDailyAward+
             "\" dateEnergy=\""+playerInfo.dateLastEnergy+"\" energy=\""+playerInfo.energy+"\" bUnlockEditor=\""+playerInfo.bUnlockEditor+"\" bUnlockDaily=\""+playerInfo.bUnlockDaily+
             "\" bUnlockWeekly=\""+playerInfo.bUnlockWeekly+"\" bUnlockOnline=\""+playerInfo.bUnlockOnline+ 
@@ -712,11 +712,11 @@ public partial class UserInfoManager : MonoBehaviour
 
                 string s = item.id.ToString();
                 int pos = s.IndexOf("_");
-                // Parses a level id of the form "world_level". For "1_3": length 3, '_' at 1, so
-                // the level starts at 3-1=2 and runs 3-2=1 char ("3"). The world below is the
-                // first 3-1-1=1 char ("1").
-                int l = Convert.ToInt32(s.Substring((s.Length - pos), (item.id.Length - (s.Length - pos))));
-                int a = Convert.ToInt32(s.Substring(0, s.Length - pos - 1));
+                // Parses a level id of the form "world_level". For "1_3": '_' at 1, so
+                // the level is everything after it ("3"). The world below is everything
+                // before it ("1").
+                int l = Convert.ToInt32(s.Substring(pos + 1));
+                int a = Convert.ToInt32(s.Substring(0, pos));
                 // A higher world wins outright and takes its level. Within the same world only a
                 // higher level replaces the current one.
                 if (a > GetPlayerInfo().environmentSelected)
@@ -752,16 +752,16 @@ public partial class UserInfoManager : MonoBehaviour
                 int pos = s.IndexOf("_");
                 // ls and ws are reassigned on every included item, so they end up holding the last
                 // included level in enumeration order. They are not the maximum.
-                ls = Convert.ToInt32(s.Substring((s.Length - pos), (item.id.Length - (s.Length - pos))));
-                ws = Convert.ToInt32(s.Substring(0, s.Length - pos - 1));
+                ls = Convert.ToInt32(s.Substring(pos + 1));
+                ws = Convert.ToInt32(s.Substring(0, pos));
                 if (ws > GetPlayerInfo().environmentSelected)
                 {
-                    ws = Convert.ToInt32(s.Substring(0, s.Length - pos - 1));
-                    ls = Convert.ToInt32(s.Substring((s.Length - pos), (item.id.Length - (s.Length - pos))));
+                    ws = Convert.ToInt32(s.Substring(0, pos));
+                    ls = Convert.ToInt32(s.Substring(pos + 1));
                 }
                 else if (ws == GetPlayerInfo().environmentSelected && ls > GetPlayerInfo().levelSelected)
                 {
-                    ls = Convert.ToInt32(s.Substring((s.Length - pos), (item.id.Length - (s.Length - pos))));
+                    ls = Convert.ToInt32(s.Substring(pos + 1));
                 }
 
                 if (item.pos == -1) { b = false; }
