@@ -109,14 +109,14 @@ public class UvsAnimation : MonoBehaviour {
     void updateMeshUVs()
     {
         // Squeezes the original UVs into one cell; e.g. size (4,2), cell (1,0) maps u=1 to 0.5 and
-        // v flips so row 0 is the top.
+        // rows count from the top so row 0 is the top.
         Vector2[] uvs = new Vector2[startUvs.Length];
         float frameWidth = 1f / size.x;
         float frameHeight = 1f / size.y;
         for (int i = 0; i < startUvs.Length; i++)
         {
             float u = startUvs[i].x / size.x + frameWidth * actualFrame.x;
-            float v = 1f - (startUvs[i].y / size.y + frameHeight * actualFrame.y);
+            float v = startUvs[i].y / size.y + 1f - (frameHeight * actualFrame.y + frameHeight);
             uvs[i] = new Vector2(u, v);
         }
         mesh.uv = uvs;
