@@ -35,7 +35,7 @@ public class WarningTutorialEditorPrev : MonoBehaviour
 
         // Escape goes back one step, or at step 0 shows step 0 again; up is false, so numStep is
         // not advanced.
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && tutorialPopUp.activeSelf)
         {
             if (numStep > 0)
             {
@@ -196,7 +196,7 @@ public class WarningTutorialEditorPrev : MonoBehaviour
         }
         else if (sceneName.Equals("EnvironmentAssetSelection", System.StringComparison.OrdinalIgnoreCase))
         {
-            if (numStep == 0)
+            if (numStep == 0 && up)
             {
                 EnvironmentAssetSelection.Instance.SelectAsset();
                 SceneManager.Instance.changeScene("Editor");

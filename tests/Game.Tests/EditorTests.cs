@@ -260,6 +260,9 @@ public class EditorTests : IDisposable
 		Play("tap EnvironmentsSlots/2/EnvironmentLocked/Quad");
 		Assert.NotNull(GameObject.Find("EnvironmentsSlots/BuyKohinspopup"));
 
+		Play("tap EnvironmentsSlots/3/EnvironmentButton/EnvironmentButtonQuad", "key Escape");
+		// Back leaves the scenery unchosen, for the environments.
+		Assert.Equal("EnvironmentSelection", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Play("tap EnvironmentsSlots/3/EnvironmentButton/EnvironmentButtonQuad");
 		// The extra scenery goes round its list over the spots.
 		Assert.Equal(new[] { "Env_2_Extra_1(Clone)", "Env_2_Extra_2(Clone)", "Env_2_Extra_1(Clone)" },
