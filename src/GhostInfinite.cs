@@ -214,7 +214,7 @@ public class GhostInfinite : GameRules {
                 rac.bCaptureAvaliable = false;
             }
             // If new record, or a lap as fast as the ghost: EndGame saves the ghost for either
-            if (r.getTimeLap() <= ghostTime)
+            if (this.bGhostAvaliable && r.getTimeLap() <= ghostTime)
             {
                 PlayerPrefs.SetFloat("GhostRecordUser", r.getTimeLap());
                 bestTimeGUI[id].SetTime(r.getTimeLap());
