@@ -72,8 +72,8 @@ public class ParserXML : MonoBehaviour
                 if (nodeTrackData.Name == "tile")
                 {
                     // Creamos un Tile y apuntamos a la lista de tiles
-                    float weird_y_value = float.Parse(nodeTrackData.Attributes.GetNamedItem("y").Value);
-					Vector3 tilecoord = new Vector3(float.Parse(nodeTrackData.Attributes.GetNamedItem("x").Value), weird_y_value, float.Parse(nodeTrackData.Attributes.GetNamedItem("z").Value));
+                    float weird_y_value = float.Parse(nodeTrackData.Attributes.GetNamedItem("y").Value, CultureInfo.InvariantCulture);
+					Vector3 tilecoord = new Vector3(float.Parse(nodeTrackData.Attributes.GetNamedItem("x").Value, CultureInfo.InvariantCulture), weird_y_value, float.Parse(nodeTrackData.Attributes.GetNamedItem("z").Value, CultureInfo.InvariantCulture));
                     listaNodeTiles.Add((tilecoord));
 
                 }
