@@ -82,9 +82,9 @@ public class ButtonScriptGoButton : MonoBehaviour
 
 						// The rate pop-up appears at most once overall: storing 2 blocks both
 						// level "1_2" and level "2_2" afterwards.
-						int boop=PlayerPrefs.GetInt ("PopUpFirstTimeRate"); 
+						int rateTimesShown=PlayerPrefs.GetInt ("PopUpFirstTimeRate"); 
 						if (s == "1_2" || s == "2_2") {
-								if (boop < 2) {
+								if (rateTimesShown < 2) {
 										if (s == "1_2" && UserInfoManager.Instance.GetLevelUser ("1_2").pos == -1) {
 												UserInfoManager.Instance.GetComponent<PromotionalCodes> ().DisplayRateAppPopUp ();
 												PlayerPrefs.SetInt ("PopUpFirstTimeRate", 2);

@@ -305,22 +305,22 @@ public class ButtonScriptQuad : MonoBehaviour{
 		if (isSelected == true || desactivable == true){
 			switch(buttonType){
 			case 2: //Fence
-				int numTraps2 = System.Convert.ToInt32(name);
-				FenceManager.Instance.addFenceActualTrack(numTraps2, b);
+				int fenceNum = System.Convert.ToInt32(name);
+				FenceManager.Instance.addFenceActualTrack(fenceNum, b);
 				TracksManager.Instance.updateTapa();
 				PressFeedBack();
 				break;
 			case 3: //Material
-				int numTraps3 = System.Convert.ToInt32(name);
-				TracksManager.Instance.changeMaterial(numTraps3 - 1);
+				int materialNum = System.Convert.ToInt32(name);
+				TracksManager.Instance.changeMaterial(materialNum - 1);
 				EditorManager.Instance.UpdateMaterialButtons();
 				TracksManager.Instance.getActualTrack().getObj().GetComponent<SkinSelector>().setSelectedShaderValue(1f);
 				PressFeedBack();
 				break;
 			
 			case 4: //Asset
-				int numTraps4 = System.Convert.ToInt32(name);
-				AssetsManager.Instance.addAssetActualTrack(numTraps4, b);
+				int assetNum = System.Convert.ToInt32(name);
+				AssetsManager.Instance.addAssetActualTrack(assetNum, b);
 				PressFeedBack();
 				break;
 				
@@ -1380,23 +1380,23 @@ public class ButtonScriptQuad : MonoBehaviour{
 
 							StartCoroutine(Utilities.WaitForSetactive(1.5f, transform.parent.gameObject));
 
-							string cosa = UserInfoManager.Instance.GetTierInfo(EditorManager.Instance.getTrackToBuy()).tier;
+							string tier = UserInfoManager.Instance.GetTierInfo(EditorManager.Instance.getTrackToBuy()).tier;
 							
 							string trackName = EditorManager.Instance.getTrackToBuy();
 
-							if(cosa == "basic")
+							if(tier == "basic")
 							{
 								UserInfoManager.Instance.GetTrack(trackName).num += 4;
 							}
-							else if(cosa == "rare")
+							else if(tier == "rare")
 							{
 								UserInfoManager.Instance.GetTrack(trackName).num += 2;
 							}
-							else if(cosa == "special")
+							else if(tier == "special")
 							{
 								UserInfoManager.Instance.GetTrack(trackName).num += 1;
 							}
-							else if(cosa == "mystic")
+							else if(tier == "mystic")
 							{
 								UserInfoManager.Instance.GetTrack(trackName).num += 1;
 							}
@@ -1420,21 +1420,21 @@ public class ButtonScriptQuad : MonoBehaviour{
 							
 							StartCoroutine(Utilities.WaitForSetactive(1.5f, transform.parent.gameObject));
 
-							string cér = UserInfoManager.Instance.GetTierInfo(nT).tier;
+							string tier = UserInfoManager.Instance.GetTierInfo(nT).tier;
 
-							if(cér == "basic")
+							if(tier == "basic")
 							{
 								UserInfoManager.Instance.GetTrack(nT).num += 4;
 							}
-							else if(cér == "rare")
+							else if(tier == "rare")
 							{
 								UserInfoManager.Instance.GetTrack(nT).num += 2;
 							}
-							else if(cér == "special")
+							else if(tier == "special")
 							{
 								UserInfoManager.Instance.GetTrack(nT).num += 1;
 							}
-							else if(cér == "mystic")
+							else if(tier == "mystic")
 							{
 								UserInfoManager.Instance.GetTrack(nT).num += 1;
 							}
@@ -1464,9 +1464,9 @@ public class ButtonScriptQuad : MonoBehaviour{
 				{
 					int amount = System.Convert.ToInt32(transform.parent.FindChild("AmountMark").GetChild(0).GetChild(0).GetComponent<TextMesh>().text);
 					
-					string typee = UserInfoManager.Instance.GetTierInfo("N" + nt).priceType;
+					string priceType = UserInfoManager.Instance.GetTierInfo("N" + nt).priceType;
 					
-					if (typee == "kohins")
+					if (priceType == "kohins")
 					{
 						if(UserInfoManager.Instance.GetPlayerInfo().kohins >= UserInfoManager.Instance.GetTierInfo("N" + nt).price*amount && !Utilities.bWaitingForSetActive)
 						{
@@ -1485,7 +1485,7 @@ public class ButtonScriptQuad : MonoBehaviour{
 							}
 						}
 					}
-					else if (typee == "tokens")
+					else if (priceType == "tokens")
 					{
 						if(UserInfoManager.Instance.GetPlayerInfo().tokens >= UserInfoManager.Instance.GetTierInfo("N" + nt).price*amount && !Utilities.bWaitingForSetActive)
 						{
@@ -1621,26 +1621,26 @@ public class ButtonScriptQuad : MonoBehaviour{
 					int numb = System.Convert.ToInt32(st);
 					int amou = acst.amount;
 					
-					TierInfoConsultClass infoo = UserInfoManager.Instance.GetTierInfo("N" + EditorManager.Instance.getTrackToBuy());
+					TierInfoConsultClass tierInfo = UserInfoManager.Instance.GetTierInfo("N" + EditorManager.Instance.getTrackToBuy());
 					
 					int lowerAm = 1;
 					
-					if(infoo.tier == "basic")
+					if(tierInfo.tier == "basic")
 					{
 						amou = acst.amount;
 						lowerAm = 4;
 					}
-					else if(infoo.tier == "rare")
+					else if(tierInfo.tier == "rare")
 					{
 						amou = acst.amount;
 						lowerAm = 3;
 					}
-					else if(infoo.tier == "special")
+					else if(tierInfo.tier == "special")
 					{
 						amou = acst.amount;
 						lowerAm = 2;
 					}
-					else if(infoo.tier == "mystic")
+					else if(tierInfo.tier == "mystic")
 					{
 						amou = acst.amount;
 						lowerAm = 1;
@@ -2658,8 +2658,8 @@ public class ButtonScriptQuad : MonoBehaviour{
 				PressFeedBack();
 				break;
 			case 231: //Open Patch notes URL
-				string isUrl = gameObject.GetComponent<ButtonOpenUrl>().url;
-				Application.OpenURL(isUrl);
+				string url = gameObject.GetComponent<ButtonOpenUrl>().url;
+				Application.OpenURL(url);
 				PressFeedBack();
 				break;
 			case 232: //Rate App, yes
@@ -3385,11 +3385,11 @@ public class ButtonScriptQuad : MonoBehaviour{
 	public void updateBrothers3(){
 		isInactive = false;
 		if (transform.parent != null){
-			foreach (ButtonScriptQuad field in radioButtons2){
-				if (field != null && isSelected == true){
+			foreach (ButtonScriptQuad button in radioButtons2){
+				if (button != null && isSelected == true){
 						
-						field.isSelected = false;
-						field.executeButton(false);
+						button.isSelected = false;
+						button.executeButton(false);
 					}
 					}
 				}

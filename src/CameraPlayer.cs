@@ -203,9 +203,9 @@ public class CameraPlayer : MonoBehaviour
                 if (cs.getAirRotation2() != 0f || cs.getAirRotation() != 0f)
                 {
                     timeInterpAir = 0f;
-                    Vector3 teue = target.localEulerAngles;
-                    teue.z = lastTarget.localEulerAngles.z;
-                    lastTarget.rotation = Quaternion.Lerp(lastTarget.rotation, Quaternion.Euler(teue), Time.deltaTime);
+                    Vector3 targetEuler = target.localEulerAngles;
+                    targetEuler.z = lastTarget.localEulerAngles.z;
+                    lastTarget.rotation = Quaternion.Lerp(lastTarget.rotation, Quaternion.Euler(targetEuler), Time.deltaTime);
                 }
                 else
                 {
@@ -251,12 +251,12 @@ public class CameraPlayer : MonoBehaviour
 
             //Calcul de la rotacio de la camara
 
-            Quaternion equisde = new Quaternion();
+            Quaternion lookRotation = new Quaternion();
             // Looks from the previous frame's position, since the position is set on the next
             // line.
-            equisde = Quaternion.LookRotation(lookAt - transform.position, lastTarget.up);
+            lookRotation = Quaternion.LookRotation(lookAt - transform.position, lastTarget.up);
             
-            transform.rotation = equisde;
+            transform.rotation = lookRotation;
             transform.position = interpPos;
             
             //Rotacio per perill

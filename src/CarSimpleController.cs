@@ -708,19 +708,19 @@ public class CarSimpleController : MonoBehaviour
 
 				timeOnAir +=  Time.deltaTime;
 				
-				float aair = airRotation * Time.deltaTime * rotateAir * TimerRotationAir1;
-				float aair2 = airRotation2 * Time.deltaTime * rotateAir2 * TimerRotationAir2;
+				float pitchStep = airRotation * Time.deltaTime * rotateAir * TimerRotationAir1;
+				float rollStep = airRotation2 * Time.deltaTime * rotateAir2 * TimerRotationAir2;
 				
 				if(ia){
-					aair = airRotation * Time.deltaTime * rotateAir * 0.5f;
+					pitchStep = airRotation * Time.deltaTime * rotateAir * 0.5f;
 				}
-				GetComponent<Rigidbody>().transform.RotateAround(GetComponent<Rigidbody>().transform.position, rotationAfterJump, aair);
-				GetComponent<Rigidbody>().transform.RotateAround(GetComponent<Rigidbody>().transform.position, GetComponent<Rigidbody>().transform.forward, aair2);
+				GetComponent<Rigidbody>().transform.RotateAround(GetComponent<Rigidbody>().transform.position, rotationAfterJump, pitchStep);
+				GetComponent<Rigidbody>().transform.RotateAround(GetComponent<Rigidbody>().transform.position, GetComponent<Rigidbody>().transform.forward, rollStep);
 				// Roll is only counted up to 700 degrees, which is the top bonus threshold checked
 				// at landing.
 				if(Mathf.Abs(amount360) < 700)
 				{
-					amount360 +=  aair2;
+					amount360 +=  rollStep;
 				}
 
 			}

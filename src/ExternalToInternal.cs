@@ -340,8 +340,8 @@ public class ExternalToInternal : MonoBehaviour
 				XmlNode newNode = node.SelectSingleNode("xmlVersion"); 
 				if(newNode.Attributes.GetNamedItem("externalToInternalAvailable") != null)
 				{
-					bool auxInt =  Convert.ToBoolean(newNode.Attributes.GetNamedItem("externalToInternalAvailable").Value);
-					return auxInt;
+					bool available =  Convert.ToBoolean(newNode.Attributes.GetNamedItem("externalToInternalAvailable").Value);
+					return available;
 				}
 			}
 		}

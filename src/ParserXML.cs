@@ -40,8 +40,8 @@ public class ParserXML : MonoBehaviour
                 if (nodeTrackData.Name == "tile")
                 {
                     if (assetName == "Env_1_Asset_1") { jj++; }
-                    float weird_y_value = float.Parse(nodeTrackData.Attributes.GetNamedItem("y").Value, CultureInfo.InvariantCulture);
-                    Vector3 tilecoord = new Vector3(float.Parse(nodeTrackData.Attributes.GetNamedItem("x").Value, CultureInfo.InvariantCulture), weird_y_value, float.Parse(nodeTrackData.Attributes.GetNamedItem("z").Value, CultureInfo.InvariantCulture));
+                    float y = float.Parse(nodeTrackData.Attributes.GetNamedItem("y").Value, CultureInfo.InvariantCulture);
+                    Vector3 tilecoord = new Vector3(float.Parse(nodeTrackData.Attributes.GetNamedItem("x").Value, CultureInfo.InvariantCulture), y, float.Parse(nodeTrackData.Attributes.GetNamedItem("z").Value, CultureInfo.InvariantCulture));
                     listaNodeTiles.Add((tilecoord));
                 }
             }
@@ -72,8 +72,8 @@ public class ParserXML : MonoBehaviour
                 if (nodeTrackData.Name == "tile")
                 {
                     // Creamos un Tile y apuntamos a la lista de tiles
-                    float weird_y_value = float.Parse(nodeTrackData.Attributes.GetNamedItem("y").Value, CultureInfo.InvariantCulture);
-					Vector3 tilecoord = new Vector3(float.Parse(nodeTrackData.Attributes.GetNamedItem("x").Value, CultureInfo.InvariantCulture), weird_y_value, float.Parse(nodeTrackData.Attributes.GetNamedItem("z").Value, CultureInfo.InvariantCulture));
+                    float y = float.Parse(nodeTrackData.Attributes.GetNamedItem("y").Value, CultureInfo.InvariantCulture);
+					Vector3 tilecoord = new Vector3(float.Parse(nodeTrackData.Attributes.GetNamedItem("x").Value, CultureInfo.InvariantCulture), y, float.Parse(nodeTrackData.Attributes.GetNamedItem("z").Value, CultureInfo.InvariantCulture));
                     listaNodeTiles.Add((tilecoord));
 
                 }

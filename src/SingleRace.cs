@@ -247,10 +247,10 @@ public class SingleRace : GameRules
 			perfectRace = false;
 		}
 
-		TextMesh li = finishmenu.FindChild("FinishMenuQuad").FindChild("Environment").GetComponent<TextMesh>();
-		li.text = LanguageManager.Instance.getText(82) + "   " + lActual.getSectorID() + "  -  " + lActual.getId().ToString();
-		TextMesh lj = finishmenu.FindChild("FinishMenuQuad").FindChild("Time").GetComponent<TextMesh>();
-		lj.text = "BEST LAP   " + Utilities.transformTime(r.getBestTimeStage(), true);
+		TextMesh environmentText = finishmenu.FindChild("FinishMenuQuad").FindChild("Environment").GetComponent<TextMesh>();
+		environmentText.text = LanguageManager.Instance.getText(82) + "   " + lActual.getSectorID() + "  -  " + lActual.getId().ToString();
+		TextMesh timeText = finishmenu.FindChild("FinishMenuQuad").FindChild("Time").GetComponent<TextMesh>();
+		timeText.text = "BEST LAP   " + Utilities.transformTime(r.getBestTimeStage(), true);
 
 		Transform bg1 = rewards.FindChild("BonusFrame1");
 		BonusFrame frame = bg1.GetComponent<BonusFrame>();

@@ -429,16 +429,16 @@ public class SurvivalTime : GameRules
 		Level lActual = LevelsManager.Instance.getLevelSelected();
 		
 		//UI EnvironmentText
-		TextMesh li = finishmenu.FindChild ("FinishMenuQuad").FindChild ("Environment").GetComponent<TextMesh> ();
+		TextMesh environmentText = finishmenu.FindChild ("FinishMenuQuad").FindChild ("Environment").GetComponent<TextMesh> ();
 		string i = LanguageManager.Instance.getText (82) + "   " +
 				 lActual.getSectorID ();
 		string j = lActual.getId ().ToString ();
-		li.text = i + "  -  " + j; 
+		environmentText.text = i + "  -  " + j; 
 		//UI Record Time
-		TextMesh lj = finishmenu.FindChild ("FinishMenuQuad").FindChild ("Time").GetComponent<TextMesh> ();
+		TextMesh timeText = finishmenu.FindChild ("FinishMenuQuad").FindChild ("Time").GetComponent<TextMesh> ();
 		string j2 = "BEST LAP   " +
 				   Utilities.transformTime (r.getBestTimeStage (), true);
-			lj.text = j2; 
+			timeText.text = j2; 
 
 		//CTA INICIO
 		Transform bg1 = rewards.FindChild ("BonusFrame1");

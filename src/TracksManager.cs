@@ -294,9 +294,9 @@ public class TracksManager : MonoBehaviour
             posicionNewTr  = lastTr.position;
         }
 
-        bool pert = addTrackToBoard(t, lastTr, true, construction);
+        bool fits = addTrackToBoard(t, lastTr, true, construction);
 
-        if (!SceneManager.Instance.WithRestrictions() || pert) {
+        if (!SceneManager.Instance.WithRestrictions() || fits) {
             GameObject newObj = Instantiate (obj, lastTr.position, lastTr.rotation) as GameObject;
             // The new instance is given the prefab's spline lists, so instances and prefab share
             // them rather than each holding a copy.
@@ -375,9 +375,9 @@ public class TracksManager : MonoBehaviour
             Track new_track = tracks[name];
 
             List<Vector3> temp = new_track.getTiles();
-            bool pert = addTrackToBoard (new_track, obj.transform, true);
+            bool fits = addTrackToBoard (new_track, obj.transform, true);
 
-            if(pert) {
+            if(fits) {
                 // And to the circuit
                 Track track = new Track(name, obj, new_track.getTiles(), new_track.isSpecial(), new List<int>());
                 track.setMaterialID (0);

@@ -397,14 +397,14 @@ public partial class UserInfoManager : MonoBehaviour {
 
 		if(_FileLocation.Exists)
 		{
-			string dataAsJson = string.Empty;
+			string profileXml = string.Empty;
 			StreamReader reader = File.OpenText(filePath);
-			string dataNotEncrypted = reader.ReadToEnd();
+			string encryptedData = reader.ReadToEnd();
 			reader.Close();
 			// The file holds encrypted text, and loadUserInfoData expects the decrypted XML.
-			dataAsJson = Utilities.Decrypt(dataNotEncrypted);
+			profileXml = Utilities.Decrypt(encryptedData);
 			
-			loadUserInfoData(dataAsJson);
+			loadUserInfoData(profileXml);
 
 			// A successful load schedules a server upload and restarts the ten-minute upload timer
 			// used by CreateXML.
@@ -874,9 +874,9 @@ public partial class UserInfoManager : MonoBehaviour {
 			// encrypted text.
 			StreamWriter writer = fileInfo.CreateText();
 
-			string dataAsJson = Utilities.Encrypt(xmlString);
+			string encryptedData = Utilities.Encrypt(xmlString);
 
-			writer.Write(dataAsJson);
+			writer.Write(encryptedData);
 			writer.Close();
 			xmlData = xmlString;
 			

@@ -805,14 +805,14 @@ public partial class UserInfoManager : MonoBehaviour
         TracksInfoClass t = GetTrack(EditorManager.Instance.getTrackToBuy());
         t.avaliable = true;
 
-        string tiertier = Instance.GetTierInfo(t.id).tier;
+        string tier = Instance.GetTierInfo(t.id).tier;
 
         // Copies granted per tier on a video unlock: basic 4, rare 2, special and mystic 1. Any
         // other tier grants the unlock with no extra copies.
-        if (tiertier == "basic") { t.num += 4; }
-        if (tiertier == "rare") { t.num += 2; }
-        if (tiertier == "special") { t.num += 1; }
-        if (tiertier == "mystic") { t.num += 1; }
+        if (tier == "basic") { t.num += 4; }
+        if (tier == "rare") { t.num += 2; }
+        if (tier == "special") { t.num += 1; }
+        if (tier == "mystic") { t.num += 1; }
 
         Instance.CreateXML();
     }

@@ -31,9 +31,9 @@ public static class Utilities {
 	/// <summary>
 	/// MD5 of the UTF-8 text as 32 lowercase hex digits: the hash the servers check.
 	/// </summary>
-	public static string Md5Sum(this string strToEncrypt)
+	public static string Md5Sum(this string text)
 	{
-		return Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(strToEncrypt)));
+		return Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(text)));
 	}
 
 	/// <summary>
