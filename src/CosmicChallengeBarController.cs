@@ -36,7 +36,7 @@ public class CosmicChallengeBarController : MonoBehaviour
         final = string.Empty;
         cameraMat = plane.GetComponent<MeshRenderer>().material;
 
-        decoder = GetComponent<CosmicChallengeCamDecoder>() as CosmicChallengeCamDecoder;   // Barcode decoder component
+        decoder = GetComponent<CosmicChallengeCamDecoder>();   // Barcode decoder component
 
         devices = WebCamTexture.devices;
         if (devices.Length == 0)

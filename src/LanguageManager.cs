@@ -147,7 +147,7 @@ public class LanguageManager : MonoBehaviour {
                 // A languageNum outside 0..9 drops the sentence silently.
                 int languageNum = Convert.ToInt32(language.Attributes.GetNamedItem ("languageNum").Value);
                 int sentenceNum = Convert.ToInt32(language.Attributes.GetNamedItem ("sentenceNum").Value);
-                string text = Convert.ToString(language.Attributes.GetNamedItem ("text").Value);
+                string text = language.Attributes.GetNamedItem ("text").Value;
 
                 switch (languageNum)
                 {

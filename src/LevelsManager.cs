@@ -223,7 +223,7 @@ public class LevelsManager : MonoBehaviour
     {
         string xmlFile = "XML/cosmorama";
         
-        TextAsset textAsset = (TextAsset)Resources.Load(xmlFile) as TextAsset;
+        TextAsset textAsset = Resources.Load(xmlFile) as TextAsset;
 
         string text = textAsset.text;
 
@@ -307,7 +307,7 @@ public class LevelsManager : MonoBehaviour
 			xmlFile = initialPath + grFile;
 		}
 		
-		TextAsset textAsset = (TextAsset)Resources.Load(xmlFile) as TextAsset;
+		TextAsset textAsset = Resources.Load(xmlFile) as TextAsset;
 		
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.Load(new StringReader(textAsset.text));

@@ -799,7 +799,7 @@ public class LoginUserManager : MonoBehaviour
                      
                         foreach (System.Xml.XmlNode category in categories){
                             if(category.Name=="product"){
-                                string id=System.Convert.ToString(category.Attributes.GetNamedItem("ID").Value.ToString());
+                                string id=category.Attributes.GetNamedItem("ID").Value;
                                 if(UserInfoManager.Instance.tierInfoOnlineStore.ContainsKey(id)){
                                     var serverTier = UserInfoManager.Instance.tierInfoOnlineStore[id];
                                     serverTier.numConsumables=System.Convert.ToInt32(category.Attributes.GetNamedItem("numConsumables").Value);
@@ -946,15 +946,15 @@ public class LoginUserManager : MonoBehaviour
                         foreach (System.Xml.XmlNode category in categories)
                         {
                             if(category.Name=="product"){
-                                string id=System.Convert.ToString(category.Attributes.GetNamedItem("ID").Value.ToString());
+                                string id=category.Attributes.GetNamedItem("ID").Value;
 
                                 Dictionary<string,object>dataParams=new Dictionary<string,object>();
                                 dataParams.Add("ID",id);
                                 dataParams.Add("Price",System.Convert.ToInt32(category.Attributes.GetNamedItem("Price").Value));
-                                dataParams.Add("priceType",System.Convert.ToString(category.Attributes.GetNamedItem("priceType").Value));
-                                dataParams.Add("profileType",System.Convert.ToString(category.Attributes.GetNamedItem("profileType").Value));
-                                dataParams.Add("tier",System.Convert.ToString(category.Attributes.GetNamedItem("tier").Value));
-                                dataParams.Add("type",System.Convert.ToString(category.Attributes.GetNamedItem("type").Value));
+                                dataParams.Add("priceType",category.Attributes.GetNamedItem("priceType").Value);
+                                dataParams.Add("profileType",category.Attributes.GetNamedItem("profileType").Value);
+                                dataParams.Add("tier",category.Attributes.GetNamedItem("tier").Value);
+                                dataParams.Add("type",category.Attributes.GetNamedItem("type").Value);
                                 dataListM.Add(dataParams);
                             }
                         }

@@ -39,9 +39,9 @@ public class MousePlaneTile : MonoBehaviour {
 
 			// Snaps to a 50-unit grid; the +25 on x centres the piece in its cell and +2 lifts it
 			// above the plane. Example: hit x=73 gives cell 1, so x=75.
-			int x = (int) Mathf.FloorToInt (punt.x / 50);
-			int y = (int) Mathf.FloorToInt (punt.y);
-			int z = (int) Mathf.FloorToInt (punt.z / 50);
+			int x = Mathf.FloorToInt (punt.x / 50);
+			int y = Mathf.FloorToInt (punt.y);
+			int z = Mathf.FloorToInt (punt.z / 50);
 			mousePos.x = x * 50;
 			mousePos.y = y;
 			mousePos.z = z * 50;

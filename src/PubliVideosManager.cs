@@ -129,7 +129,7 @@ public class PubliVideosManager : MonoBehaviour
 
             Destroy(promo);
         }
-        if (!(UserInfoManager.Instance as UserInfoManager).GetStatsInfo().infiniteEnergy)
+        if (!UserInfoManager.Instance.GetStatsInfo().infiniteEnergy)
         {
             ShowVideo(myMethodName, methodString, bAutoPass);
         }

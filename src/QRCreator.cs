@@ -31,11 +31,11 @@ public class QRCreator : MonoBehaviour
         // platforms, dataPath/XML on the others.
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            string pathXML = (SceneManager.Instance as SceneManager).PERSISTENT_DATA_PATH + "/" + Utilities.slotFileName + CircuitSlotManager.Instance.getSlotSelected() + ".bin";
+            string pathXML = SceneManager.Instance.PERSISTENT_DATA_PATH + "/" + Utilities.slotFileName + CircuitSlotManager.Instance.getSlotSelected() + ".bin";
             _FileLocation = new FileInfo(pathXML);
             if (_FileLocation.Exists)
             {
-                string srcFilePath = (SceneManager.Instance as SceneManager).PERSISTENT_DATA_PATH + "/" + Utilities.slotFileName + CircuitSlotManager.Instance.getSlotSelected() + ".bin";
+                string srcFilePath = SceneManager.Instance.PERSISTENT_DATA_PATH + "/" + Utilities.slotFileName + CircuitSlotManager.Instance.getSlotSelected() + ".bin";
 
                 StreamReader strmReader = File.OpenText(srcFilePath);
                 myXML = strmReader.ReadToEnd();
@@ -100,22 +100,22 @@ public class QRCreator : MonoBehaviour
         if (Application.platform == RuntimePlatform.WindowsEditor)
         {
             byte[] bytes = texture.EncodeToPNG();
-            var file = File.Open((SceneManager.Instance as SceneManager).PERSISTENT_DATA_PATH + "\\" + fileName + ".png", FileMode.Create);
+            var file = File.Open(SceneManager.Instance.PERSISTENT_DATA_PATH + "\\" + fileName + ".png", FileMode.Create);
             var binary = new BinaryWriter(file);
             binary.Write(bytes);
             file.Close();
-            DirectoryInfo CheckDir = Directory.CreateDirectory((SceneManager.Instance as SceneManager).PERSISTENT_DATA_PATH + "/CosmicChallenge/");
-            string fileNamePng = (SceneManager.Instance as SceneManager).PERSISTENT_DATA_PATH + "/CosmicChallenge/" + fileName + ".png";
+            DirectoryInfo CheckDir = Directory.CreateDirectory(SceneManager.Instance.PERSISTENT_DATA_PATH + "/CosmicChallenge/");
+            string fileNamePng = SceneManager.Instance.PERSISTENT_DATA_PATH + "/CosmicChallenge/" + fileName + ".png";
             int countOfFiles = 0;
             // For example, with "Loop_Me.png" and "Loop_Me (1).png" present, the file becomes
             // "Loop_Me (2).png".
             while (File.Exists(fileNamePng))
             {
                 countOfFiles++;
-                fileNamePng = (SceneManager.Instance as SceneManager).PERSISTENT_DATA_PATH + "/CosmicChallenge/" + fileName + " (" + countOfFiles + ").png";
+                fileNamePng = SceneManager.Instance.PERSISTENT_DATA_PATH + "/CosmicChallenge/" + fileName + " (" + countOfFiles + ").png";
 
             }
-            File.Move((SceneManager.Instance as SceneManager).PERSISTENT_DATA_PATH + "\\" + fileName + ".png", fileNamePng);
+            File.Move(SceneManager.Instance.PERSISTENT_DATA_PATH + "\\" + fileName + ".png", fileNamePng);
             return;
         }
 

@@ -82,7 +82,7 @@ public class QRGallery : MonoBehaviour
             if (qrUtil.checkVeracityQR(Result.Text))
             {
                 txt = qrUtil.DalremexQRXMLTranslate(txt);
-                (SceneManager.Instance as SceneManager).changeScene("SlotView");
+                SceneManager.Instance.changeScene("SlotView");
             }
         }
 

@@ -450,16 +450,16 @@ public class RigidAnimationLauncher : MonoBehaviour {
 			{
 				// The "mod" and "sk" attributes are required, and a missing one throws. "rgb" is
 				// optional and defaults to "0".
-				GhostMeshModel = System.Convert.ToString(node.Attributes.GetNamedItem("mod").Value);
+				GhostMeshModel = node.Attributes.GetNamedItem("mod").Value;
 
 			}
 			if (node.Name == "gh")
 			{
-                GhostSkinModel = System.Convert.ToString(node.Attributes.GetNamedItem("sk").Value);
+                GhostSkinModel = node.Attributes.GetNamedItem("sk").Value;
 			}
             if (node.Name == "gh" && node.Attributes.GetNamedItem("rgb")!=null)
 			{
-                GhostRGBModel = System.Convert.ToString(node.Attributes.GetNamedItem("rgb").Value);
+                GhostRGBModel = node.Attributes.GetNamedItem("rgb").Value;
                 
 			}
             else
@@ -744,7 +744,7 @@ public class RigidAnimationLauncher : MonoBehaviour {
         // Loads the playable ship prefab and strips off control, physics, camera, sound and
         // suspension parts, so the copy only displays. FindChild throws if any of the named
         // children is missing.
-        shp = (GameObject)Instantiate(Resources.Load(fileModel), transform.position, transform.rotation) as GameObject;
+        shp = Instantiate(Resources.Load(fileModel), transform.position, transform.rotation) as GameObject;
         Destroy(shp.GetComponent<UpdateControlInput>());
         Destroy(shp.GetComponent<NaveStats>());
         Destroy(shp.GetComponent<Rigidbody>());

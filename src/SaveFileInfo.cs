@@ -96,7 +96,7 @@ public class SaveFileInfo
 					{
 						if (playerNode.Name == "player")
 						{
-							this.nickname = Convert.ToString(playerNode.Attributes.GetNamedItem("name").Value);
+							this.nickname = playerNode.Attributes.GetNamedItem("name").Value;
 							this.tokens = Convert.ToInt32(playerNode.Attributes.GetNamedItem("tokens").Value);
 							this.kohins = Convert.ToInt32(playerNode.Attributes.GetNamedItem("kohins").Value);
 						}
@@ -111,7 +111,7 @@ public class SaveFileInfo
 					{
 						if (levelNode.Name == "level")
 						{
-							string levelId = Convert.ToString(levelNode.Attributes.GetNamedItem("id").Value);
+							string levelId = levelNode.Attributes.GetNamedItem("id").Value;
 							int levelPos = Convert.ToInt32(levelNode.Attributes.GetNamedItem("pos").Value);
 							// A negative pos leaves the level out of the progress maximum.
 							if (levelPos > -1)

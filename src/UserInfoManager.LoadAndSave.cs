@@ -55,7 +55,7 @@ public partial class UserInfoManager : MonoBehaviour {
 						// The id, pos and record attributes are required. GetNamedItem returns
 						// null when one is missing, and reading Value then throws, which aborts
 						// the whole load.
-						string idAttribute=Convert.ToString(childNode.Attributes.GetNamedItem("id").Value);
+						string idAttribute=childNode.Attributes.GetNamedItem("id").Value;
 						int posAttribute=Convert.ToInt32(childNode.Attributes.GetNamedItem("pos").Value);
 						float recordAttribute=Convert.ToSingle(childNode.Attributes.GetNamedItem("record").Value);
 						
@@ -77,7 +77,7 @@ public partial class UserInfoManager : MonoBehaviour {
 				{
 					if(childNode.Name == "slot")
 					{
-						string idAttribute=Convert.ToString(childNode.Attributes.GetNamedItem("id").Value);
+						string idAttribute=childNode.Attributes.GetNamedItem("id").Value;
 						bool avaliableAttribute=Convert.ToBoolean(childNode.Attributes.GetNamedItem("avaliable").Value);
 
 						UpdateSlot(idAttribute, avaliableAttribute);
@@ -92,7 +92,7 @@ public partial class UserInfoManager : MonoBehaviour {
 				{
 					if(childNode.Name == "track")
 					{
-						string idAttribute=Convert.ToString(childNode.Attributes.GetNamedItem("id").Value);
+						string idAttribute=childNode.Attributes.GetNamedItem("id").Value;
 						bool avaliableAttribute=Convert.ToBoolean(childNode.Attributes.GetNamedItem("avaliable").Value);
 
 						// This reads statsInfo from the current object. CreateXML writes statsInfo
@@ -121,15 +121,15 @@ public partial class UserInfoManager : MonoBehaviour {
 				{
 					if(childNode.Name == "player")
 					{
-						string nameAttribute=Convert.ToString(childNode.Attributes.GetNamedItem("name").Value);
+						string nameAttribute=childNode.Attributes.GetNamedItem("name").Value;
 						int tokensAttribute=Convert.ToInt32(childNode.Attributes.GetNamedItem("tokens").Value);
 						int kohinsAttribute=Convert.ToInt32(childNode.Attributes.GetNamedItem("kohins").Value);
 						int expAttribute=Convert.ToInt32(childNode.Attributes.GetNamedItem("exp").Value);
 						int levelAttribute=Convert.ToInt32(childNode.Attributes.GetNamedItem("level").Value);
 						int numDailyAwardAttribute=Convert.ToInt32(childNode.Attributes.GetNamedItem("numDailyAward").Value);
-						string dateDailyAwardAttribute=Convert.ToString(childNode.Attributes.GetNamedItem("dateDailyAward").Value);
+						string dateDailyAwardAttribute=childNode.Attributes.GetNamedItem("dateDailyAward").Value;
 						bool superDailyAwardAttribute=Convert.ToBoolean(childNode.Attributes.GetNamedItem("superDailyAward").Value);
-						string dateEnergyAttribute=Convert.ToString(childNode.Attributes.GetNamedItem("dateEnergy").Value);
+						string dateEnergyAttribute=childNode.Attributes.GetNamedItem("dateEnergy").Value;
 						// Stored energy is kept within the five points the GUI counts, so 7 loads
 						// as 5 and -1 loads as 0.
 						int energyAttribute=Mathf.Clamp(Convert.ToInt32(childNode.Attributes.GetNamedItem("energy").Value), 0, 5);
@@ -279,7 +279,7 @@ public partial class UserInfoManager : MonoBehaviour {
 				{
 					if(childNode.Name == "nave")
 					{
-						string idAttribute=Convert.ToString(childNode.Attributes.GetNamedItem("id").Value);
+						string idAttribute=childNode.Attributes.GetNamedItem("id").Value;
 						bool avaliableAttribute=Convert.ToBoolean(childNode.Attributes.GetNamedItem("avaliable").Value);
 						
 						XmlNodeList childXmlSelection = childNode.ChildNodes;
@@ -289,7 +289,7 @@ public partial class UserInfoManager : MonoBehaviour {
 						{
 							if(childNode2.Name == "skin")
 							{
-								string idSkin=Convert.ToString(childNode2.Attributes.GetNamedItem("id").Value);
+								string idSkin=childNode2.Attributes.GetNamedItem("id").Value;
 								bool avaliableSkin=Convert.ToBoolean(childNode2.Attributes.GetNamedItem("avaliable").Value);
 								SkinInfoClass oSkin = new SkinInfoClass();
 								oSkin.id = idSkin;
@@ -315,7 +315,7 @@ public partial class UserInfoManager : MonoBehaviour {
 				{
 					if(childNode.Name == "environment")
 					{
-						string idAttribute=Convert.ToString(childNode.Attributes.GetNamedItem("id").Value);
+						string idAttribute=childNode.Attributes.GetNamedItem("id").Value;
 						bool avaliableAttribute=Convert.ToBoolean(childNode.Attributes.GetNamedItem("avaliable").Value);
 						
 						XmlNodeList childXmlSelection = childNode.ChildNodes;
@@ -325,7 +325,7 @@ public partial class UserInfoManager : MonoBehaviour {
 						{
 							if(childNode2.Name == "asset")
 							{
-								string idAssetAttribute=Convert.ToString(childNode2.Attributes.GetNamedItem("id").Value);
+								string idAssetAttribute=childNode2.Attributes.GetNamedItem("id").Value;
 								bool avaliableAssetAttribute=Convert.ToBoolean(childNode2.Attributes.GetNamedItem("avaliable").Value);
 								AssetsInfoClass oAsset = new AssetsInfoClass();
 								// Asset ids go through int and back to string, so the id is
@@ -447,12 +447,12 @@ public partial class UserInfoManager : MonoBehaviour {
 				{
 					if(childNode.Name == "tierObj")
 					{
-						string tierAttribute = Convert.ToString(childNode.Attributes.GetNamedItem("tier").Value);
-						string typeAttribute = Convert.ToString(childNode.Attributes.GetNamedItem("type").Value);
-						string profileTypeAttribute = Convert.ToString(childNode.Attributes.GetNamedItem("profileType").Value);
-						string idAttribute = Convert.ToString(childNode.Attributes.GetNamedItem("id").Value);
+						string tierAttribute = childNode.Attributes.GetNamedItem("tier").Value;
+						string typeAttribute = childNode.Attributes.GetNamedItem("type").Value;
+						string profileTypeAttribute = childNode.Attributes.GetNamedItem("profileType").Value;
+						string idAttribute = childNode.Attributes.GetNamedItem("id").Value;
 						int priceAttribute = Convert.ToInt32(childNode.Attributes.GetNamedItem("price").Value);
-						string priceTypeAttribute = Convert.ToString(childNode.Attributes.GetNamedItem("priceType").Value);
+						string priceTypeAttribute = childNode.Attributes.GetNamedItem("priceType").Value;
 
 						TierInfoClass tierInfoSel = new TierInfoClass();
 						tierInfoSel.id = idAttribute;
@@ -693,7 +693,7 @@ public partial class UserInfoManager : MonoBehaviour {
 				{
 					if(childNode.Name == "tierObj")
 					{
-						string idAttribute = Convert.ToString(childNode.Attributes.GetNamedItem("id").Value);
+						string idAttribute = childNode.Attributes.GetNamedItem("id").Value;
 
 						CreateOnlinePrice(idAttribute);
 					}

@@ -1438,7 +1438,7 @@ public class WeekendTournamentManager : MonoBehaviour
                         {
                             if (remoteXmlElement.Name == "rango")
                             {
-                                string ID = Convert.ToString(remoteXmlElement.Attributes.GetNamedItem("ID").Value.ToString());
+                                string ID = remoteXmlElement.Attributes.GetNamedItem("ID").Value;
                                 if (ID == "R1")
                                 {
                                     finRango1 = Convert.ToInt32(remoteXmlElement.Attributes.GetNamedItem("fin").Value);
