@@ -226,7 +226,7 @@ public class CircuitSlotManager : MonoBehaviour {
         string _date = System.DateTime.Now.ToString("d/MM/yyyy");
         List<float> _bestTimes = new List<float>();
         // Five placeholder best times of 1000 seconds each.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < CircuitSlot.NUM_BEST_TIMES; i++)
             _bestTimes.Add(1000.0f);
         // An existing slot at this position is kept and only reinserted.
         if (aux == null)

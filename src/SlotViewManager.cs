@@ -79,8 +79,8 @@ public class SlotViewManager : MonoBehaviour
 
 		creatorName.text = cslot.getCreatorName ();
 		circuitName.text = cslot.getCircuitName ();
-		// Slot state codes compared with getSlotState(). isValidReedit checks the literal 2, the
-		// same value as testBeta.
+		// Slot state codes compared with getSlotState(). isValidReedit checks UNDER_CONSTRUCTION,
+		// the same value as testBeta.
 		sbyte testBeta = 2;
 		sbyte circuitCreated = 3;
 		sbyte circuitTested = 4;
@@ -292,8 +292,8 @@ public class SlotViewManager : MonoBehaviour
 
 	public bool isValidReedit ()
 	{
-		// Only state 2 counts as re-editable.
-		if (cslot.getSlotState () == (sbyte)2) {
+		// Only a circuit under construction counts as re-editable.
+		if (cslot.getSlotState () == (sbyte)CircuitSlotState.UNDER_CONSTRUCTION) {
 			return true;
 		} else {
 			return false;

@@ -878,9 +878,9 @@ public class TracksManager : MonoBehaviour
             return true;
         }
 
-        // CStates.open (0) is set when the finish is last, and closed (1) when the loop meets the
-        // start, so both mean nothing more may be attached.
-        if (circuit_tracks.Count == maxNumTracks || circuit_state == 1 || circuit_state == 0)
+        // CStates.open is set when the finish is last, and closed when the loop meets the start, so
+        // both mean nothing more may be attached.
+        if (circuit_tracks.Count == maxNumTracks || circuit_state == (sbyte)CStates.closed || circuit_state == (sbyte)CStates.open)
         {
             return false;
         }

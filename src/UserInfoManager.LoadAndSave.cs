@@ -132,7 +132,7 @@ public partial class UserInfoManager : MonoBehaviour {
 						string dateEnergyAttribute=childNode.Attributes.GetNamedItem("dateEnergy").Value;
 						// Stored energy is kept within the five points the GUI counts, so 7 loads
 						// as 5 and -1 loads as 0.
-						int energyAttribute=Mathf.Clamp(Convert.ToInt32(childNode.Attributes.GetNamedItem("energy").Value), 0, 5);
+						int energyAttribute=Mathf.Clamp(Convert.ToInt32(childNode.Attributes.GetNamedItem("energy").Value), 0, MAX_ENERGY);
 						bool bTutorial1Attribute=Convert.ToBoolean(childNode.Attributes.GetNamedItem("bTutorial1").Value);
 						bool bTutorial2Attribute=Convert.ToBoolean(childNode.Attributes.GetNamedItem("bTutorial2").Value);
 						bool bTutorialEditorAttribute=Convert.ToBoolean(childNode.Attributes.GetNamedItem("bTutorialEditor").Value);
