@@ -187,8 +187,7 @@ public class CarSimpleController : MonoBehaviour
     }
 	public bool isAcelerated()
 	{
-		bool ret = (v_a > 0.0f) ? true : false;
-		return ret;
+		return v_a > 0.0f;
 	}
 	public bool isGrounded()
 	{

@@ -66,8 +66,7 @@ public class GraphicProfilesManager : MonoBehaviour {
 
 	public string GetIOSDeviceProfile()
 	{
-		string profile = "L";
-		return profile;
+		return "L";
 	}
 
 	public string GetSelectedProfileID()

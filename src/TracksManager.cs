@@ -1086,24 +1086,19 @@ public class TracksManager : MonoBehaviour
         return (sbyte)CStates.under;
     }
     public bool isOpen() {
-        bool st = (circuit_state == (sbyte)CStates.open);
-        return st;
+        return circuit_state == (sbyte)CStates.open;
     }
     public bool isClosed() {
-        bool st = (circuit_state == (sbyte)CStates.closed);
-        return st;
+        return circuit_state == (sbyte)CStates.closed;
     }
     public bool isUnder() {
-        bool st = (circuit_state == (sbyte)CStates.under);
-        return st;
+        return circuit_state == (sbyte)CStates.under;
     }
     public bool isDownloaded() {
-        bool st = (circuit_state == (sbyte)CStates.downloaded);
-        return st;
+        return circuit_state == (sbyte)CStates.downloaded;
     }
     public bool isScaned() {
-        bool st = (circuit_state == (sbyte)CStates.scanned);
-        return st;
+        return circuit_state == (sbyte)CStates.scanned;
     }
 
     ///// Get a specific spline point
