@@ -446,7 +446,6 @@ public class GhostInfinite : GameRules {
         Transform rewards = finishmenu.FindChild("Rewards");
         if (OnlineSlotManager.Instance.b && OnlineSlotManager.Instance.viewMode == OnlineModeSlotView.matchCircuit)
         {
-            string circuitName = "";
 
             SetGhostTimeRewards(r, rewards);
             for (int i = 1; i < 5; ++i)

@@ -261,7 +261,6 @@ public class GhostTournamentDalremexEditor : GameRules {
         base.EndGame(8, finished);
 
         Racer r = RacerManager.Instance.racers[0];
-        bool ghostNew = false;
         if (bGhostAvaliable && r.getBestTime() <= ghostTime && r.getBestTime() != -1) {
         }
         if (r.getBestTime() > 0) {
