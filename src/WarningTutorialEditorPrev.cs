@@ -33,8 +33,8 @@ public class WarningTutorialEditorPrev : MonoBehaviour
             bStarted = true;
         }
 
-        // Escape goes back one step, or at step 0 shows step 0 again; up is false, so numStep is
-        // not advanced.
+        // While the pop-up shows, Escape goes back one step, or at step 0 shows step 0 again; up is
+        // false, so numStep is not advanced.
         if (Input.GetKeyDown(KeyCode.Escape) && tutorialPopUp.activeSelf)
         {
             if (numStep > 0)
