@@ -854,6 +854,11 @@ public class WeekendTournamentManager : MonoBehaviour
                     LoadingAndErrorGUI.StopLoading();
                     waitingCircuit = false;
                 }
+                else
+                {
+                    ConnectionError();
+                    Debug.LogError("ERROR EN RESULTADO");
+                }
             }
             else
             {

@@ -162,5 +162,11 @@ public class TournamentTests
 		WWW.RegisterHost(new System.Uri(WeekendTournamentManager._TOURNAMENTINFO).Host, (url, form) => url.EndsWith("/try2") ? "<html>busy</html>" : server.Handle(url, form));
 		Play("tap WeekendTournament/Quad", "tap GoButton/Quad", "tap Go/Quad", "wait 4");
 		Assert.Equal("Menu", Scene());
+
+		// A circuit answer that flags neither success nor error is an error too, not a loading that never ends.
+		Start();
+		WWW.RegisterHost(new System.Uri(WeekendTournamentManager._TOURNAMENTINFO).Host, (url, form) => url.EndsWith("/circuit/get2") ? "{\"success\":\"0\",\"error\":\"0\"}" : server.Handle(url, form));
+		Play("tap WeekendTournament/Quad", "tap GoButton/Quad", "tap Go/Quad", "wait 4");
+		Assert.Equal("Menu", Scene());
 	}
 }
