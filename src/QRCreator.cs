@@ -21,7 +21,7 @@ public class QRCreator : MonoBehaviour
     private QRUtilitiesManager qrUtil;
 
     /// <summary>
-    /// If the slot file is missing, myXML keeps its previous value and that is what gets encoded.
+    /// If the slot file is missing, nothing is encoded and the material keeps its texture.
     /// </summary>
     public void execute(Material materialquad)
     {
@@ -58,6 +58,7 @@ public class QRCreator : MonoBehaviour
             }
         }
 
+        if (myXML == null) return;
         // Fills myXMLModified, which is what the QR encodes, not myXML itself.
         encodeXML(myXML);
 

@@ -92,6 +92,12 @@ public class QRTests : IDisposable
 		EditorTests.Play("tap ShareButton/Quad");
 		Assert.True(File.Exists(Path.Combine(data, "slot1.bin")));
 		Assert.Contains("c$MyLoopr$Username", UnityEngine.Object.FindObjectOfType<QRCreator>().myXMLModified);
+
+		// With the slot file gone the view still shows the circuit, with no code made.
+		File.Delete(Path.Combine(data, "slot1.bin"));
+		EditorTests.Play("tap Back/Quad", "tap ShareButton/Quad");
+		Assert.Contains("InfoWindowQuad/CircuitName: MyLoop", EditorTests.Play("screen"));
+		Assert.Null(UnityEngine.Object.FindObjectOfType<QRCreator>().myXMLModified);
 	}
 
 	[Fact]
