@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 using UnityEngine.UI;
@@ -197,8 +198,8 @@ public class QRCreator : MonoBehaviour
         }
         else
         {
-            // Convert.ToSingle and the ToString calls below use the current culture, so decimal
-            // separators follow the device locale.
+            // The slot file's values are read in the device's culture, as it writes them; the
+            // code's times and position are written with a dot, as QRUtilitiesManager reads them.
             versionOP = Convert.ToSingle(versionD.Value);
         }
 
@@ -327,9 +328,9 @@ public class QRCreator : MonoBehaviour
             for (i = 0; i < times.Count; i++)
             {
                 // Writes one t$ per Time child in document order. With no times, no t$ is written.
-                myXMLModified += "t$" + ((float)times[i]).ToString();
+                myXMLModified += "t$" + ((float)times[i]).ToString(CultureInfo.InvariantCulture);
             }
-            myXMLModified += "x$" + posAux.x.ToString() + "y$" + posAux.y.ToString() + "z$" + posAux.z.ToString();
+            myXMLModified += "x$" + posAux.x.ToString(CultureInfo.InvariantCulture) + "y$" + posAux.y.ToString(CultureInfo.InvariantCulture) + "z$" + posAux.z.ToString(CultureInfo.InvariantCulture);
             myXMLModified += "g$" + m_auxRot.ToString();
             // Each piece is written as $$name$mmaterial$ttrap$ffence, every value passed through
             // DalremexQRXMLTranslateString.

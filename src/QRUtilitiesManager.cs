@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 /*
  *
  * Class to do an instance in others classes, manages all the qr uri and the xml of the qr
@@ -183,19 +184,19 @@ public class QRUtilitiesManager
                         string lastTime = extractInfo(str.Substring(i, lengthParser - i - 2), "x$");
                         if (verAux == null || verAux.Length > lastTime.Length) verAux = lastTime;
                         testText += verAux;
-                        // float.Parse uses the current culture, so a decimal separator that does
-                        // not match the device culture misreads or throws.
-                        times.Add(float.Parse(verAux));
+                        // Times and positions are read with a dot for decimals, as QRCreator
+                        // writes them on any device.
+                        times.Add(float.Parse(verAux, CultureInfo.InvariantCulture));
                         break;
                     case "x$":   //positionPosX
                         verAux = extractInfo(str.Substring(i, lengthParser - i - 2), "y$");
                         testText += verAux;
-                        positionMeta.x = float.Parse(verAux);
+                        positionMeta.x = float.Parse(verAux, CultureInfo.InvariantCulture);
                         break;
                     case "y$":   //positionPosY
                         verAux = extractInfo(str.Substring(i, lengthParser - i - 2), "z$");
                         testText += verAux;
-                        positionMeta.y = float.Parse(verAux);
+                        positionMeta.y = float.Parse(verAux, CultureInfo.InvariantCulture);
                         break;
                     case "z$":   //positionPosZ
                         // Older codes have no "g$" start angle. extractInfo returns null when "g$"
@@ -204,13 +205,13 @@ public class QRUtilitiesManager
                         {
                             verAux = extractInfo(str.Substring(i, lengthParser - i - 2), "g$");
                             testText += verAux;
-                            positionMeta.z = float.Parse(verAux);
+                            positionMeta.z = float.Parse(verAux, CultureInfo.InvariantCulture);
                         }
                         else
                         {
                             verAux = extractInfo(str.Substring(i, lengthParser - i - 2), "$$");
                             testText += verAux;
-                            positionMeta.z = float.Parse(verAux);
+                            positionMeta.z = float.Parse(verAux, CultureInfo.InvariantCulture);
                             angleSalida = 0;
                             trackRead = false;
                             // Moves past the value and its "$$", so the next pass starts at the

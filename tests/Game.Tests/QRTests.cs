@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using CielaSpike.Unity.Barcode;
@@ -110,5 +111,12 @@ public class QRTests : IDisposable
 		// The slot selected (the first code's) takes the second.
 		Assert.Equal(new[] { 40f, 50f, 60f, 70f, 80f }, CircuitSlotManager.Instance.getCircuitSlot(1).getBestTimes());
 		Assert.Equal("t_r_l2_a", CircuitSlotManager.Instance.getCircuitSlot(1).getTracksData().Single().trackName);
+
+		// A device that writes a comma for decimals reads a code's dot as one.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { QRUtilitiesManager.Instance.DalremexQRXMLTranslate("v$2n$1c$Oner$Bod$1/01/2020s$1e$0a$-1p$0t$83.5x$20y$0z$20g$0$$030$ma$ta$fb$$@"); }
+		finally { CultureInfo.CurrentCulture = culture; }
+		Assert.Equal(new[] { 83.5f }, CircuitSlotManager.Instance.getCircuitSlot(1).getBestTimes());
 	}
 }
