@@ -248,8 +248,7 @@ public class WarningTutorial : MonoBehaviour {
 	}
 
     /// <summary>
-    /// up=false, from the Back key, shows the next step but leaves numStep unchanged and skips the
-    /// depth reset.
+    /// up=false, from the Back key, shows the next step but leaves numStep unchanged.
     /// </summary>
     public void StepUp(bool up=true)
     {
@@ -268,6 +267,7 @@ public class WarningTutorial : MonoBehaviour {
                 }
                 else
                 {
+                    clearDepth();
                     MenuCosmorama.Instance.ChangeState(true);
                     LaunchFirstCareerTutorial2();
                 }

@@ -327,7 +327,11 @@ public class RaceTests : IDisposable
 		string data = StartTests.NewDataFolder();
 		Boot.StartToMenu(data);
 		Assert.Contains("WarningTutorial/TutorialPopUp/Message: en 111", Screen());
-		Assert.Contains("WarningTutorial/TutorialPopUp/Message: en 112", Play("tap WarningTutorial/TutorialPopUp/Next/Quad", "screen"));
+		// The Back key, pressed twice, also moves on; each highlight's own depth is kept to put back.
+		int careerDepth = UnityEngine.Object.FindObjectOfType<WarningTutorial>().buttonsFrontDepth[0];
+		Assert.Contains("WarningTutorial/TutorialPopUp/Message: en 112", Play("key Escape", "key Escape", "tap WarningTutorial/TutorialPopUp/Next/Quad", "screen"));
+		Assert.Equal(careerDepth, GameObject.Find("Career").GetComponent<ButtonScriptQuad>().depth);
+		Assert.NotEqual(-38, UnityEngine.Object.FindObjectOfType<WarningTutorial>().buttonsFrontDepth[0]);
 		Play("tap WarningTutorial/TutorialPopUp/Next/Quad", "wait 10");
 		Assert.Equal("0_1", LevelsManager.Instance.getLevelSelected().getUniqueName());
 		Assert.Equal(0f, Time.timeScale);
