@@ -12,8 +12,8 @@ public class CameraMenuNavesConfig : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        // Defaults to the 16:9 values, so ratios below 1.3 (e.g. portrait) also get them.
-        Vector3 value1 = cameraPos169, value2 = cameraRot169;
+        // Defaults to the 4:3 values, so ratios below 1.3 (e.g. 5:4 or portrait) also get them.
+        Vector3 value1 = cameraPos43, value2 = cameraRot43;
         float res_x = SceneManager.Instance.GetComponent<GraphicProfilesManager>().originalRes.x;
         float res_y = SceneManager.Instance.GetComponent<GraphicProfilesManager>().originalRes.y;
 

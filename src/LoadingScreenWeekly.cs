@@ -99,9 +99,9 @@ public class LoadingScreenWeekly : MonoBehaviour
     {
         
 
-        Vector3 cameraPos = cameraPos169;
-        Vector3 cameraRot = cameraRot169;
-        float cameraFOV = cameraFOV169;
+        Vector3 cameraPos = cameraPos43;
+        Vector3 cameraRot = cameraRot43;
+        float cameraFOV = cameraFOV43;
         
         // The ratio comes from the profile's original resolution, not the current render size.
         float w = SceneManager.Instance.GetComponent<GraphicProfilesManager>().originalRes.x;
@@ -110,7 +110,7 @@ public class LoadingScreenWeekly : MonoBehaviour
        
             GameObject camera = GameObject.Find("Camera");
             // The ratio picks the framing. 16:9 (1.78) and 16:10 (1.6) use the 16:9 values, 3:2
-            // (1.5) and 4:3 (1.33) use the 4:3 values. Anything under 1.3 keeps the 16:9 defaults
+            // (1.5) and 4:3 (1.33) use the 4:3 values. Anything under 1.3 keeps the 4:3 defaults
             // set above.
             float aspectRatio = w / h;
             if (aspectRatio >= 1.7f)

@@ -95,6 +95,17 @@ public class TournamentTests
 	}
 
 	[Fact]
+	public void J60_OnAScreenNarrowerThan4To3TheVersusScreenUsesThe4To3Framing()
+	{
+		Screen.SetResolution(1280, 1024, true);
+		try { Start(); }
+		finally { Screen.SetResolution(1280, 720, true); }
+		Player().bTutorial1 = true;
+		Play("tap WeekendTournament/Quad", "tap GoButton/Quad", "tap Go/Quad");
+		Assert.Equal(Object.FindObjectOfType<LoadingScreenWeekly>().cameraFOV43, GameObject.Find("Camera").GetComponent<Camera>().fieldOfView);
+	}
+
+	[Fact]
 	public void J60_WithNoTriesLeftGoOffersTriesForTokensAVideoOrThePass()
 	{
 		StoreService.Reset();
